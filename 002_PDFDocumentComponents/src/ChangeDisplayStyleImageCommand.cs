@@ -1,0 +1,87 @@
+using System.Windows.Forms;
+
+namespace PDFDocumentComponents
+{
+  /// <summary>
+  /// Toolbar command that puts buttons in image-only display; one shared instance is reached
+  /// through Instance().
+  /// </summary>
+  public class ChangeDisplayStyleImageCommand : Command
+  {
+    private static ChangeDisplayStyleImageCommand s_instance;
+    private MainAppPresenter m_appPresenter;
+    private ToolbarCustomization m_toolbarCustomization;
+
+    public ChangeDisplayStyleImageCommand()
+    {
+    }
+
+    public static ChangeDisplayStyleImageCommand Instance()
+    {
+      if (s_instance == null)
+      {
+        s_instance = new ChangeDisplayStyleImageCommand();
+      }
+      return s_instance;
+    }
+
+    public MainAppPresenter AppPresenter
+    {
+      set
+      {
+        this.m_appPresenter = value;
+      }
+    }
+
+    public ToolbarCustomization ToolbarCustomization
+    {
+      set
+      {
+        this.m_toolbarCustomization = value;
+      }
+    }
+
+    /// <summary>
+    /// addToHistory is ignored, so this change never enters undo history.
+    /// </summary>
+    public override void Execute(bool addToHistory)
+    {
+      if (!this.canContinue())
+      {
+        return;
+      }
+      this.performExecute();
+    }
+
+    protected override void checkEnableState()
+    {
+      // Both presenter and customization must be set before the command is usable, since
+      // performExecute dereferences each without checks.
+      this.Enabled = (this.m_appPresenter != null && this.m_toolbarCustomization != null);
+    }
+
+    protected override void checkCheckState()
+    {
+      this.Checked = (this.m_appPresenter != null && this.m_toolbarCustomization != null && this.m_toolbarCustomization.DisplayStyle == System.Windows.Forms.ToolStripItemDisplayStyle.Image);
+
+    }
+
+    private void performExecute()
+    {
+      // Unlike the text and image-and-text commands, this one does not toggle: running it always
+      // selects Image.
+      this.Checked = true;
+
+      if (this.Checked)
+      {
+        m_toolbarCustomization.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+      }
+      else
+      {
+        m_toolbarCustomization.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+      }
+
+      this.m_appPresenter.UpdateToolbarDisplayStyle();
+    }
+  }
+}

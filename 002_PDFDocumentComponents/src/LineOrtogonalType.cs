@@ -1,0 +1,11 @@
+namespace PDFDocumentComponents
+{
+    /// <summary>
+    /// Linie orientation
+    /// </summary>
+    public enum LineOrtogonalType
+    {
+        Horizontal,
+        Vertical
+    }
+}

@@ -1,0 +1,60 @@
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace PDFDocumentComponents
+{
+	public class MyTabPage : TabPage
+	{
+
+		#region constructors
+
+		public MyTabPage()
+			: base()
+		{}
+
+		#endregion
+
+		#region override protected methods
+
+		/// <summary>
+		///  Generates a scroll to control event if needed.
+		/// </summary>
+		/// <param name="activeControl"></param>
+		/// <returns>the resulting scroll position</returns>
+		protected override Point ScrollToControl(Control activeControl)
+		{
+			if (activeControl == null)
+				return this.AutoScrollPosition;
+
+			Point desiredPosition = base.ScrollToControl(activeControl);
+			int Height = this.ClientRectangle.Height;
+			int Ypos = desiredPosition.Y; 
+			int YposUp = desiredPosition.Y - activeControl.Height;
+			// Same rule as MyFlowLayoutPanel: no scroll while the control's top or bottom is
+			// visible.
+			if ((this.AutoScrollPosition.Y - Height) <= Ypos && Ypos <= this.AutoScrollPosition.Y ||
+				(this.AutoScrollPosition.Y - Height) <= YposUp && YposUp <= this.AutoScrollPosition.Y)
+				return this.AutoScrollPosition;
+
+			// Scrolling moves by whole page heights, rounding toward zero.
+			int NPos = (this.AutoScrollPosition.Y - desiredPosition.Y)/Height;
+			Point tmp = Point.Empty;
+			tmp -= new Size(this.AutoScrollPosition.X, this.AutoScrollPosition.Y);
+			tmp += new Size(0, NPos*Height);
+			this.AutoScrollPosition = tmp;
+			return this.AutoScrollPosition;
+  
+		}
+
+		#endregion
+
+		#region public methods
+
+		public void ScrollControlIntoViewEx(Control activeControl)
+		{
+			this.ScrollControlIntoView(activeControl);
+		}
+
+		#endregion
+	}
+}

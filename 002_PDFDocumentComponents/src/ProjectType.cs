@@ -1,0 +1,17 @@
+namespace PDFDocumentComponents
+{
+    /// <summary>
+    /// Product edition the build runs as; values are fixed because they may be stored or compared
+    /// numerically.
+    /// </summary>
+    public enum ProjectType
+    {
+        PDFMaker = 0,
+        PDFFiller = 1,
+        FormPilotOffice = 2,
+        FormPilotPro = 3,
+        FormPilotHome = 4,
+        FillerPilot = 5,
+        PhotoPilot = 6
+    }
+}
