@@ -92,8 +92,8 @@ namespace FormPilotHome
             aboutProgram,
             settings,
             PDFDocumentComponents.ProjectType.FormPilotHome,
-            AdditionalProjectType.CODE_NONE,
-            UserInterface.STANDARD);
+            AdditionalProjectType.NoDatabase,
+            UserInterface.Standard);
             mainForm.Icon = FormPilotHome.Properties.Resource.icoHome;
             mainForm.Load += new EventHandler(form_Load);
             Application.Run(mainForm);

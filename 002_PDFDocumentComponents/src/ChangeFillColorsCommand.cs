@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Controller.Commands;
 
 namespace PDFDocumentComponents
 {

@@ -1,8 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing;
-using PrivoLio.SourceCommon.Graphics;
-using PrivoLio.SourceCommon.Graphics.BodyElements;
-using PrivoLio.SourceCommon.Graphics.Extensions;
 
 namespace PDFDocumentComponents
 {

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using PrivoLio.SourceCommon.Graphics;
 
 
 namespace PDFDocumentComponents

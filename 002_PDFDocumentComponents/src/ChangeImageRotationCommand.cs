@@ -1,7 +1,5 @@
 using System.Xml.Serialization;
 using System.Drawing;
-using PrivoLio.SourceCommon.Graphics.BodyElements;
-using PrivoLio.SourceCommon.Graphics.Extensions;
 
 namespace PDFDocumentComponents
 {

@@ -4,7 +4,6 @@ namespace PDFDocumentComponents
 	using System.Collections.Generic;
 	using System.Windows.Forms;
 	using System.Drawing;
-	using PDFNETDocument;
 	using System.Drawing.Drawing2D;
 
 	#region ChangeStrokeColorsCommand Class

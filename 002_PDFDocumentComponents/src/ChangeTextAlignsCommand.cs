@@ -2,7 +2,6 @@ namespace PDFDocumentComponents
 {
 	using System;
 	using System.Collections.Generic;
-	using PDFNETDocument;
 	using System.Windows.Forms;
 
 	#region ChangeTextAlignsCommand Class

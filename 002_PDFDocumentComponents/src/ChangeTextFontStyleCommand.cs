@@ -1,7 +1,6 @@
 namespace PDFDocumentComponents
 {
 	using System;
-	using PDFNETDocument;
 	using System.Drawing;
 	using System.Windows.Forms;
 

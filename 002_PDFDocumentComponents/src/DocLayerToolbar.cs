@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
-using PDFDocumentComponents.Configurator;
 using PPRIMP = PDFDocumentComponents.Properties.Resource;
+using PDFDocumentComponents.Synchronized_Processes.Commands;
 
 namespace PDFDocumentComponents
 {

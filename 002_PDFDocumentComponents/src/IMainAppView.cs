@@ -5,11 +5,7 @@ using System.Drawing;
 
 using WeifenLuo.WinFormsUI.Docking;
 
-using QueryExportHelper;
-using PDFDocumentControls.ControlsDataObjects.ControlValueObjects.ValueObjectCreators;
-using PDFDocumentControls.Helpers;
 using PDFDocumentComponents;
-using QueryExportHelper.Enums;
 
 namespace PDFDocumentComponents
 {

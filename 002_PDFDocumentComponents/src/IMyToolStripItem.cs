@@ -1,4 +1,3 @@
-using PDFDocumentControls.ControlsDataObjects.ControlDataObjects.ControlPresentersInterfaces;
 
 namespace PDFDocumentComponents
 {

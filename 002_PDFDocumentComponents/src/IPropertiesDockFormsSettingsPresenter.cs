@@ -1,4 +1,3 @@
-using PDFDocumentControls.ControlsDataObjects.ControlsData;
 
 namespace PDFDocumentComponents
 {

@@ -1,14 +1,9 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using PDFDocumentControls.ControlsDataObjects.ControlDataObjects.ControlPresentersInterfaces;
-using PDFDocumentControls.ControlsDataObjects.ControlsData;
 using AForge.Imaging.Filters;
 
-using PDFDocumentControls.ControlsDataObjects.ControlValueObjects.ValueObjectCreators;
-using PDFDocumentControls.Helpers;
 using PDFDocumentComponents;
-using PDFDocumentControls;
 
 namespace PDFDocumentComponents
 {

@@ -1,4 +1,3 @@
-using MainApp;
 using PDFDocumentComponents.Properties;
 using System;
 using System.Windows.Forms;

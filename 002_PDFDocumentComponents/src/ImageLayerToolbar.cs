@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Drawing;
 using PDFDocumentComponents.Properties;
-using PDFDocumentComponents.Documents;
 using PDFDocumentComponents.Synchronized_Processes.Commands;
 
 namespace PDFDocumentComponents

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using PDFDocumentComponents.Documents;
 using PDFDocumentComponents.Properties;
 using PDFDocumentComponents.Synchronized_Processes.Commands;
 

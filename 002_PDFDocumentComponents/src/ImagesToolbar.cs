@@ -1,4 +1,3 @@
-using PDFDocumentComponents.Documents;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -144,7 +144,7 @@ namespace PDFDocumentComponents
         /// <returns>
         /// Созданная команда.
         /// </returns>
-        public Command CreateCommand(object[] parameters)
+        public Command CreateCommand(params object[] parameters)
         {
             // The parameters must match a static CreateCommand on commandType in number and order.
             Command command = (Command)this.commandType.InvokeMember("CreateCommand", BindingFlags.InvokeMethod, null, null, parameters);

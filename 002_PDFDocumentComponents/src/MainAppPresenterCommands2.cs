@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using MessagesExtA.Utils;
 using System.Drawing.Imaging;
 using WeifenLuo.WinFormsUI;
 using System.Data.SqlClient;

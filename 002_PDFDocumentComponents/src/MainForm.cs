@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Text;
 using System.Runtime.InteropServices;
-using Rendanor.Forms;
-using Rendanor.Database;
-using Leadtools.ImageProcessing;
 
 namespace PDFDocumentComponents
 {

@@ -11,10 +11,6 @@ namespace PDFDocumentComponents
     using System.Xml;
     using System.Xml.Serialization;
     using AForge.Imaging.Filters;
-    using Leadtools;
-    using PDFDocumentComponents.Commands;
-    using PDFDocumentComponents.Downloader;
-    using PDFDocumentComponents.Forms;
     using PDFDocumentComponents.Properties;
     using WeifenLuo.WinFormsUI.Docking;
     using DockPanel = WeifenLuo.WinFormsUI.Docking.DockPanel;

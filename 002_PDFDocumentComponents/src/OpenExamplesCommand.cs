@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using PDFCreatorPilotLib;
 using System.IO;
 using PDFDocumentComponents.Properties;
 

@@ -1,6 +1,3 @@
-using PDFDocumentControls.ControlsDataObjects.ControlValueObjects;
-using PDFDocumentControls.ControlsDataObjects.ControlValueObjects.ValueObjectCreators;
-using PDFDocumentControls.Helpers;
 
 namespace PDFDocumentComponents
 {

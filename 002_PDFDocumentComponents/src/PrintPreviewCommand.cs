@@ -3,8 +3,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Leadtools;
-using Leadtools.Twain;
 using PDFDocumentComponents.Properties;
 
 namespace PDFDocumentComponents

@@ -12,6 +12,12 @@ namespace PDFDocumentComponents
         FormPilotPro = 3,
         FormPilotHome = 4,
         FillerPilot = 5,
-        PhotoPilot = 6
+        PhotoPilot = 6,
+        PrivoLio = 7,
+        AnyPictureToPDF = 8,
+        ScanPilot = 9,
+        PDF = 10,
+        PdfCreatorPilot = 11,
+        Defaults = 12
     }
 }

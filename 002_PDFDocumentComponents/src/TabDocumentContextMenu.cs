@@ -3,7 +3,6 @@ namespace PDFDocumentComponents
   using System;
   using System.Windows.Forms;
   using PPDDocumentLib;
-  using PDFCreatorPilotLib;
   
   /// <summary>
   /// Context menu for a document tab: save, close, and open the containing folder.

@@ -1,4 +1,3 @@
-using Commands;
 using System.Windows.Forms;
 using System;
 using System.Collections.Generic;

@@ -95,7 +95,11 @@ namespace PDFDocumentComponents
         /// <summary>
         /// Fdc files type.
         /// </summary>
-        FDC
+        FDC,
+        /// <summary>
+        /// Pdt files type.
+        /// </summary>
+        PDT
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using PDFMaker.Properties;
 using PDFDocumentComponents;
+using FormPilotHome;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using System.Globalization;
@@ -173,7 +174,7 @@ namespace PDFMaker
             //Интерфейс информации о программе.
             IAboutProgram aboutProgram = new AboutProgram();
             //Создаем основную форму.
-            MainForm mainForm = new MainForm(commandLine, aboutProgram, propertiesSettingsPresenter, ProjectType.PDFMaker, AdditionalProjectType.None, UserInterface.AllControls);
+            MainForm mainForm = new MainForm(commandLine, aboutProgram, propertiesSettingsPresenter, ProjectType.PDFMaker, AdditionalProjectType.NoDatabase, UserInterface.Standard);
             mainForm.Icon = Resource.pdfmaker_icon;
             // The handler must be attached before Application.Run, or the splash screen would stay
             // open.

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using PDFDocumentComponents.Documents;
 
 namespace PDFDocumentComponents.Synchronized_Processes.Commands
 {
