@@ -80,9 +80,8 @@ namespace PDFDocumentComponents
                 if (m_element == value)
                     return;
 
-                // The type check looks at the element already held, not at the incoming value, so
-                // a new element whose Body is not ImageBase is still accepted.
-                if (m_element != null && !(m_element.Body is ImageBase))
+                // A new element whose Body is not ImageBase is rejected.
+                if (value != null && !(value.Body is ImageBase))
                     throw new ArgumentException("not valid type");
 
                 m_element = value;
@@ -121,11 +120,12 @@ namespace PDFDocumentComponents
                         // AForge counts positive angles counter-clockwise, so -90 gives a
                         // clockwise quarter turn.
                         RotateBilinear filter = new RotateBilinear(-90);
-                        (m_element.Body as GraphicsImage).Image = filter.Apply(baseImage);
+                        baseImage = filter.Apply(baseImage);
+                        (m_element.Body as GraphicsImage).Image = baseImage;
                         m_appPresenter.SelectImage(m_element.Body as GraphicsImage);
-                        // This adds one more handler on every clockwise rotation, so after n
-                        // rotations the handler runs n times for one event.
-                        ImageElementChanged += new EventHandler(m_filterCommand_ImageElementChanged);
+                        // The linked commands take the turned picture.
+                        if (ImageElementChanged != null)
+                            ImageElementChanged(this, new EventArgs());
                         break;
                     }
             }
@@ -209,15 +209,14 @@ namespace PDFDocumentComponents
         }
 
         /// <summary>
-        /// The quarter turn has no panel, so it has no checked state and does not follow the page
-        /// background.
+        /// The quarter turn has no panel, so it has no checked state; every filter follows the
+        /// page background.
         /// </summary>
         protected override void checkCheckState()
         {
-            if (FiltersType.RotationClockwise == m_type)
-                return;
+            if (FiltersType.RotationClockwise != m_type)
+                Checked = isVisible;
 
-            Checked = isVisible;
             updatePageElement();
         }
 

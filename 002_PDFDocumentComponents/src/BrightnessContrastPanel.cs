@@ -57,14 +57,15 @@ namespace PDFDocumentComponents
         #region Public Methods
 
         /// <summary>
-        /// Applies brightness and then contrast to the current preview image. On an
-        /// ArgumentException the user sees an error and the preview image is returned unfiltered.
+        /// Applies brightness and then contrast to the image as given (the preview image may
+        /// already carry one of them). On an ArgumentException the user sees an error and the
+        /// preview image is returned unfiltered.
         /// </summary>
         public Bitmap ApplyFilter()
         {
             try
             {
-                Bitmap image = this.brightnessFilter.Apply(this.filterPreview.Image);
+                Bitmap image = this.brightnessFilter.Apply(this.ProcessedImage);
                 image = this.contrastFilter.Apply(image);
                 return image;
             }

@@ -115,7 +115,9 @@ namespace PDFDocumentComponents
 			try
 			{
 				this.progressBar.Increment(1);
-				MySql.Data.MySqlClient.MySqlConnection con = new MySql.Data.MySqlClient.MySqlConnection("datasource=names-db.example;username=<username>;password=<password>;database=filler"); 
+				// The server name comes from the "NamesDatabaseServer" application setting.
+				string server = System.Configuration.ConfigurationManager.AppSettings["NamesDatabaseServer"];
+				MySql.Data.MySqlClient.MySqlConnection con = new MySql.Data.MySqlClient.MySqlConnection("datasource=" + server + ";username=<username>;password=<password>;database=filler"); 
 
 				this.progressBar.Increment(1);
 				// Languages

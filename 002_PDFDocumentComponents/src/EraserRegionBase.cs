@@ -253,7 +253,7 @@ namespace PDFDocumentComponents
 
 		public static Rectangle GetEraserRect(Point location)
 		{
-			Rectangle eraserRect = new Rectangle(location, Size.Empty);
+			Rectangle eraserRect = new Rectangle(location, System.Drawing.Size.Empty);
 			// Odd sizes get the extra pixel on the right and bottom, e.g. size 3 at (10,10) gives
 			// x 9..11, width 3; size 16 gives x 2..17, width 16.
 			int wid = EraserSizeChangedCommand.EraserSize / 2;

@@ -1,4 +1,5 @@
 using PDFDocumentComponents;
+using PDFDocumentComponents.Network;
 
 using WeifenLuo.WinFormsUI.Docking;
 

@@ -269,14 +269,11 @@ namespace PDFDocumentComponents
                     count--;
                 }
 
-                // The walk stops at the previous separator or at index 0. Index 0 itself is never
-                // unioned, because the loop breaks after decrementing to 0.
+                // The walk stops at the previous separator or after index 0.
                 while (count >= 0 && EraseRegionRects[count].X != -1000)
                 {
                     result = RectangleF.Union(result, EraseRegionRects[count]);
                     count--;
-                    if (count == 0)
-                        break;
                 }
 
                 // This grows the area by 1 on every side to cover antialiased edges. For example,

@@ -276,7 +276,7 @@ namespace PDFDocumentComponents
 			if (docPresenter.GetCurrentPagePresenter() != null)
 			{
 				currentPageSelectedElements = docPresenter.GetCurrentPagePresenter().GetSelectedElements();
-				if (currentPageSelectedElements != null && !currentPageSelectedElements.IsTexts())
+				if (currentPageSelectedElements != null && !UIElementUtilities.IsTexts(currentPageSelectedElements))
 				{
 					currentPageSelectedElements = null;
 				}
@@ -416,7 +416,7 @@ namespace PDFDocumentComponents
 
 		public void SetSelectedDocument(int index)
 		{
-			if (this.selectedDocFormTabIndex <= index)
+			if (-1 != this.selectedDocFormTabIndex && this.selectedDocFormTabIndex <= index)
 			{
 				// Converts a presenter index into a tab index by skipping the database tab when
 				// the index is at or after it.

@@ -2847,7 +2847,8 @@ namespace PDFDocumentComponents
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this.dockPanel.Skin = dockPanelSkin1;
+            this.dockPanel.Theme.Skin.AutoHideStripSkin = dockPanelSkin1.AutoHideStripSkin;
+            this.dockPanel.Theme.Skin.DockPaneStripSkin = dockPanelSkin1.DockPaneStripSkin;
             this.dockPanel.TabIndex = 6;
 
             // splitContainer1
@@ -2992,7 +2993,8 @@ namespace PDFDocumentComponents
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this.dockPanel.Skin = dockPanelSkin1;
+            this.dockPanel.Theme.Skin.AutoHideStripSkin = dockPanelSkin1.AutoHideStripSkin;
+            this.dockPanel.Theme.Skin.DockPaneStripSkin = dockPanelSkin1.DockPaneStripSkin;
             this.dockPanel.TabIndex = 6;
 
             this.splitContainer1.Panel1.Controls.Add(this.dockPanel);

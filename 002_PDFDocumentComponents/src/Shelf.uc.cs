@@ -121,10 +121,10 @@ namespace PDFDocumentComponents
         /// </summary>
         public void Open()
         {
-            // With no saved file, the shelf stays empty and the first-launch shapes are not
-            // loaded.
+            // With no saved file, the shelf holds only the first-launch shapes, if any.
             if (!File.Exists(m_fileForSave))
             {
+                loadStartShape();
                 return;
             }
             XMLConverterFrom converter = new XMLConverterFromFile(m_fileForSave);

@@ -71,9 +71,12 @@ namespace PDFDocumentComponents
             CommandsHistory cm = m_docPresenter.CommandsHistory;
             if (cm != null)
             {
-                // The shared instance itself goes into history, so setting Page again later
-                // changes which page an undo affects.
-                cm.AddCommand(this);
+                // A copy goes into history, so setting Page again later does not change which
+                // page an undo affects.
+                ShowHideImageBaseCommand command = new ShowHideImageBaseCommand();
+                command.m_page = m_page;
+                command.m_docPresenter = m_docPresenter;
+                cm.AddCommand(command);
             }
         }
     }

@@ -89,8 +89,8 @@ namespace PDFDocumentComponents
 
       for (int i = 0; i < m_positionArray[index].Count; i++)
       {
-        ((textBlock.Body as TextBlockWithCarriage).InsertText(indices[i] + correctWords[i].Length - changedLength[i], correctWords[i]));
-        ((textBlock.Body as TextBlockWithCarriage).RemoveText(indices[i], correctWords[i].Length - changedLength[i]));
+        (textBlock.Body as TextBlockWithCarriage).InsertText(indices[i] + correctWords[i].Length - changedLength[i], correctWords[i]);
+        (textBlock.Body as TextBlockWithCarriage).RemoveText(indices[i], correctWords[i].Length - changedLength[i]);
       }
       command.Execute();
     }

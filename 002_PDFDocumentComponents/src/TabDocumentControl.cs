@@ -29,7 +29,6 @@ namespace PDFDocumentComponents
       initializeComponent();
 
       m_tabControl.SelectedIndexChanged += new EventHandler(this.m_tabControl_SelectedIndexChanged);
-      m_tabControl.MouseDown += new MouseEventHandler(this.m_tabControl_MouseDown);
       m_tabControl.AfterTabMoved += new EventHandler(this.m_tabControl_AfterTabMoved);
 
       m_docPresenter = docPresenter;

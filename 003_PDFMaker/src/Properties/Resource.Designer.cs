@@ -48,6 +48,303 @@ namespace PDFMaker.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to About.
+        /// </summary>
+        public static string ABOUT {
+            get {
+                return ResourceManager.GetString("ABOUT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to About....
+        /// </summary>
+        public static string ABOUT_MENU {
+            get {
+                return ResourceManager.GetString("ABOUT_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add.
+        /// </summary>
+        public static string ADD {
+            get {
+                return ResourceManager.GetString("ADD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Columns to the Left.
+        /// </summary>
+        public static string ADDCOLUMNSLEFT {
+            get {
+                return ResourceManager.GetString("ADDCOLUMNSLEFT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Columns to the Right.
+        /// </summary>
+        public static string ADDCOLUMNSRIGHT {
+            get {
+                return ResourceManager.GetString("ADDCOLUMNSRIGHT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add Empty Page.
+        /// </summary>
+        public static string ADDEMPTYPAGE_MENU {
+            get {
+                return ResourceManager.GetString("ADDEMPTYPAGE_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add Page from Image....
+        /// </summary>
+        public static string ADDPAGEFROMIMAGE_MENU {
+            get {
+                return ResourceManager.GetString("ADDPAGEFROMIMAGE_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rows Above.
+        /// </summary>
+        public static string ADDROWSABOVE {
+            get {
+                return ResourceManager.GetString("ADDROWSABOVE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rows Below.
+        /// </summary>
+        public static string ADDROWSBELOW {
+            get {
+                return ResourceManager.GetString("ADDROWSBELOW", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Align Center.
+        /// </summary>
+        public static string ALCENTER {
+            get {
+                return ResourceManager.GetString("ALCENTER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Align.
+        /// </summary>
+        public static string ALIGN {
+            get {
+                return ResourceManager.GetString("ALIGN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to All.
+        /// </summary>
+        public static string ALL {
+            get {
+                return ResourceManager.GetString("ALL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Align Left.
+        /// </summary>
+        public static string ALLEFT {
+            get {
+                return ResourceManager.GetString("ALLEFT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to All Files (*.*)|*.*.
+        /// </summary>
+        public static string ALLFILES {
+            get {
+                return ResourceManager.GetString("ALLFILES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Align Right.
+        /// </summary>
+        public static string ALRIGHT {
+            get {
+                return ResourceManager.GetString("ALRIGHT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Apply.
+        /// </summary>
+        public static string APPLY {
+            get {
+                return ResourceManager.GetString("APPLY", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Aqua.
+        /// </summary>
+        public static string AQUA {
+            get {
+                return ResourceManager.GetString("AQUA", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Arrow.
+        /// </summary>
+        public static string ARROW {
+            get {
+                return ResourceManager.GetString("ARROW", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Author:.
+        /// </summary>
+        public static string AUTHOR {
+            get {
+                return ResourceManager.GetString("AUTHOR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open the document after saving.
+        /// </summary>
+        public static string AUTOLAUNCH {
+            get {
+                return ResourceManager.GetString("AUTOLAUNCH", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Black.
+        /// </summary>
+        public static string BLACK {
+            get {
+                return ResourceManager.GetString("BLACK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Blank.
+        /// </summary>
+        public static string BLANK {
+            get {
+                return ResourceManager.GetString("BLANK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Blue.
+        /// </summary>
+        public static string BLUE {
+            get {
+                return ResourceManager.GetString("BLUE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Bold.
+        /// </summary>
+        public static string BOLD {
+            get {
+                return ResourceManager.GetString("BOLD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Bottom.
+        /// </summary>
+        public static string BOTTOM {
+            get {
+                return ResourceManager.GetString("BOTTOM", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Brace.
+        /// </summary>
+        public static string BRACE {
+            get {
+                return ResourceManager.GetString("BRACE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Bring Forward.
+        /// </summary>
+        public static string BRINGFORWARD {
+            get {
+                return ResourceManager.GetString("BRINGFORWARD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Bring to Front.
+        /// </summary>
+        public static string BRINGFRONT {
+            get {
+                return ResourceManager.GetString("BRINGFRONT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        public static string CANCEL {
+            get {
+                return ResourceManager.GetString("CANCEL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Center.
+        /// </summary>
+        public static string CENTER {
+            get {
+                return ResourceManager.GetString("CENTER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Checked.
+        /// </summary>
+        public static string CHECK {
+            get {
+                return ResourceManager.GetString("CHECK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check Box.
+        /// </summary>
+        public static string CHECKBOX {
+            get {
+                return ResourceManager.GetString("CHECKBOX", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Choose Content.
+        /// </summary>
+        public static string CHOOSECONTENT {
+            get {
+                return ResourceManager.GetString("CHOOSECONTENT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to PDFMaker will be closed..
         /// </summary>
         public static string CLOASEAPP {
@@ -57,11 +354,947 @@ namespace PDFMaker.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Close.
+        /// </summary>
+        public static string CLOSE_MENU {
+            get {
+                return ResourceManager.GetString("CLOSE_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Color.
+        /// </summary>
+        public static string COLOR {
+            get {
+                return ResourceManager.GetString("COLOR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Columns:.
+        /// </summary>
+        public static string COLUMNS {
+            get {
+                return ResourceManager.GetString("COLUMNS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Comment.
+        /// </summary>
+        public static string COMMENT {
+            get {
+                return ResourceManager.GetString("COMMENT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Compression:.
+        /// </summary>
+        public static string COMPRESSION {
+            get {
+                return ResourceManager.GetString("COMPRESSION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Content.
+        /// </summary>
+        public static string CONTENT {
+            get {
+                return ResourceManager.GetString("CONTENT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Contents.
+        /// </summary>
+        public static string CONTENTS {
+            get {
+                return ResourceManager.GetString("CONTENTS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copy.
+        /// </summary>
+        public static string COPY {
+            get {
+                return ResourceManager.GetString("COPY", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copy.
+        /// </summary>
+        public static string COPY_MENU {
+            get {
+                return ResourceManager.GetString("COPY_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copy Page.
+        /// </summary>
+        public static string COPYPAGE {
+            get {
+                return ResourceManager.GetString("COPYPAGE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Crop.
+        /// </summary>
+        public static string CROP {
+            get {
+                return ResourceManager.GetString("CROP", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Current.
+        /// </summary>
+        public static string CURRENT {
+            get {
+                return ResourceManager.GetString("CURRENT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Customize....
+        /// </summary>
+        public static string CUSTOMIZATION_MENU {
+            get {
+                return ResourceManager.GetString("CUSTOMIZATION_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Customize Toolbar.
+        /// </summary>
+        public static string CUSTOMIZATIONTOOLBAR {
+            get {
+                return ResourceManager.GetString("CUSTOMIZATIONTOOLBAR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cut.
+        /// </summary>
+        public static string CUT {
+            get {
+                return ResourceManager.GetString("CUT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cut.
+        /// </summary>
+        public static string CUT_MENU {
+            get {
+                return ResourceManager.GetString("CUT_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cut Page.
+        /// </summary>
+        public static string CUTPAGE {
+            get {
+                return ResourceManager.GetString("CUTPAGE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Database.
+        /// </summary>
+        public static string DATABASE {
+            get {
+                return ResourceManager.GetString("DATABASE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete.
+        /// </summary>
+        public static string DELETE {
+            get {
+                return ResourceManager.GetString("DELETE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete.
+        /// </summary>
+        public static string DELETE_MENU {
+            get {
+                return ResourceManager.GetString("DELETE_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Columns.
+        /// </summary>
+        public static string DELETECOLUMNS {
+            get {
+                return ResourceManager.GetString("DELETECOLUMNS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Page.
+        /// </summary>
+        public static string DELETEPAGE {
+            get {
+                return ResourceManager.GetString("DELETEPAGE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Rows.
+        /// </summary>
+        public static string DELETEROWS {
+            get {
+                return ResourceManager.GetString("DELETEROWS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Display Style.
+        /// </summary>
+        public static string DISPLAYSTYLE {
+            get {
+                return ResourceManager.GetString("DISPLAYSTYLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Document.
+        /// </summary>
+        public static string DOC {
+            get {
+                return ResourceManager.GetString("DOC", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Document.
+        /// </summary>
+        public static string DOC_MENU {
+            get {
+                return ResourceManager.GetString("DOC_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The document could not be opened..
+        /// </summary>
+        public static string DOCUMENTERROR {
+            get {
+                return ResourceManager.GetString("DOCUMENTERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Document Layout.
+        /// </summary>
+        public static string DOCUMENTLAYOUT {
+            get {
+                return ResourceManager.GetString("DOCUMENTLAYOUT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Do not show this message again.
+        /// </summary>
+        public static string DONTSHOW {
+            get {
+                return ResourceManager.GetString("DONTSHOW", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Show Grid.
+        /// </summary>
+        public static string DRAWGRID_MENU {
+            get {
+                return ResourceManager.GetString("DRAWGRID_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit.
+        /// </summary>
+        public static string EDIT {
+            get {
+                return ResourceManager.GetString("EDIT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit Box.
+        /// </summary>
+        public static string EDITBOX {
+            get {
+                return ResourceManager.GetString("EDITBOX", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Ellipse.
+        /// </summary>
+        public static string ELLIPSE {
+            get {
+                return ResourceManager.GetString("ELLIPSE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Empty Document.
+        /// </summary>
+        public static string EMPTY_MENU {
+            get {
+                return ResourceManager.GetString("EMPTY_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to New Empty Document.
+        /// </summary>
+        public static string EMPTYDOC {
+            get {
+                return ResourceManager.GetString("EMPTYDOC", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Error.
         /// </summary>
         public static string ERROR {
             get {
                 return ResourceManager.GetString("ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Exit.
+        /// </summary>
+        public static string EXIT_MENU {
+            get {
+                return ResourceManager.GetString("EXIT_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open the explanatory document on start.
+        /// </summary>
+        public static string EXPLANATORYDOCUMENT {
+            get {
+                return ResourceManager.GetString("EXPLANATORYDOCUMENT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Feedback.
+        /// </summary>
+        public static string FEEDBACK {
+            get {
+                return ResourceManager.GetString("FEEDBACK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Field Name....
+        /// </summary>
+        public static string FIELDNAME {
+            get {
+                return ResourceManager.GetString("FIELDNAME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to File.
+        /// </summary>
+        public static string FILE_MENU {
+            get {
+                return ResourceManager.GetString("FILE_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Fill.
+        /// </summary>
+        public static string FILL {
+            get {
+                return ResourceManager.GetString("FILL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Fill Color.
+        /// </summary>
+        public static string FILLCOLOR {
+            get {
+                return ResourceManager.GetString("FILLCOLOR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Flow Layout.
+        /// </summary>
+        public static string FLOWLA_MENU {
+            get {
+                return ResourceManager.GetString("FLOWLA_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Font....
+        /// </summary>
+        public static string FONT {
+            get {
+                return ResourceManager.GetString("FONT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Font Color.
+        /// </summary>
+        public static string FONTCOLOR {
+            get {
+                return ResourceManager.GetString("FONTCOLOR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Font.
+        /// </summary>
+        public static string FONTFAM {
+            get {
+                return ResourceManager.GetString("FONTFAM", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Font Size.
+        /// </summary>
+        public static string FONTSIZE {
+            get {
+                return ResourceManager.GetString("FONTSIZE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Freehand Line.
+        /// </summary>
+        public static string FREEHANDLINE {
+            get {
+                return ResourceManager.GetString("FREEHANDLINE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Freeze.
+        /// </summary>
+        public static string FREEZE {
+            get {
+                return ResourceManager.GetString("FREEZE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to From Image....
+        /// </summary>
+        public static string FROMIMAGE_MENU {
+            get {
+                return ResourceManager.GetString("FROMIMAGE_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Fuchsia.
+        /// </summary>
+        public static string FUCHSIA {
+            get {
+                return ResourceManager.GetString("FUCHSIA", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to General.
+        /// </summary>
+        public static string GENERAL {
+            get {
+                return ResourceManager.GetString("GENERAL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Getting Started.
+        /// </summary>
+        public static string GETTINGSTARTED {
+            get {
+                return ResourceManager.GetString("GETTINGSTARTED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Gray.
+        /// </summary>
+        public static string GRAY {
+            get {
+                return ResourceManager.GetString("GRAY", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Green.
+        /// </summary>
+        public static string GREEN {
+            get {
+                return ResourceManager.GetString("GREEN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Grid.
+        /// </summary>
+        public static string GRID {
+            get {
+                return ResourceManager.GetString("GRID", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Grid Step.
+        /// </summary>
+        public static string GRIDSTEP {
+            get {
+                return ResourceManager.GetString("GRIDSTEP", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Grid Step....
+        /// </summary>
+        public static string GRIDSTEP_MENU {
+            get {
+                return ResourceManager.GetString("GRIDSTEP_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Grid step (pixels).
+        /// </summary>
+        public static string GRIDSTEPPIX {
+            get {
+                return ResourceManager.GetString("GRIDSTEPPIX", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Group.
+        /// </summary>
+        public static string GROUP {
+            get {
+                return ResourceManager.GetString("GROUP", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Group Name.
+        /// </summary>
+        public static string GROUPNAME {
+            get {
+                return ResourceManager.GetString("GROUPNAME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Group.
+        /// </summary>
+        public static string GROUPOBJECTS {
+            get {
+                return ResourceManager.GetString("GROUPOBJECTS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Help.
+        /// </summary>
+        public static string HELP {
+            get {
+                return ResourceManager.GetString("HELP", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The help file could not be opened..
+        /// </summary>
+        public static string HELPNOTFOUND {
+            get {
+                return ResourceManager.GetString("HELPNOTFOUND", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Hide Border.
+        /// </summary>
+        public static string HIDEBORDER {
+            get {
+                return ResourceManager.GetString("HIDEBORDER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Horizontal.
+        /// </summary>
+        public static string HORIZONTAL {
+            get {
+                return ResourceManager.GetString("HORIZONTAL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ID.
+        /// </summary>
+        public static string ID {
+            get {
+                return ResourceManager.GetString("ID", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Image.
+        /// </summary>
+        public static string IMAGE {
+            get {
+                return ResourceManager.GetString("IMAGE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Image and Text.
+        /// </summary>
+        public static string IMAGEANDTEXT {
+            get {
+                return ResourceManager.GetString("IMAGEANDTEXT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Information.
+        /// </summary>
+        public static string INFORMATIONDIALOG {
+            get {
+                return ResourceManager.GetString("INFORMATIONDIALOG", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Click the left mouse button on the page to add points. Click the right mouse button to finish drawing..
+        /// </summary>
+        public static string INFORMATIONTEXT {
+            get {
+                return ResourceManager.GetString("INFORMATIONTEXT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Insert.
+        /// </summary>
+        public static string INSERT {
+            get {
+                return ResourceManager.GetString("INSERT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Insert Table.
+        /// </summary>
+        public static string INSERTTABLE {
+            get {
+                return ResourceManager.GetString("INSERTTABLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The value is not valid..
+        /// </summary>
+        public static string INVALIDVALUE {
+            get {
+                return ResourceManager.GetString("INVALIDVALUE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit Box.
+        /// </summary>
+        public static string ISEDITBOX {
+            get {
+                return ResourceManager.GetString("ISEDITBOX", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Label.
+        /// </summary>
+        public static string ISLABEL {
+            get {
+                return ResourceManager.GetString("ISLABEL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Italic.
+        /// </summary>
+        public static string ITALIC {
+            get {
+                return ResourceManager.GetString("ITALIC", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Keywords:.
+        /// </summary>
+        public static string KEYWORDS {
+            get {
+                return ResourceManager.GetString("KEYWORDS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Order.
+        /// </summary>
+        public static string LAYER {
+            get {
+                return ResourceManager.GetString("LAYER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Left.
+        /// </summary>
+        public static string LEFT {
+            get {
+                return ResourceManager.GetString("LEFT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Lime.
+        /// </summary>
+        public static string LIME {
+            get {
+                return ResourceManager.GetString("LIME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Line.
+        /// </summary>
+        public static string LINE {
+            get {
+                return ResourceManager.GetString("LINE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Line Width.
+        /// </summary>
+        public static string LINEWIDTH {
+            get {
+                return ResourceManager.GetString("LINEWIDTH", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Maroon.
+        /// </summary>
+        public static string MAROON {
+            get {
+                return ResourceManager.GetString("MAROON", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name.
+        /// </summary>
+        public static string NAME {
+            get {
+                return ResourceManager.GetString("NAME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Navy.
+        /// </summary>
+        public static string NAVY {
+            get {
+                return ResourceManager.GetString("NAVY", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to New.
+        /// </summary>
+        public static string NEW {
+            get {
+                return ResourceManager.GetString("NEW", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to New.
+        /// </summary>
+        public static string NEW_MENU {
+            get {
+                return ResourceManager.GetString("NEW_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Number.
+        /// </summary>
+        public static string NUMBER {
+            get {
+                return ResourceManager.GetString("NUMBER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Olive.
+        /// </summary>
+        public static string OLIVE {
+            get {
+                return ResourceManager.GetString("OLIVE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Image Only.
+        /// </summary>
+        public static string ONLYIMAGE {
+            get {
+                return ResourceManager.GetString("ONLYIMAGE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Text Only.
+        /// </summary>
+        public static string ONLYTEXT {
+            get {
+                return ResourceManager.GetString("ONLYTEXT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open.
+        /// </summary>
+        public static string OPEN {
+            get {
+                return ResourceManager.GetString("OPEN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open....
+        /// </summary>
+        public static string OPEN_MENU {
+            get {
+                return ResourceManager.GetString("OPEN_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open Containing Folder.
+        /// </summary>
+        public static string OPENCONTAININGFOLDER {
+            get {
+                return ResourceManager.GetString("OPENCONTAININGFOLDER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open Examples....
+        /// </summary>
+        public static string OPENEXAMPLES {
+            get {
+                return ResourceManager.GetString("OPENEXAMPLES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Options.
+        /// </summary>
+        public static string OPTIONS {
+            get {
+                return ResourceManager.GetString("OPTIONS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Ordering Information.
+        /// </summary>
+        public static string ORDERINGINFORMATION {
+            get {
+                return ResourceManager.GetString("ORDERINGINFORMATION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Page.
+        /// </summary>
+        public static string PAGE_MENU {
+            get {
+                return ResourceManager.GetString("PAGE_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Page Setup....
+        /// </summary>
+        public static string PAGESETUP {
+            get {
+                return ResourceManager.GetString("PAGESETUP", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Paste.
+        /// </summary>
+        public static string PASTE {
+            get {
+                return ResourceManager.GetString("PASTE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Paste.
+        /// </summary>
+        public static string PASTE_MENU {
+            get {
+                return ResourceManager.GetString("PASTE_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Paste.
+        /// </summary>
+        public static string PASTEPAGE {
+            get {
+                return ResourceManager.GetString("PASTEPAGE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PDF Files (*.pdf)|*.pdf.
+        /// </summary>
+        public static string PDFFILES {
+            get {
+                return ResourceManager.GetString("PDFFILES", resourceCulture);
             }
         }
         
@@ -86,6 +1319,330 @@ namespace PDFMaker.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to PDF version:.
+        /// </summary>
+        public static string PDFVERSION {
+            get {
+                return ResourceManager.GetString("PDFVERSION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Polygon.
+        /// </summary>
+        public static string POLYGON {
+            get {
+                return ResourceManager.GetString("POLYGON", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Print.
+        /// </summary>
+        public static string PRINT {
+            get {
+                return ResourceManager.GetString("PRINT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Print....
+        /// </summary>
+        public static string PRINT_MENU {
+            get {
+                return ResourceManager.GetString("PRINT_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Print Preview.
+        /// </summary>
+        public static string PRINTPREVIEW_MENU {
+            get {
+                return ResourceManager.GetString("PRINTPREVIEW_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Profile.
+        /// </summary>
+        public static string PROFILE {
+            get {
+                return ResourceManager.GetString("PROFILE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Profiles.
+        /// </summary>
+        public static string PROFILES {
+            get {
+                return ResourceManager.GetString("PROFILES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Purple.
+        /// </summary>
+        public static string PURPLE {
+            get {
+                return ResourceManager.GetString("PURPLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Radio Button.
+        /// </summary>
+        public static string RADIOBUTTON {
+            get {
+                return ResourceManager.GetString("RADIOBUTTON", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Recent Files.
+        /// </summary>
+        public static string RECENTFILES_MENU {
+            get {
+                return ResourceManager.GetString("RECENTFILES_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Record.
+        /// </summary>
+        public static string RECORD {
+            get {
+                return ResourceManager.GetString("RECORD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rectangle.
+        /// </summary>
+        public static string RECTANGLE {
+            get {
+                return ResourceManager.GetString("RECTANGLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Red.
+        /// </summary>
+        public static string RED {
+            get {
+                return ResourceManager.GetString("RED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Redo.
+        /// </summary>
+        public static string REDO {
+            get {
+                return ResourceManager.GetString("REDO", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Redo.
+        /// </summary>
+        public static string REDO_MENU {
+            get {
+                return ResourceManager.GetString("REDO_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Registration code:.
+        /// </summary>
+        public static string REGCODE {
+            get {
+                return ResourceManager.GetString("REGCODE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The registration code is not valid..
+        /// </summary>
+        public static string REGCODEISNOTVALID {
+            get {
+                return ResourceManager.GetString("REGCODEISNOTVALID", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Register....
+        /// </summary>
+        public static string REGISTER {
+            get {
+                return ResourceManager.GetString("REGISTER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Registration.
+        /// </summary>
+        public static string REGISTRATION {
+            get {
+                return ResourceManager.GetString("REGISTRATION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Thank you for registering..
+        /// </summary>
+        public static string REGOK {
+            get {
+                return ResourceManager.GetString("REGOK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remove.
+        /// </summary>
+        public static string REMOVE {
+            get {
+                return ResourceManager.GetString("REMOVE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The change will take effect when the program is restarted..
+        /// </summary>
+        public static string RESTARTPROG {
+            get {
+                return ResourceManager.GetString("RESTARTPROG", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Browse....
+        /// </summary>
+        public static string REVIEW {
+            get {
+                return ResourceManager.GetString("REVIEW", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Right.
+        /// </summary>
+        public static string RIGHT {
+            get {
+                return ResourceManager.GetString("RIGHT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rotate.
+        /// </summary>
+        public static string ROTATE {
+            get {
+                return ResourceManager.GetString("ROTATE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rotation.
+        /// </summary>
+        public static string ROTATION {
+            get {
+                return ResourceManager.GetString("ROTATION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rows:.
+        /// </summary>
+        public static string ROWS {
+            get {
+                return ResourceManager.GetString("ROWS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save.
+        /// </summary>
+        public static string SAVE {
+            get {
+                return ResourceManager.GetString("SAVE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save.
+        /// </summary>
+        public static string SAVE_MENU {
+            get {
+                return ResourceManager.GetString("SAVE_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save As....
+        /// </summary>
+        public static string SAVEAS_MENU {
+            get {
+                return ResourceManager.GetString("SAVEAS_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save as PDF.
+        /// </summary>
+        public static string SAVEASPDF {
+            get {
+                return ResourceManager.GetString("SAVEASPDF", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save as PDF....
+        /// </summary>
+        public static string SAVEASPDF_MENU {
+            get {
+                return ResourceManager.GetString("SAVEASPDF_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Do you want to save the changes to.
+        /// </summary>
+        public static string SAVEDOC {
+            get {
+                return ResourceManager.GetString("SAVEDOC", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select All.
+        /// </summary>
+        public static string SELECTALL_MENU {
+            get {
+                return ResourceManager.GetString("SELECTALL_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Send to Back.
+        /// </summary>
+        public static string SENDBACK {
+            get {
+                return ResourceManager.GetString("SENDBACK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Send Backward.
+        /// </summary>
+        public static string SENDBACKWARD {
+            get {
+                return ResourceManager.GetString("SENDBACKWARD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string asking to save the program log and send it to technical support.
         /// </summary>
         public static string SENDLOGFILE {
@@ -95,11 +1652,389 @@ namespace PDFMaker.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Shelf.
+        /// </summary>
+        public static string SHELF {
+            get {
+                return ResourceManager.GetString("SHELF", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Do you want to delete the selected items from the shelf?.
+        /// </summary>
+        public static string SHELFDELEL {
+            get {
+                return ResourceManager.GetString("SHELFDELEL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Show Border.
+        /// </summary>
+        public static string SHOWBORDER {
+            get {
+                return ResourceManager.GetString("SHOWBORDER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Silver.
+        /// </summary>
+        public static string SILVER {
+            get {
+                return ResourceManager.GetString("SILVER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Table.
+        /// </summary>
+        public static string SINGLETABLE {
+            get {
+                return ResourceManager.GetString("SINGLETABLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Dimension Arrow.
+        /// </summary>
+        public static string SIZEARROW {
+            get {
+                return ResourceManager.GetString("SIZEARROW", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Small Icons.
+        /// </summary>
+        public static string SMALLICONS {
+            get {
+                return ResourceManager.GetString("SMALLICONS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Snap to Grid.
+        /// </summary>
+        public static string SNAPGRID_MENU {
+            get {
+                return ResourceManager.GetString("SNAPGRID_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please Wait.
+        /// </summary>
+        public static string SORRYCAP {
+            get {
+                return ResourceManager.GetString("SORRYCAP", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The document is busy. Please try again in a moment..
+        /// </summary>
+        public static string SORRYTEXT {
+            get {
+                return ResourceManager.GetString("SORRYTEXT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Strikeout.
+        /// </summary>
+        public static string STRIKEOUT {
+            get {
+                return ResourceManager.GetString("STRIKEOUT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Stroke Color.
+        /// </summary>
+        public static string STROKECOLOR {
+            get {
+                return ResourceManager.GetString("STROKECOLOR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Subject:.
+        /// </summary>
+        public static string SUBJECT {
+            get {
+                return ResourceManager.GetString("SUBJECT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Tabs.
+        /// </summary>
+        public static string TAB_MENU {
+            get {
+                return ResourceManager.GetString("TAB_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Teal.
+        /// </summary>
+        public static string TEAL {
+            get {
+                return ResourceManager.GetString("TEAL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Technical Support.
+        /// </summary>
+        public static string TECHSUPPORT {
+            get {
+                return ResourceManager.GetString("TECHSUPPORT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Technical Support.
+        /// </summary>
+        public static string TEXSUPPORT {
+            get {
+                return ResourceManager.GetString("TEXSUPPORT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Text.
+        /// </summary>
+        public static string TEXT {
+            get {
+                return ResourceManager.GetString("TEXT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Title:.
+        /// </summary>
+        public static string TITLE {
+            get {
+                return ResourceManager.GetString("TITLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Toolbar.
+        /// </summary>
+        public static string TOOLBAR_MENU {
+            get {
+                return ResourceManager.GetString("TOOLBAR_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Top.
+        /// </summary>
+        public static string TOP {
+            get {
+                return ResourceManager.GetString("TOP", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Underline.
+        /// </summary>
+        public static string UNDERLINE {
+            get {
+                return ResourceManager.GetString("UNDERLINE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Undo.
+        /// </summary>
+        public static string UNDO {
+            get {
+                return ResourceManager.GetString("UNDO", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Undo.
+        /// </summary>
+        public static string UNDO_MENU {
+            get {
+                return ResourceManager.GetString("UNDO_MENU", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unfreeze.
+        /// </summary>
+        public static string UNFREEZE {
+            get {
+                return ResourceManager.GetString("UNFREEZE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (Unregistered).
+        /// </summary>
+        public static string UNREG {
+            get {
+                return ResourceManager.GetString("UNREG", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Update.
+        /// </summary>
+        public static string UPDATE {
+            get {
+                return ResourceManager.GetString("UPDATE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open links in the document.
+        /// </summary>
+        public static string URL {
+            get {
+                return ResourceManager.GetString("URL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Version.
+        /// </summary>
+        public static string VERSION {
+            get {
+                return ResourceManager.GetString("VERSION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Vertical.
+        /// </summary>
+        public static string VERTICAL {
+            get {
+                return ResourceManager.GetString("VERTICAL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to View.
+        /// </summary>
+        public static string VIEW {
+            get {
+                return ResourceManager.GetString("VIEW", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Warning.
         /// </summary>
         public static string WARNING {
             get {
                 return ResourceManager.GetString("WARNING", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to White.
+        /// </summary>
+        public static string WHITE {
+            get {
+                return ResourceManager.GetString("WHITE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Fill.
+        /// </summary>
+        public static string WITHFILL {
+            get {
+                return ResourceManager.GetString("WITHFILL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Stroke.
+        /// </summary>
+        public static string WITHSTROKE {
+            get {
+                return ResourceManager.GetString("WITHSTROKE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Working folder:.
+        /// </summary>
+        public static string WORKINGDIR {
+            get {
+                return ResourceManager.GetString("WORKINGDIR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to XML Files (*.xml)|*.xml.
+        /// </summary>
+        public static string XMLFILES {
+            get {
+                return ResourceManager.GetString("XMLFILES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to XML Files (*.xml)|*.xml|PDF Files (*.pdf)|*.pdf.
+        /// </summary>
+        public static string XMLPDFFILES {
+            get {
+                return ResourceManager.GetString("XMLPDFFILES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to XML and PDT Files (*.xml;*.pdt)|*.xml;*.pdt.
+        /// </summary>
+        public static string XMLPDTFILES {
+            get {
+                return ResourceManager.GetString("XMLPDTFILES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Yellow.
+        /// </summary>
+        public static string YELLOW {
+            get {
+                return ResourceManager.GetString("YELLOW", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Zoom.
+        /// </summary>
+        public static string ZOOM {
+            get {
+                return ResourceManager.GetString("ZOOM", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Zoom In.
+        /// </summary>
+        public static string ZOOMIN {
+            get {
+                return ResourceManager.GetString("ZOOMIN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Zoom Out.
+        /// </summary>
+        public static string ZOOMOUT {
+            get {
+                return ResourceManager.GetString("ZOOMOUT", resourceCulture);
             }
         }
     }

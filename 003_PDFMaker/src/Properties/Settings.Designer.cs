@@ -6,8 +6,17 @@ namespace PDFMaker.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "9.0.0.0")]
     internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
         
+        /// <summary>
+        /// Synchronized wraps the one shared instance so that reads and writes from several threads
+        /// go through a lock. Values are loaded from the user's configuration on first access, and
+        /// changes stay in memory until Save is called.
+        /// </summary>
         private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
         
+        /// <summary>
+        /// Every caller gets this same instance, so a change made through one form is seen by all
+        /// the others.
+        /// </summary>
         public static Settings Default {
             get {
                 return defaultInstance;
@@ -19,9 +28,14 @@ namespace PDFMaker.Properties {
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool DrawGrid {
             get {
+                // The indexer key must match the property name exactly. A mismatch throws
+                // SettingsPropertyNotFoundException at runtime, so renaming one without the other
+                // breaks the setting.
                 return ((bool)(this["DrawGrid"]));
             }
             set {
+                // Writing through the indexer raises SettingChanging, which a handler can cancel,
+                // before the value is stored and PropertyChanged fires.
                 this["DrawGrid"] = value;
             }
         }
@@ -43,6 +57,9 @@ namespace PDFMaker.Properties {
         [global::System.Configuration.DefaultSettingValueAttribute("10")]
         public int GridStepHorizontal {
             get {
+                // The default "10" is converted to int when no stored value exists. The setter
+                // stores any int, so zero or negative steps are kept as given unless callers check
+                // them.
                 return ((int)(this["GridStepHorizontal"]));
             }
             set {
@@ -67,6 +84,9 @@ namespace PDFMaker.Properties {
         [global::System.Configuration.DefaultSettingValueAttribute("Image")]
         public global::System.Windows.Forms.ToolStripItemDisplayStyle DisplayStyle {
             get {
+                // The default "Image" is parsed by name into the enum. Stored values are also kept
+                // by name, so renaming a ToolStripItemDisplayStyle member would make saved
+                // preferences unreadable.
                 return ((global::System.Windows.Forms.ToolStripItemDisplayStyle)(this["DisplayStyle"]));
             }
             set {
@@ -103,6 +123,8 @@ namespace PDFMaker.Properties {
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string WorkingDirectory {
             get {
+                // This is user-scoped, so each Windows user keeps a separate value in their own
+                // configuration file.
                 return ((string)(this["WorkingDirectory"]));
             }
             set {
@@ -139,6 +161,8 @@ namespace PDFMaker.Properties {
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public int Compression {
             get {
+                // The value is stored as a plain int with no range enforced here. Whatever reads
+                // it must handle out-of-range values itself.
                 return ((int)(this["Compression"]));
             }
             set {
@@ -151,6 +175,8 @@ namespace PDFMaker.Properties {
         [global::System.Configuration.DefaultSettingValueAttribute("1")]
         public int Version {
             get {
+                // The default is 1 when nothing has been saved. Like Compression, the setter
+                // accepts any int.
                 return ((int)(this["Version"]));
             }
             set {

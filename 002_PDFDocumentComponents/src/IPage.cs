@@ -1,0 +1,9 @@
+namespace PDFDocumentComponents
+{
+	/// <summary>
+	/// A page of a document; PageBase implements it.
+	/// </summary>
+	public interface IPage
+	{
+	}
+}

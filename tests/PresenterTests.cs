@@ -1,0 +1,181 @@
+extern alias Home;
+extern alias Maker;
+
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using PDFDocumentComponents;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The document presenter over its tab view, and the main window of both editions.
+    /// </summary>
+    public class PresenterTests
+    {
+        /// <summary>
+        /// A presenter with its view on a shown form, the document opened in it.
+        /// </summary>
+        private static DocumentPresenter open(Form form, GraphicsDocument document)
+        {
+            DocumentPresenter presenter = new DocumentPresenter();
+            presenter.MainAppPresenter = new MainAppPresenter(ProjectType.PDFMaker, AdditionalProjectType.NoDatabase, UserInterface.Standard);
+            TabDocumentControl view = new TabDocumentControl(presenter);
+            view.Dock = DockStyle.Fill;
+            form.Controls.Add(view);
+            form.Show();
+            presenter.Document = document;
+            return presenter;
+        }
+
+        private static GraphicsDocument twoPages()
+        {
+            GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
+            document.NewPage(DocumentBase.Resolution, 400, 300, false);
+            return document;
+        }
+
+        [Fact]
+        public void PresenterMakesOnePagePresenterPerPageAndFollowsTheSelectedPage()
+        {
+            using (Form form = new Form())
+            {
+                GraphicsDocument document = twoPages();
+                DocumentPresenter presenter = open(form, document);
+                int changes = 0;
+                presenter.SelectedPageIndexChanged += delegate { changes++; };
+
+                Assert.Equal(2, presenter.PagePresenters.Length);
+                Assert.Same(document.GetPage(1), presenter.PagePresenters[1].Page);
+                Assert.Equal(0, presenter.SelectedPageIndex);
+                Assert.Same(presenter.PagePresenters[0], presenter.GetCurrentPagePresenter());
+
+                presenter.SelectedPageIndex = 1;
+                Assert.Equal(1, changes);
+                Assert.Equal(1, presenter.DocumentView.SelectedIndex);
+                Assert.Same(presenter.PagePresenters[1], presenter.GetCurrentPagePresenter());
+                Assert.Same(presenter.PagePresenters[1], presenter.GetPagePresenter(document.GetPage(1)));
+            }
+        }
+
+        [Fact]
+        public void MovingAPageReordersTheDocumentAndItsPresenters()
+        {
+            using (Form form = new Form())
+            {
+                GraphicsDocument document = twoPages();
+                PageBase first = document.GetPage(0);
+                PageBase second = document.GetPage(1);
+                DocumentPresenter presenter = open(form, document);
+
+                presenter.MovePage(0, 1);
+
+                Assert.Same(second, document.GetPage(0));
+                Assert.Same(first, document.GetPage(1));
+                Assert.Same(first, presenter.PagePresenters[1].Page);
+                Assert.Equal(1, presenter.SelectedPageIndex);
+            }
+        }
+
+        [Fact]
+        public void ElementAddedThroughThePresenterIsUndoneByItsHistory()
+        {
+            using (Form form = new Form())
+            {
+                GraphicsDocument document = twoPages();
+                DocumentPresenter presenter = open(form, document);
+                GraphicsPage page = (GraphicsPage)document.GetPage(0);
+
+                presenter.AddElement(new GraphicsRectangle());
+                Assert.Equal(1, page.ElementsCount);
+
+                presenter.CommandsHistory.Undo();
+                Assert.Equal(0, page.ElementsCount);
+                presenter.CommandsHistory.Redo();
+                Assert.Equal(1, page.ElementsCount);
+            }
+        }
+
+        /// <summary>
+        /// Builds the main window as a start does, in its own application domain, because the
+        /// menus are shared per process; returns the captions of the File and View menus.
+        /// </summary>
+        public class EditionProbe : MarshalByRefObject
+        {
+            public string[] MenuTexts(bool home)
+            {
+                IPropertiesSettingsPresenter settings;
+                IAboutProgram aboutProgram;
+                ProjectType project;
+                if (home)
+                {
+                    Registration.SubKey = "Software\\Form Pilot Home 3";
+                    settings = new Home::FormPilotHome.PropertiesSettingsPresenter();
+                    aboutProgram = new Home::FormPilotHome.AboutProgram();
+                    project = ProjectType.FormPilotHome;
+                }
+                else
+                {
+                    Registration.SubKey = @"Software\PDF Maker Pilot";
+                    settings = new Maker::PDFMaker.PropertiesSettingsPresenter();
+                    aboutProgram = new Maker::FormPilotHome.AboutProgram();
+                    project = ProjectType.PDFMaker;
+                }
+                List<string> texts = new List<string>();
+                using (MainForm form = new MainForm("", aboutProgram, settings, project,
+                    AdditionalProjectType.NoDatabase, UserInterface.Standard))
+                {
+                    foreach (ToolStripItem menu in form.MainMenuStrip.Items)
+                    {
+                        foreach (ToolStripItem item in ((ToolStripMenuItem)menu).DropDownItems)
+                        {
+                            texts.Add(item.Text);
+                        }
+                    }
+                }
+                return texts.ToArray();
+            }
+        }
+
+        private static string[] menuTexts(bool home)
+        {
+            AppDomain domain = AppDomain.CreateDomain("edition", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                EditionProbe probe = (EditionProbe)domain.CreateInstanceAndUnwrap(
+                    typeof(EditionProbe).Assembly.FullName, typeof(EditionProbe).FullName);
+                return probe.MenuTexts(home);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        [Fact]
+        public void MainWindowOfEachEditionOffersItsOwnMenuItems()
+        {
+            string[] home = menuTexts(true);
+            string[] maker = menuTexts(false);
+            string saveAsForm = PDFDocumentComponents.Properties.Resource.SAVEASFORM_MENU;
+            string forms = PDFDocumentComponents.Properties.Resource.FORMS_MENU;
+            string properties = PDFDocumentComponents.Properties.Resource.PROPERTIES_MENU;
+            string shelf = PDFDocumentComponents.Properties.Resource.SHELF_MENU;
+            string database = PDFDocumentComponents.Properties.Resource.DATABASE;
+
+            Assert.Contains(saveAsForm, home);
+            Assert.Contains(forms, home);
+            Assert.Contains(properties, home);
+            Assert.Contains(shelf, home);
+
+            Assert.DoesNotContain(saveAsForm, maker);
+            Assert.DoesNotContain(forms, maker);
+            Assert.DoesNotContain(properties, maker);
+            Assert.Contains(shelf, maker);
+
+            Assert.DoesNotContain(database, home);
+            Assert.DoesNotContain(database, maker);
+        }
+    }
+}

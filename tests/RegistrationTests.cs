@@ -1,0 +1,31 @@
+using System;
+using PDFDocumentComponents;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The licence check as the home edition's start runs it.
+    /// </summary>
+    public class RegistrationTests
+    {
+        [Fact]
+        public void NothingStoredLeavesTheProgramUnregistered()
+        {
+            // A registry key of this test's own that does not exist, so neither the real user's
+            // registration nor an earlier run can count.
+            Registration.SubKey = "Software\\FormPilotTests\\" + Guid.NewGuid().ToString("N");
+            Registration.ProjName = "FormPilotHome";
+            Registration.UserName = "AlbeRo";
+            Registration.ProductName = "Form Pilot Home";
+            Registration.Project = ProjectType.FormPilotHome;
+
+            Registration.CheckRegistration();
+
+            Assert.False(Registration.IsRegistered);
+            Assert.Equal("Form Pilot Home " + PDFDocumentComponents.Properties.Resource.UNREG,
+                GraphicsDemo.AddRegTitleIfNeed("Form Pilot Home"));
+            Assert.False(string.IsNullOrEmpty(PDFDocumentComponents.Properties.Resource.UNREG));
+        }
+    }
+}
