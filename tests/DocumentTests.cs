@@ -112,6 +112,33 @@ namespace Tests
         }
 
         [Fact]
+        public void FileOfAnotherResolutionOpensScaledToThisOne()
+        {
+            GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
+            GraphicsPage page = (GraphicsPage)document.GetPage(0);
+            page.AddElement(place(new GraphicsRectangle(), 30, 40, 60, 20));
+            string fileName = tempFile(".cfp");
+            try
+            {
+                Assert.True(document.SaveToFile(fileName));
+                // The same file as written on a screen of half this resolution.
+                string xml = File.ReadAllText(fileName).Replace("<Resolution>" + DocumentBase.Resolution + "</Resolution>",
+                    "<Resolution>" + DocumentBase.Resolution / 2 + "</Resolution>");
+                File.WriteAllText(fileName, xml);
+                GraphicsPage read = (GraphicsPage)GraphicsDocument.OpenFromFile(fileName).GetPage(0);
+
+                Assert.Equal(page.PageWidth * 2, read.PageWidth);
+                Assert.Equal(new PointF(60, 80), read.GetElement(0).Location);
+                Assert.Equal(new SizeF(120, 40), read.GetElement(0).Body.Size);
+                Assert.Equal(1f, DocumentBase.ResolutionFactor);
+            }
+            finally
+            {
+                File.Delete(fileName);
+            }
+        }
+
+        [Fact]
         public void ElementPutOnTheShelfIsReadBackFromTheShelfFile()
         {
             GraphicsShelf shelf = new GraphicsShelf();

@@ -9,7 +9,6 @@ namespace PDFDocumentComponents
 	/// Abstract base of documents: the list of pages, the zoom and the queries over the elements of
 	/// all pages. The statics give the document resolution and the file-format version.
 	/// </summary>
-	[Serializable]
 	public abstract class DocumentBase
 	{
 		#region Variables

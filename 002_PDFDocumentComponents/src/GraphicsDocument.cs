@@ -13,7 +13,6 @@ namespace PDFDocumentComponents
 	/// highlighting), the document and PDF properties, the queries over form fields and the
 	/// native file, which is XML with the root element GraphicsDocument (.pdt, .cfp, .fdc, .xml).
 	/// </summary>
-	[Serializable]
 	public class GraphicsDocument : DocumentBase, IXmlSerializable
 	{
 		#region Variables
@@ -43,10 +42,8 @@ namespace PDFDocumentComponents
 		#endregion
 
 		#region Events
-		[field: NonSerialized]
 		public event EventHandler FileNameChanged;
 
-		[field: NonSerialized]
 		public event EventHandler LogZoomChanged;
 		#endregion
 

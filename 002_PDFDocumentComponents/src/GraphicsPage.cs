@@ -104,15 +104,16 @@ namespace PDFDocumentComponents
 		/// The index of the top-most element at a point of the page; CONST_BACKGROUND (-1) when only
 		/// the background is hit, CONST_NO_ELEMENT (-3) when nothing is. Frozen elements are
 		/// passed over unless returnIfFreezed; in the filler every element but the form controls,
-		/// the tables and those marked IsInFillerChangeable counts as frozen.
+		/// the tables with edit cells and those marked IsInFillerChangeable counts as frozen.
 		/// </summary>
 		public int GetElement(PointF location, bool returnIfFreezed, bool isFiller)
 		{
 			for (int i = 0; i < m_elements.Count; i++)
 			{
 				UIElement element = m_elements[i];
+				SingleTable table = element.Body as SingleTable;
 				bool freezed = element.Body.IsFreezed || (isFiller && !UIElementUtilities.IsControl(element)
-					&& !(element.Body is SingleTable) && !element.Body.IsInFillerChangeable);
+					&& !(table != null && table.ContainsEditBlock()) && !element.Body.IsInFillerChangeable);
 				if ((returnIfFreezed || !freezed) && hit(element, location))
 				{
 					return i;

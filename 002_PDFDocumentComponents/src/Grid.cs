@@ -7,7 +7,6 @@ namespace PDFDocumentComponents
 	/// The grid of a document: its steps and snapping for the borders, and its drawing on a page
 	/// view. The settings are those of the document.
 	/// </summary>
-	[Serializable]
 	public class Grid
 	{
 		private static readonly Color s_color = Color.FromArgb(128, Color.LightSteelBlue);

@@ -37,7 +37,7 @@ namespace PDFDocumentComponents
         private bool m_wordwrap;
         private bool m_rightToLeft;
         private bool m_requiredForFilling;
-        private bool m_showBorder = true;
+        private bool m_showBorder;
         private bool m_stepped;
         private bool m_isTableCell;
         private int m_maxLength = -1;
@@ -131,7 +131,6 @@ namespace PDFDocumentComponents
             m_colorsRelations.AddColorRelation(0, 0, Color.Black);
             m_borderedRect = new GraphicsRectangle();
             m_borderedRect.IsFill = false;
-            m_borderedRect.IsStroke = false;
             m_size = GetDefaultSize();
             m_borderedRect.Size = m_size;
             splitText(false);
@@ -175,7 +174,11 @@ namespace PDFDocumentComponents
             base.WriteXml(writer);
 
             XmlUtilities.WriteElement(writer, m_size);
-            writer.WriteElementString("Text", m_text);
+            // xml:space keeps a text of spaces only.
+            writer.WriteStartElement("Text");
+            writer.WriteAttributeString("xml", "space", null, "preserve");
+            writer.WriteString(m_text);
+            writer.WriteEndElement();
             writer.WriteElementString("IsEditBlock", m_isEditBlock ? "1" : "0");
             writer.WriteElementString("Multiline", m_multiline ? "1" : "0");
             writer.WriteElementString("Wordwrap", m_wordwrap ? "1" : "0");
@@ -369,7 +372,7 @@ namespace PDFDocumentComponents
         }
 
         /// <summary>
-        /// Whether the extent of the block is framed on screen (the frame is not printed).
+        /// Whether the outline of the bordered rectangle (BorderedRect) is drawn and printed.
         /// </summary>
         public bool ShowBorder
         {
@@ -553,8 +556,8 @@ namespace PDFDocumentComponents
         }
 
         /// <summary>
-        /// The rectangle drawn under the text (fill and stroke of the field or cell); the shape
-        /// commands change it through a UIElement wrapped around it.
+        /// The rectangle drawn under the text: its fill, and its stroke when ShowBorder is on.
+        /// The shape commands change it through a UIElement wrapped around it.
         /// </summary>
         public UIElementBase BorderedRect
         {
@@ -573,6 +576,11 @@ namespace PDFDocumentComponents
         public override void SetSizeForPurposeDrawContour(SizeF size)
         {
             m_size = size;
+        }
+
+        public override float GetUnScaledLineWidthForElement()
+        {
+            return m_showBorder && m_borderedRect.IsStroke ? m_borderedRect.LineWidth : 0;
         }
 
         public override bool Contains(PointF pt)
@@ -650,8 +658,7 @@ namespace PDFDocumentComponents
         {
             m_size = size;
             m_borderedRect.Size = size;
-            splitText(grow);
-            if (SizeChanged != null)
+            if (!splitText(grow) && SizeChanged != null)
             {
                 SizeChanged(this, EventArgs.Empty);
             }
@@ -1306,13 +1313,13 @@ namespace PDFDocumentComponents
         /// Splits the text into lines: at every '\n' and, with Wordwrap, after the last word that
         /// fits the box (a word longer than the box is split by characters). With grow, the box
         /// grows to the lines (and, without Wordwrap, to the longest line) and SizeChanged is
-        /// raised.
+        /// raised; returns whether it grew.
         /// </summary>
-        private void splitText(bool grow)
+        private bool splitText(bool grow)
         {
             if (m_fontsRelations == null || m_colorsRelations == null)
             {
-                return;
+                return false;
             }
             fillCharFormats();
             m_lines = new List<TextLine>();
@@ -1353,7 +1360,7 @@ namespace PDFDocumentComponents
 
             if (!grow)
             {
-                return;
+                return false;
             }
             float contentHeight = 2 * c_margin + m_lineSpacing * (m_lines.Count - 1);
             float contentWidth = 0;
@@ -1371,7 +1378,7 @@ namespace PDFDocumentComponents
             }
             if (width == layoutWidth() && height == layoutHeight())
             {
-                return;
+                return false;
             }
             m_size = isVertical() ? new SizeF(height, width) : new SizeF(width, height);
             m_borderedRect.Size = m_size;
@@ -1379,6 +1386,7 @@ namespace PDFDocumentComponents
             {
                 SizeChanged(this, EventArgs.Empty);
             }
+            return true;
         }
 
         private int findLineEnd(int start, int end, float maxWidth)
@@ -1633,7 +1641,7 @@ namespace PDFDocumentComponents
                     m_graphics.FillRectangle(brush, box);
                 }
             }
-            if (m_borderedRect.IsStroke)
+            if (m_showBorder && m_borderedRect.IsStroke)
             {
                 using (Pen pen = new Pen(m_borderedRect.StrokeColor, m_borderedRect.LineWidth))
                 {
@@ -1641,10 +1649,12 @@ namespace PDFDocumentComponents
                     m_graphics.DrawRectangle(pen, box.X, box.Y, box.Width, box.Height);
                 }
             }
-            else if (!PrintingState && m_showBorder)
+            else if (!PrintingState && m_isEditBlock && !m_isTableCell)
             {
+                // On screen an unbordered field still shows where it is.
                 using (Pen pen = new Pen(Color.Silver, 1f / zoom))
                 {
+                    pen.DashStyle = DashStyle.Dot;
                     m_graphics.DrawRectangle(pen, box.X, box.Y, box.Width, box.Height);
                 }
             }
@@ -1671,7 +1681,7 @@ namespace PDFDocumentComponents
             TextLine textLine = m_lines[line];
             float lineHeight = textLine.TotalHeight;
             int pos = m_lineStarts[line];
-            StringFormat format = m_rightToLeft ? rightToLeftFormat() : MeasureFormat;
+            StringFormat format = createDrawFormat();
             foreach (TextSubLine subLine in textLine.Content)
             {
                 if (subLine.Content.Length == 0)
@@ -1689,26 +1699,36 @@ namespace PDFDocumentComponents
                             string character = subLine.Content.Substring(i, 1);
                             float cellLeft = Math.Min(caretX(pos + i, line), caretX(pos + i + 1, line));
                             float charWidth = ComputeStringWidth(character, subLine.Font);
-                            m_graphics.DrawString(character, subLine.Font, brush,
-                                cellLeft + (m_charStep - charWidth) / 2, runTop, MeasureFormat);
+                            RectangleF cell = new RectangleF(cellLeft + (m_charStep - charWidth) / 2, runTop,
+                                charWidth + 1, subLine.Height + 1);
+                            m_graphics.DrawString(character, subLine.Font, brush, cell, format);
                         }
                     }
                     else
                     {
                         float x1 = caretX(pos, line);
                         float x2 = caretX(pos + subLine.Content.Length, line);
-                        RectangleF rect = new RectangleF(Math.Min(x1, x2), runTop, Math.Abs(x2 - x1) + 1, subLine.Height);
+                        RectangleF rect = new RectangleF(Math.Min(x1, x2), runTop, Math.Abs(x2 - x1) + 1, subLine.Height + 1);
                         m_graphics.DrawString(subLine.Content, subLine.Font, brush, rect, format);
                     }
                 }
                 pos += subLine.Content.Length;
             }
+            format.Dispose();
         }
 
-        private static StringFormat rightToLeftFormat()
+        /// <summary>
+        /// The format runs are drawn with: typographic, one line, never dropped for want of
+        /// height, right-to-left when the block is.
+        /// </summary>
+        private StringFormat createDrawFormat()
         {
             StringFormat format = new StringFormat(MeasureFormat);
-            format.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
+            format.FormatFlags = StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.NoWrap | StringFormatFlags.NoClip;
+            if (m_rightToLeft)
+            {
+                format.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
+            }
             return format;
         }
         #endregion
