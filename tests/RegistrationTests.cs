@@ -23,9 +23,8 @@ namespace Tests
             Registration.CheckRegistration();
 
             Assert.False(Registration.IsRegistered);
-            Assert.Equal("Form Pilot Home " + PDFDocumentComponents.Properties.Resource.UNREG,
-                GraphicsDemo.AddRegTitleIfNeed("Form Pilot Home"));
-            Assert.False(string.IsNullOrEmpty(PDFDocumentComponents.Properties.Resource.UNREG));
+            // The title then carries the trial note.
+            Assert.Equal("Form Pilot Home (Unregistered)", GraphicsDemo.AddRegTitleIfNeed("Form Pilot Home"));
         }
     }
 }

@@ -83,6 +83,26 @@ namespace Tests
         }
 
         [Fact]
+        public void LongTextTypedInACellGrowsItsRowNotItsColumn()
+        {
+            SingleTable table = new SingleTable(2, 2);
+            bool toldBorder = false;
+            table.SizeLessThenNeed += delegate { toldBorder = true; };
+            float rowHeight = table.GetRowHeight(0);
+            float columnWidth = table.GetColumnWidth(0);
+            TextBlockWithCarriage cell = (TextBlockWithCarriage)table.GetElement(0, 0);
+
+            cell.AddTextInCurrentPosition("one two three four five six seven eight nine ten eleven twelve");
+
+            Assert.True(toldBorder);
+            Assert.True(table.GetRowHeight(0) > rowHeight);
+            Assert.Equal(columnWidth, table.GetColumnWidth(0));
+            // The other cell of the row follows, and the next row moves down.
+            Assert.Equal(table.GetRowHeight(0), table.GetElement(0, 1).Size.Height);
+            Assert.Equal(table.GetRowHeight(0), table.GetElementLocation(1, 1).Y);
+        }
+
+        [Fact]
         public void TextTypedInACellIsSavedAndReadBack()
         {
             SingleTable table = new SingleTable(2, 3);

@@ -42,12 +42,9 @@ namespace PDFDocumentComponents
         {
             get { return m_appView.FillingFromDatabaseIsHidden; }
         }
-        /// <summary>
-        /// Reports the filling-from-database pane state, not a separate database view state.
-        /// </summary>
         public bool DatabaseViewIsHidden
         {
-            get { return m_appView.FillingFromDatabaseIsHidden; }
+            get { return m_appView.DatabaseViewIsHidden; }
         }
 		#endregion
 		public void FormsShow()

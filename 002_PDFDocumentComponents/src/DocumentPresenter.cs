@@ -307,7 +307,7 @@ namespace PDFDocumentComponents
                 int selectedPageIndex = m_selectedPageIndex;
                 m_documentView.CloseDocument();
                 m_documentView.OpenDocument();
-                if (selectedPageIndex < m_pagePresenters.Length)
+                if (selectedPageIndex >= 0 && selectedPageIndex < m_pagePresenters.Length)
                 {
                     SelectedPageIndex = selectedPageIndex;
                 }

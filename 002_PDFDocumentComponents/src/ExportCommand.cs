@@ -82,7 +82,7 @@ namespace PDFDocumentComponents
 				// the TIFF path.
 				if (targetFileExtention == "jpeg" || doc.PageCount == 1)
 				{
-					image.Save(targetFileName);
+					image.Save(targetFileName, targetFileExtention == "jpeg" ? ImageFormat.Jpeg : ImageFormat.Tiff);
 					targetFileName = getNewFileName(oldPath, oldName, i, targetFileExtention);
 				}
 				else
@@ -110,7 +110,7 @@ namespace PDFDocumentComponents
 		private string getNewFileName(string path, string name, int i, string ext)
 		{
 			// Builds e.g. C:\docs\form_0.jpeg for path C:\docs, name form, i 0.
-			return path + '\\' + name + '_' + i  + '.' + ext;
+			return System.IO.Path.Combine(path, name + '_' + i  + '.' + ext);
 		}
 		
 		/// <summary>

@@ -87,6 +87,10 @@ namespace PDFDocumentComponents
             }
 			try
 			{               
+                // Mono's Help.ShowHelp does nothing, so a missing help file (looked for in the
+                // program's folder, as .NET does) is reported here.
+                if (!System.IO.File.Exists(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, URL)))
+                    throw new System.IO.FileNotFoundException(null, URL);
                 // No parent control is passed, so the help window has no owner form.
                 Help.ShowHelp(null, URL, Navigator, Parameters);
 			}

@@ -53,7 +53,15 @@ namespace PDFDocumentComponents
 		/// Value Name
 		public void IniWriteValue(string Section, string Key, string Value)
 		{
-			WritePrivateProfileString(Section, Key, Value, this.m_iniFileName);
+			try
+			{
+				WritePrivateProfileString(Section, Key, Value, this.m_iniFileName);
+			}
+			catch (DllNotFoundException)
+			{
+				// No kernel32 (Mono on Linux): the managed stand-in writes the file.
+				Kernel32.PrivateProfile.WritePrivateProfileString(Section, Key, Value, this.m_iniFileName);
+			}
 		}
 
 		/// <summary>
@@ -66,7 +74,16 @@ namespace PDFDocumentComponents
 		public string IniReadValue(string Section, string Key, string Default)
 		{
 			StringBuilder temp = new StringBuilder(1024);
-			int i = GetPrivateProfileString(Section, Key, "", temp, 1024, this.m_iniFileName);
+			int i;
+			try
+			{
+				i = GetPrivateProfileString(Section, Key, "", temp, 1024, this.m_iniFileName);
+			}
+			catch (DllNotFoundException)
+			{
+				// No kernel32 (Mono on Linux): the managed stand-in reads the file.
+				i = Kernel32.PrivateProfile.GetPrivateProfileString(Section, Key, "", temp, 1024, this.m_iniFileName);
+			}
 			if (temp.Length <= 0)
 				return Default;
 			else

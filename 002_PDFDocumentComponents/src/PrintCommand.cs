@@ -269,7 +269,16 @@ namespace PDFDocumentComponents
 			ptrPrinterDefaults.pDatatype = 0;
 			ptrPrinterDefaults.pDevMode = 0;
 			ptrPrinterDefaults.DesiredAccess = PRINTER_ALL_ACCESS;
-			bool openPrinterResult = OpenPrinter(printerName, out hPrinter, ref ptrPrinterDefaults);
+			bool openPrinterResult = false;
+			try
+			{
+				openPrinterResult = OpenPrinter(printerName, out hPrinter, ref ptrPrinterDefaults);
+			}
+			catch (DllNotFoundException)
+			{
+				// No winspool.drv (Mono prints through CUPS): the printer is left as it is, so
+				// nothing is switched or restored either.
+			}
 			int foo = Marshal.GetLastWin32Error();
 			if (!openPrinterResult)
 			{

@@ -68,6 +68,22 @@ namespace PDFDocumentComponents
 
         void CustomToolbarItems()
         {
+            // Mono's preview has a ToolBar first, whose first button (Tag 0) only logs: the print
+            // goes through printClick there, its Tag cleared so the preview ignores it.
+            ToolBar toolBar = ppmForm.Controls[0] as ToolBar;
+            if (toolBar != null)
+            {
+                ToolBarButton printButton = toolBar.Buttons[0];
+                printButton.Tag = null;
+                toolBar.ButtonClick += delegate(object sender, ToolBarButtonClickEventArgs e)
+                {
+                    if (e.Button == printButton)
+                    {
+                        printClick(sender, e);
+                    }
+                };
+                return;
+            }
             ToolStrip toolStripMy = new ToolStrip();
             toolStripMy.Items.Add("");
             ToolStripItem customItem = toolStripMy.Items[0];

@@ -923,12 +923,13 @@ namespace PDFDocumentComponents
 
 		#region Helpers
 		/// <summary>
-		/// A new empty cell, bordered so the grid shows.
+		/// A new empty cell, bordered so the grid shows, whose text wraps at the column width.
 		/// </summary>
 		private TextBlockWithCarriage createCell()
 		{
 			TextBlockWithCarriage cell = new TextBlockWithCarriage();
 			cell.ShowBorder = true;
+			cell.Wordwrap = true;
 			attachCell(cell);
 			return cell;
 		}

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Runtime.Serialization;
-using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
@@ -381,12 +380,23 @@ namespace PDFDocumentComponents
         }
 
         /// <summary>
-        /// The most characters the text may hold; -1 for no limit.
+        /// The most characters the text may hold; -1 for no limit. A longer text is cut.
         /// </summary>
         public int MaxLength
         {
-            get { return m_maxLength; }
-            set { m_maxLength = value; }
+            get
+            {
+                return m_maxLength;
+            }
+            set
+            {
+                m_maxLength = value;
+                if (m_maxLength >= 0 && m_text.Length > m_maxLength)
+                {
+                    removeText(m_maxLength, m_text.Length - m_maxLength);
+                    splitText(true);
+                }
+            }
         }
 
         /// <summary>
@@ -1070,12 +1080,6 @@ namespace PDFDocumentComponents
             }
         }
 
-        public void SelectAll()
-        {
-            m_anchorPos = 0;
-            m_caretPos = m_text.Length;
-        }
-
         /// <summary>
         /// The text position nearest to a point given relative to the block, in page pixels.
         /// </summary>
@@ -1161,7 +1165,7 @@ namespace PDFDocumentComponents
             string text = string.Empty;
             if (Parser.TryEvaluate(m_format.FormulaValue, getFieldText, out value))
             {
-                text = FormatValue(value);
+                text = formatValue(value);
             }
             if (text == m_text)
             {
@@ -1175,7 +1179,7 @@ namespace PDFDocumentComponents
         /// The value in the field's number format: General "f" and Scientific "e" with the
         /// decimal places, Custom the template; the symbol before or after.
         /// </summary>
-        public string FormatValue(double value)
+        private string formatValue(double value)
         {
             string template = string.Empty;
             switch (m_format.Category)

@@ -2894,6 +2894,15 @@ namespace PDFDocumentComponents.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Do you want to save the changes to.
+        /// </summary>
+        public static string SAVEDOC {
+            get {
+                return ResourceManager.GetString("SAVEDOC", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Do you want to save the project?.
         /// </summary>
         public static string SAVEPROJECT {

@@ -1,0 +1,231 @@
+extern alias Home;
+extern alias Maker;
+
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Docnet.Core;
+using Docnet.Core.Models;
+using Docnet.Core.Readers;
+using PDFDocumentComponents;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Save as PDF, export to images and opening a PDF.
+    /// </summary>
+    public class PdfTests
+    {
+        /// <summary>
+        /// Answers the modal dialogs a command shows: a file dialog with the file name, a password
+        /// form with the password, each with its OK button.
+        /// </summary>
+        private static void answerDialogs(Action run, string fileName, string password)
+        {
+            using (Timer answer = new Timer())
+            {
+                answer.Interval = 100;
+                answer.Tick += delegate
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        if (open.Modal && null != open.AcceptButton)
+                        {
+                            foreach (Control control in open.Controls)
+                            {
+                                ComboBox name = control as ComboBox;
+                                if ((null != name && name.DropDownStyle == ComboBoxStyle.DropDown) || control is TextBox)
+                                {
+                                    control.Text = (open is PasswordForm) ? password : fileName;
+                                }
+                            }
+                            open.AcceptButton.PerformClick();
+                            return;
+                        }
+                    }
+                };
+                answer.Start();
+                run();
+            }
+        }
+
+        /// <summary>
+        /// A presenter of the home edition with its view on a shown form, the document opened in it.
+        /// </summary>
+        private static DocumentPresenter open(Form form, GraphicsDocument document)
+        {
+            DocumentPresenter presenter = new DocumentPresenter();
+            presenter.MainAppPresenter = new MainAppPresenter(ProjectType.FormPilotHome, AdditionalProjectType.NoDatabase, UserInterface.Standard);
+            presenter.MainAppPresenter.Properties = new Home::FormPilotHome.PropertiesSettingsPresenter();
+            presenter.MainAppPresenter.Properties.IsAutolaunch = false;
+            TabDocumentControl view = new TabDocumentControl(presenter);
+            view.Dock = DockStyle.Fill;
+            form.Controls.Add(view);
+            form.Show();
+            presenter.Document = document;
+            return presenter;
+        }
+
+        private static string tempFile(string extension)
+        {
+            return Path.Combine(Path.GetTempPath(), "pdf_" + Guid.NewGuid().ToString("N") + extension);
+        }
+
+        /// <summary>
+        /// A two-page document protected by a user password, written through DocumentConverter.
+        /// </summary>
+        private static string protectedPdf(string password)
+        {
+            GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
+            document.NewPage(DocumentBase.Resolution, 0, 0, true);
+            document.UserPassword = password;
+            string fileName = tempFile(".pdf");
+            new DocumentConverter(document).ConvertDocument().SaveToFile(fileName, false);
+            return fileName;
+        }
+
+        [Fact]
+        public void SavingAsPdfWritesTheTextOfATextFieldAsTextOnAPageOfTheSameSize()
+        {
+            GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
+            TextBlockWithCarriage text = new TextBlockWithCarriage();
+            text.IsEditBlock = true;
+            text.SetText("Invoice 4711");
+            GraphicsPage page = (GraphicsPage)document.GetPage(0);
+            page.AddElement(new UIElement(text, new PointF(50, 60)));
+            page.AddElement(new UIElement(new GraphicsLine(), new PointF(50, 100)));
+            string fileName = tempFile(".pdf");
+            using (Form form = new Form())
+            {
+                SaveCommandBase saveAsPdf = new SaveCommandBase(SaveCommandType.SaveAs);
+                saveAsPdf.FileType = FileType.PDF;
+                DocumentPresenter presenter = open(form, document);
+                saveAsPdf.DocumentPresenter = presenter;
+                saveAsPdf.AppPresenter = presenter.MainAppPresenter;
+                answerDialogs(saveAsPdf.Execute, fileName, null);
+            }
+            try
+            {
+                using (IDocReader reader = DocLib.Instance.GetDocReader(fileName, new PageDimensions(1.0)))
+                using (IPageReader pdfPage = reader.GetPageReader(0))
+                {
+                    Assert.Equal(1, reader.GetPageCount());
+                    Assert.Contains("Invoice 4711", pdfPage.GetText());
+                    // Letter: 8.5 x 11 inches of 72 points.
+                    Assert.Equal(new Size(612, 792), new Size(pdfPage.GetPageWidth(), pdfPage.GetPageHeight()));
+                }
+            }
+            finally
+            {
+                File.Delete(fileName);
+            }
+        }
+
+        [Fact]
+        public void ExportWritesOneJpegFileAPage()
+        {
+            GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 200, 100, false);
+            document.NewPage(DocumentBase.Resolution, 200, 100, false);
+            string fileName = tempFile(".jpeg");
+            string second = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + "_0.jpeg");
+            using (Form form = new Form())
+            {
+                ExportCommand export = new ExportCommand();
+                DocumentPresenter presenter = open(form, document);
+                export.DocumentPresenter = presenter;
+                export.AppPresenter = presenter.MainAppPresenter;
+                answerDialogs(export.Execute, fileName, null);
+            }
+            try
+            {
+                foreach (string exported in new string[] { fileName, second })
+                {
+                    using (Image image = Image.FromFile(exported))
+                    {
+                        Assert.Equal(System.Drawing.Imaging.ImageFormat.Jpeg.Guid, image.RawFormat.Guid);
+                        Assert.Equal(new Size(200, 100), image.Size);
+                        // The empty page is white paper (JPEG may give 252 to 255).
+                        Assert.Equal(Color.White.ToArgb(), ((Bitmap)image).GetPixel(100, 50).ToArgb() | 0x030303);
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(fileName);
+                File.Delete(second);
+            }
+        }
+
+        /// <summary>
+        /// Opens a PDF in the main window of the PDF maker in its own application domain (the menus
+        /// are shared per process), answering the password prompt.
+        /// </summary>
+        public class OpenProbe : MarshalByRefObject
+        {
+            public int[] Open(string fileName, string password)
+            {
+                Registration.SubKey = @"Software\PDF Maker Pilot";
+                using (MainForm form = new MainForm("", new Maker::FormPilotHome.AboutProgram(),
+                    new Maker::PDFMaker.PropertiesSettingsPresenter(), ProjectType.PDFMaker,
+                    AdditionalProjectType.NoDatabase, UserInterface.Standard))
+                {
+                    form.Show();
+                    OpenCommand.Instance().AppPresenter = form.MainAppPresenter;
+                    answerDialogs(() => OpenCommand.Instance().Execute(true, fileName), null, password);
+                    GraphicsDocument document = form.SelectedDocumentPresenter.Document;
+                    Size background = ((GraphicsImage)document.GetPage(1).Background.Body).Image.Size;
+                    return new int[] { document.PageCount, background.Width, background.Height,
+                        document.GetPage(1).GetPageSize().Width };
+                }
+            }
+        }
+
+        [Fact]
+        public void OpeningAProtectedTwoPagePdfAsksThePasswordAndGivesTwoPagesWithTheirImages()
+        {
+            string fileName = protectedPdf("secret");
+            AppDomain domain = AppDomain.CreateDomain("pdf", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                OpenProbe probe = (OpenProbe)domain.CreateInstanceAndUnwrap(typeof(OpenProbe).Assembly.FullName, typeof(OpenProbe).FullName);
+                int[] opened = probe.Open(fileName, "secret");
+                // The second page is landscape Letter: 11 x 8.5 inches at the screen's resolution.
+                int width = 11 * (int)Math.Round(DocumentBase.Resolution * 1.0);
+                Assert.Equal(2, opened[0]);
+                Assert.InRange(opened[1], width - 2, width + 2);
+                Assert.True(opened[1] > opened[2]);
+                Assert.InRange(opened[3], width - 2, width + 2);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(fileName);
+            }
+        }
+
+        [Fact]
+        public void AWrongPasswordIsToldApartFromAFileThatIsNoPdf()
+        {
+            string fileName = protectedPdf("secret");
+            string noPdf = tempFile(".pdf");
+            File.WriteAllText(noPdf, "not a PDF");
+            try
+            {
+                PDFConverter converter = new PDFConverter();
+                Assert.False(converter.Open(fileName, "wrong"));
+                Assert.True(converter.WasWrongPassword);
+
+                Assert.False(converter.Open(noPdf, ""));
+                Assert.False(converter.WasWrongPassword);
+                Assert.NotEmpty(converter.Log);
+            }
+            finally
+            {
+                File.Delete(fileName);
+                File.Delete(noPdf);
+            }
+        }
+    }
+}

@@ -1,0 +1,230 @@
+extern alias Home;
+extern alias Maker;
+
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using PDFDocumentComponents;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs only where the CUPS PDF printer "PDF" (set up by .ci/run and the README) exists.
+    /// </summary>
+    public sealed class PdfPrinterFactAttribute : FactAttribute
+    {
+        public PdfPrinterFactAttribute()
+        {
+            foreach (string printer in PrinterSettings.InstalledPrinters)
+            {
+                if (printer == "PDF")
+                {
+                    return;
+                }
+            }
+            Skip = "no CUPS printer \"PDF\"";
+        }
+    }
+
+    /// <summary>
+    /// Printing, sending by e-mail and the print-job start, through the main window.
+    /// </summary>
+    public class PrintTests
+    {
+        /// <summary>
+        /// Builds the main window of an edition in its own application domain (the menus are shared
+        /// per process) and runs one job in it, answering its dialogs with their OK button.
+        /// </summary>
+        public class PrintProbe : MarshalByRefObject
+        {
+            private static MainForm mainForm(bool home, string commandLine)
+            {
+                if (home)
+                {
+                    Registration.SubKey = "Software\\Form Pilot Home 3";
+                    return new MainForm(commandLine, new Home::FormPilotHome.AboutProgram(),
+                        new Home::FormPilotHome.PropertiesSettingsPresenter(), ProjectType.FormPilotHome,
+                        AdditionalProjectType.NoDatabase, UserInterface.Standard);
+                }
+                Registration.SubKey = @"Software\PDF Maker Pilot";
+                return new MainForm(commandLine, new Maker::FormPilotHome.AboutProgram(),
+                    new Maker::PDFMaker.PropertiesSettingsPresenter(), ProjectType.PDFMaker,
+                    AdditionalProjectType.NoDatabase, UserInterface.Standard);
+            }
+
+            private static void answerDialogs(Command command)
+            {
+                using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer())
+                {
+                    answer.Interval = 100;
+                    answer.Tick += delegate
+                    {
+                        foreach (Form open in Application.OpenForms)
+                        {
+                            if (open.Modal && null != open.AcceptButton)
+                            {
+                                open.AcceptButton.PerformClick();
+                                return;
+                            }
+                        }
+                    };
+                    answer.Start();
+                    command.Execute();
+                }
+            }
+
+            /// <summary>
+            /// Opens a job file as the command line; returns the page count, or -1 when the first
+            /// page has no page image as its background.
+            /// </summary>
+            public int OpenJob(bool home, string iniFile)
+            {
+                using (MainForm form = mainForm(home, iniFile))
+                {
+                    form.Show();
+                    GraphicsDocument document = form.SelectedDocumentPresenter.Document;
+                    return document.GetPage(0).Background.Body is GraphicsImage ? document.PageCount : -1;
+                }
+            }
+
+            /// <summary>Prints a new one-page document with a rectangle through File ▸ Print.</summary>
+            public void Print()
+            {
+                using (MainForm form = mainForm(true, ""))
+                {
+                    form.CreateDocument();
+                    form.SelectedDocumentPresenter.AddElement(new GraphicsRectangle());
+                    PrintCommand.Instance().DocumentPresenter = form.SelectedDocumentPresenter;
+                    answerDialogs(PrintCommand.Instance());
+                }
+            }
+
+            /// <summary>Sends a changed document named fileName by e-mail (File ▸ Send ▸ By mail).</summary>
+            public void Mail(string fileName)
+            {
+                using (MainForm form = mainForm(true, ""))
+                {
+                    form.CreateDocument();
+                    form.SelectedDocumentPresenter.Document.FileName = fileName;
+                    form.SelectedDocumentPresenter.AddElement(new GraphicsRectangle());
+                    SendMailCommand.Instance().AppPresenter = form.MainAppPresenter;
+                    SendMailCommand.Instance().DocumentPresenter = form.SelectedDocumentPresenter;
+                    answerDialogs(SendMailCommand.Instance());
+                }
+            }
+        }
+
+        private static T inDomain<T>(Func<PrintProbe, T> job)
+        {
+            AppDomain domain = AppDomain.CreateDomain("print", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                return job((PrintProbe)domain.CreateInstanceAndUnwrap(
+                    typeof(PrintProbe).Assembly.FullName, typeof(PrintProbe).FullName));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static string tempFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "print_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        [PdfPrinterFact]
+        public void PrintingAOnePageDocumentOnThePdfPrinterGivesAOnePagePdf()
+        {
+            // cups-pdf writes to the PDF folder of the user's home (its default Out).
+            string output = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            HashSet<string> before = new HashSet<string>(Directory.Exists(output) ? Directory.GetFiles(output, "*.pdf") : new string[0]);
+
+            inDomain(probe => { probe.Print(); return 0; });
+
+            string printed = null;
+            for (int i = 0; i < 120 && null == printed; i++)
+            {
+                Thread.Sleep(500);
+                if (Directory.Exists(output))
+                {
+                    foreach (string file in Directory.GetFiles(output, "*.pdf"))
+                    {
+                        if (!before.Contains(file) && new FileInfo(file).Length > 0)
+                        {
+                            printed = file;
+                        }
+                    }
+                }
+            }
+            Assert.NotNull(printed);
+            Thread.Sleep(500);
+            string pdf = File.ReadAllText(printed, System.Text.Encoding.GetEncoding(28591));
+            Assert.StartsWith("%PDF", pdf);
+            Assert.Single(Regex.Matches(pdf, @"/Type\s*/Page(?!s)"));
+            File.Delete(printed);
+        }
+
+        [Fact]
+        public void JobFileWithTwoPageImagesOpensAsTwoPagesAndAsOnePageInTheHomeEdition()
+        {
+            string folder = tempFolder();
+            try
+            {
+                // As the virtual printer leaves a job: its settings and one image per page.
+                string[] pages = new string[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    pages[i] = Path.Combine(folder, "page" + i + ".png");
+                    using (Bitmap bitmap = new Bitmap(85, 110))
+                    {
+                        bitmap.SetPixel(i, i, Color.Black);
+                        bitmap.Save(pages[i], ImageFormat.Png);
+                    }
+                }
+                string ini = Path.Combine(folder, "job.ini");
+                File.WriteAllText(ini, "[Device]\r\nDeviceName=PDF Maker Pilot\r\n\r\n[Document]\r\nName=Invoice\r\n" +
+                    "JobID=3\r\nOrientation=1\r\nPaperSize=1\r\nPaperSizeName=Letter\r\nPaperWidth=2159\r\n" +
+                    "PaperLength=2794\r\nPages=2\r\nCopies=1\r\n\r\n[EMF]\r\nFile0=" + pages[0] + "\r\nFile1=" + pages[1] + "\r\n");
+
+                Assert.Equal(2, inDomain(probe => probe.OpenJob(false, ini)));
+                Assert.Equal(1, inDomain(probe => probe.OpenJob(true, ini)));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void SendingByMailSavesTheDocumentAndHandsItToMapi()
+        {
+            string folder = tempFolder();
+            string log = Path.Combine(folder, "sent.txt");
+            string fileName = Path.Combine(folder, "mail.fdc");
+            string previous = Environment.GetEnvironmentVariable("MAPI_SENT_LOG");
+            Environment.SetEnvironmentVariable("MAPI_SENT_LOG", log);
+            try
+            {
+                inDomain(probe => { probe.Mail(fileName); return 0; });
+
+                Assert.True(File.Exists(fileName));
+                Assert.Equal(new string[] { fileName }, File.ReadAllLines(log));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MAPI_SENT_LOG", previous);
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
