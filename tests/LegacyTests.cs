@@ -53,28 +53,35 @@ namespace Tests
         }
 
         [Fact]
-        public void SpellCheckOffersTheMisspeltWordAndReplacesIt()
+        public void SpellCheckOffersTheMisspeltWordsAndReplacesThem()
         {
             using (Form form = new Form())
             {
                 GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
                 GraphicsPage page = (GraphicsPage)document.GetPage(0);
-                TextBlockWithCarriage block = new TextBlockWithCarriage();
-                block.SetText("Sign the tset form");
-                page.AddElement(new UIElement(block, new PointF(10, 10)));
+                // Two blocks; the first correction of the first one makes its text longer.
+                TextBlockWithCarriage first = new TextBlockWithCarriage();
+                first.SetText("Plese sign the tset form");
+                page.AddElement(new UIElement(first, new PointF(10, 10)));
+                TextBlockWithCarriage second = new TextBlockWithCarriage();
+                second.SetText("Thank yuo");
+                page.AddElement(new UIElement(second, new PointF(10, 50)));
                 DocumentPresenter presenter = new DocumentPresenter();
                 presenter.MainAppPresenter = new MainAppPresenter(ProjectType.PDFMaker, AdditionalProjectType.NoDatabase, UserInterface.Standard);
-                TabDocumentControl view = new TabDocumentControl(presenter);
-                form.Controls.Add(view);
+                form.Controls.Add(new TabDocumentControl(presenter));
                 form.Show();
                 presenter.Document = document;
 
                 SpellCheckerCommand command = SpellCheckerCommand.Instance();
                 command.Page = page;
                 command.DocumentPresenter = presenter;
-                string shown = null;
-                List<object> offered = new List<object>();
-                // The user takes "test" from the suggestions, then closes the finished check.
+                Dictionary<string, string> choices = new Dictionary<string, string>
+                {
+                    { "Plese", "Please" }, { "tset", "test" }, { "yuo", "you" }
+                };
+                List<string> shown = new List<string>();
+                // The user takes the right word from the suggestions, then closes the finished
+                // check.
                 using (answer("NHunspellCheckAllWindow", delegate (Form dialog)
                 {
                     Button change = (Button)dialog.Controls["changeButton"];
@@ -83,13 +90,10 @@ namespace Tests
                         ((Button)dialog.Controls["closeButton"]).PerformClick();
                         return true;
                     }
+                    string word = ((TextBox)dialog.Controls["contextBox"]).SelectedText;
                     ListBox suggestions = (ListBox)dialog.Controls["suggestionsList"];
-                    shown = ((TextBox)dialog.Controls["contextBox"]).SelectedText;
-                    foreach (object item in suggestions.Items)
-                    {
-                        offered.Add(item);
-                    }
-                    suggestions.SelectedItem = "test";
+                    shown.Add(word + (suggestions.Items.Contains(choices[word]) ? " offered" : " not offered"));
+                    suggestions.SelectedItem = choices[word];
                     change.PerformClick();
                     return false;
                 }))
@@ -97,12 +101,14 @@ namespace Tests
                     command.Execute();
                 }
 
-                Assert.Equal("tset", shown);
-                Assert.Contains("test", offered);
-                Assert.Equal("Sign the test form", block.Text);
-                // The correction is one step of the document's history.
+                Assert.Equal(new string[] { "Plese offered", "tset offered", "yuo offered" }, shown);
+                Assert.Equal("Please sign the test form", first.Text);
+                Assert.Equal("Thank you", second.Text);
+                // Each corrected block is one step of the document's history.
                 presenter.CommandsHistory.Undo();
-                Assert.Equal("Sign the tset form", block.Text);
+                presenter.CommandsHistory.Undo();
+                Assert.Equal("Plese sign the tset form", first.Text);
+                Assert.Equal("Thank yuo", second.Text);
             }
         }
 
@@ -121,16 +127,18 @@ namespace Tests
                 Environment.SetEnvironmentVariable("SCANNER_FOLDER", scannerFolder);
                 using (MainForm form = homeMainForm())
                 {
+                    ToolStripItem acquire = null;
                     foreach (ToolStripItem menu in form.MainMenuStrip.Items)
                     {
                         foreach (ToolStripItem item in ((ToolStripMenuItem)menu).DropDownItems)
                         {
                             if (item.Text == PDFDocumentComponents.Properties.Resource.ACQUIRE)
                             {
-                                item.PerformClick();
+                                acquire = item;
                             }
                         }
                     }
+                    acquire.PerformClick();
                     PageBase page = form.SelectedDocumentPresenter.Document.GetPage(0);
                     Image background = ((GraphicsImage)page.Background.Body).Image;
                     return new int[] { background.Width, background.Height, form.DocumentPresentersList.Count };

@@ -123,7 +123,10 @@ namespace Tests
 
         private static T inDomain<T>(Func<PrintProbe, T> job)
         {
-            AppDomain domain = AppDomain.CreateDomain("print", null, AppDomain.CurrentDomain.SetupInformation);
+            // Not shadow-copied, so that Mono finds the MAPI32.DLL stand-in next to the assemblies.
+            AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
+            setup.ShadowCopyFiles = "false";
+            AppDomain domain = AppDomain.CreateDomain("print", null, setup);
             try
             {
                 return job((PrintProbe)domain.CreateInstanceAndUnwrap(

@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 
 namespace PDFDocumentComponents
@@ -128,7 +127,7 @@ namespace PDFDocumentComponents
                     removeElement();
                     break;
                 case AddDeleteItemCommandType.DeleteElement:
-                    m_page.InsertElement(Math.Min(m_index, m_page.ElementsCount), m_element);
+                    m_page.InsertElement(m_index, m_element);
                     updateAfterAdding();
                     break;
                 case AddDeleteItemCommandType.AddBackground:
@@ -169,11 +168,20 @@ namespace PDFDocumentComponents
             Enabled = CheckEnabledState(m_element, m_type);
         }
 
+        /// <summary>
+        /// An element to delete must lie on its page (the background does not: it goes with
+        /// DeleteBackground).
+        /// </summary>
         public static bool CheckEnabledState(UIElement element, AddDeleteItemCommandType type)
         {
             if (element == null)
             {
                 return false;
+            }
+            if (type == AddDeleteItemCommandType.DeleteElement)
+            {
+                GraphicsPage page = element.Body.Page as GraphicsPage;
+                return page != null && page.GetElementNumber(element) != -1;
             }
             return true;
         }

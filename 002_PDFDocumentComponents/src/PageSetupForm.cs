@@ -121,7 +121,8 @@ namespace PDFDocumentComponents
         }
 
         /// <summary>
-        /// Selects the format whose kind and name both match the current page. Selecting it runs
+        /// Selects the first format of the current page's kind (unless custom) or of its name: CUPS
+        /// names Letter "US Letter", and Mono gives A4 the custom kind. Selecting it runs
         /// showLandscapeDimensions, which assigns that format to the page.
         /// </summary>
         private void adjustFormSizeAndOrientation()
@@ -132,7 +133,7 @@ namespace PDFDocumentComponents
 
                 foreach (PaperSize paperSize in m_paperSizeCollection)
                 {
-                    if (paperSize.Kind == m_pagePropertiesList[comboBoxPage.SelectedIndex].PaperKind &&
+                    if ((paperSize.Kind == m_pagePropertiesList[comboBoxPage.SelectedIndex].PaperKind && paperSize.Kind != PaperKind.Custom) ||
                         paperSize.PaperName == m_pagePropertiesList[comboBoxPage.SelectedIndex].PaperSize.PaperName)
                     {
                         comboBoxPaperFormat.SelectedIndex = i;

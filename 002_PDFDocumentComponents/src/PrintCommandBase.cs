@@ -179,9 +179,9 @@ namespace PDFDocumentComponents
 				graphics = graphicsInit;
 			}
 
-			// White is skipped on the assumption that the paper is already white; other colours
-			// fill the whole page.
-			if (gpage.BackColor.ToArgb() != Color.White.ToArgb())
+			// On paper white is skipped, since the paper is already white; a page bitmap starts
+			// transparent, so it is always filled.
+			if (printAsImage || gpage.BackColor.ToArgb() != Color.White.ToArgb())
 			{
 				graphics.FillRectangle(new SolidBrush(gpage.BackColor), pageSize);
 			}

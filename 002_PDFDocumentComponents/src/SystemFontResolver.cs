@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using PdfSharp.Fonts;
 
 namespace PDFDocumentComponents
@@ -9,13 +11,18 @@ namespace PDFDocumentComponents
 	/// <summary>
 	/// Finds fonts for PDF output among the TrueType fonts of this machine: the system and user
 	/// font folders are read once and every TrueType-outline file is indexed by its family name
-	/// and style. A family that is not installed takes the family GDI+ draws it with, else the
-	/// first installed of Arial, Liberation Sans and DejaVu Sans, else any installed family.
+	/// and style. A family that is not installed takes the family GDI+ draws it with, else an
+	/// installed family of its kind (monospaced or serif by the name, else sans serif), else a sans
+	/// serif one, else any installed family.
 	/// </summary>
 	public class SystemFontResolver : IFontResolver
 	{
 		#region Variables
-		private static readonly string[] s_fallbackFamilies = { "Arial", "Liberation Sans", "DejaVu Sans" };
+		private static readonly Regex s_monospaced = new Regex("courier|mono|consol", RegexOptions.IgnoreCase);
+		private static readonly Regex s_serif = new Regex("^(?!.*sans).*(times|roman|serif|georgia|garamond|bookman|palatino|century)", RegexOptions.IgnoreCase);
+		private static readonly string[] s_monospacedFamilies = { "Courier New", "Liberation Mono", "DejaVu Sans Mono" };
+		private static readonly string[] s_serifFamilies = { "Times New Roman", "Liberation Serif", "DejaVu Serif" };
+		private static readonly string[] s_sansSerifFamilies = { "Arial", "Liberation Sans", "DejaVu Sans" };
 
 		/// <summary>
 		/// File name by "family|style", style 0 regular, 1 bold, 2 italic, 3 bold italic.
@@ -87,18 +94,22 @@ namespace PDFDocumentComponents
 			{
 				return name;
 			}
+			string kindName = familyName;
 			try
 			{
 				using (System.Drawing.FontFamily gdiFamily = new System.Drawing.FontFamily(familyName))
 				{
 					name = m_families.Find(f => String.Equals(f, gdiFamily.Name, StringComparison.OrdinalIgnoreCase));
+					kindName += " " + gdiFamily.Name;
 				}
 			}
 			catch (ArgumentException)
 			{
 				// Not installed for GDI+ either.
 			}
-			foreach (string fallback in s_fallbackFamilies)
+			string[] fallbacks = s_monospaced.IsMatch(kindName) ? s_monospacedFamilies
+				: (s_serif.IsMatch(kindName) ? s_serifFamilies : s_sansSerifFamilies);
+			foreach (string fallback in fallbacks.Concat(s_sansSerifFamilies))
 			{
 				name = name ?? m_families.Find(f => String.Equals(f, fallback, StringComparison.OrdinalIgnoreCase));
 			}

@@ -853,6 +853,14 @@ namespace PDFDocumentComponents
         }
 
         /// <summary>
+        /// The colour of the selection, or at the caret; Color.Empty when it is mixed.
+        /// </summary>
+        public Color GetFontColor()
+        {
+            return m_colorsRelations.GetColorAtPositions(selectionStart(), selectionEnd());
+        }
+
+        /// <summary>
         /// Sets the colour of the selection, or of the text typed next at the caret.
         /// </summary>
         public void SetFontColor(Color color)
@@ -1678,6 +1686,50 @@ namespace PDFDocumentComponents
             {
                 m_graphics.FillRectangle(brush, Math.Min(x1, x2), y, Math.Abs(x2 - x1), m_lines[line].TotalHeight);
             }
+        }
+
+        /// <summary>
+        /// The runs of text as drawLine draws them, line by line: each with the rectangle it is
+        /// drawn in (block layout coordinates before the Angle turn, unscaled) and its run, whose
+        /// Width is the run's own width; in stepped text one run for each character cell.
+        /// </summary>
+        public List<KeyValuePair<RectangleF, TextSubLine>> GetTextRuns()
+        {
+            List<KeyValuePair<RectangleF, TextSubLine>> runs = new List<KeyValuePair<RectangleF, TextSubLine>>();
+            for (int line = 0; line < m_lines.Count; line++)
+            {
+                TextLine textLine = m_lines[line];
+                int pos = m_lineStarts[line];
+                foreach (TextSubLine subLine in textLine.Content)
+                {
+                    if (subLine.Content.Length == 0)
+                    {
+                        continue;
+                    }
+                    float runTop = lineTop(line) + textLine.TotalHeight - subLine.Height;
+                    if (m_stepped && m_charStep > 0)
+                    {
+                        for (int i = 0; i < subLine.Content.Length; i++)
+                        {
+                            string character = subLine.Content.Substring(i, 1);
+                            float cellLeft = Math.Min(caretX(pos + i, line), caretX(pos + i + 1, line));
+                            float charWidth = ComputeStringWidth(character, subLine.Font);
+                            runs.Add(new KeyValuePair<RectangleF, TextSubLine>(
+                                new RectangleF(cellLeft + (m_charStep - charWidth) / 2, runTop, charWidth + 1, subLine.Height + 1),
+                                new TextSubLine(character, subLine.Font, subLine.Color, charWidth, subLine.Height)));
+                        }
+                    }
+                    else
+                    {
+                        float x1 = caretX(pos, line);
+                        float x2 = caretX(pos + subLine.Content.Length, line);
+                        runs.Add(new KeyValuePair<RectangleF, TextSubLine>(
+                            new RectangleF(Math.Min(x1, x2), runTop, Math.Abs(x2 - x1) + 1, subLine.Height + 1), subLine));
+                    }
+                    pos += subLine.Content.Length;
+                }
+            }
+            return runs;
         }
 
         private void drawLine(int line, float y)
