@@ -123,10 +123,7 @@ namespace Tests
 
         private static T inDomain<T>(Func<PrintProbe, T> job)
         {
-            // Not shadow-copied, so that Mono finds the MAPI32.DLL stand-in next to the assemblies.
-            AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
-            setup.ShadowCopyFiles = "false";
-            AppDomain domain = AppDomain.CreateDomain("print", null, setup);
+            AppDomain domain = AppDomain.CreateDomain("print", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
                 return job((PrintProbe)domain.CreateInstanceAndUnwrap(
