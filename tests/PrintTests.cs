@@ -151,24 +151,23 @@ namespace Tests
 
             inDomain(probe => { probe.Print(); return 0; });
 
+            // The job is done when its PDF is written to the end.
             string printed = null;
+            string pdf = null;
             for (int i = 0; i < 120 && null == printed; i++)
             {
                 Thread.Sleep(500);
-                if (Directory.Exists(output))
+                foreach (string file in Directory.Exists(output) ? Directory.GetFiles(output, "*.pdf") : new string[0])
                 {
-                    foreach (string file in Directory.GetFiles(output, "*.pdf"))
+                    if (!before.Contains(file) &&
+                        (pdf = File.ReadAllText(file, System.Text.Encoding.GetEncoding(28591))).TrimEnd().EndsWith("%%EOF"))
                     {
-                        if (!before.Contains(file) && new FileInfo(file).Length > 0)
-                        {
-                            printed = file;
-                        }
+                        printed = file;
+                        break;
                     }
                 }
             }
             Assert.NotNull(printed);
-            Thread.Sleep(500);
-            string pdf = File.ReadAllText(printed, System.Text.Encoding.GetEncoding(28591));
             Assert.StartsWith("%PDF", pdf);
             Assert.Single(Regex.Matches(pdf, @"/Type\s*/Page(?!s)"));
             File.Delete(printed);
