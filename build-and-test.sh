@@ -1,8 +1,11 @@
 #!/bin/bash
-# Builds the solution and runs the tests under Mono and Xvfb.
+# Builds the solution and runs the tests under Mono and Xvfb (extra arguments go to the xunit
+# console runner, e.g. -class Tests.PdfTests).
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# The MAPI32.DLL stand-in, copied beside PDFDocumentComponents.dll by the build.
+gcc -shared -fPIC -O2 -o stubs/mapi/libMAPI32.so stubs/mapi/mapi32.c
 dotnet build FormPilot.slnx -c Debug
 RUNNER=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 xvfb-run -a mono "$RUNNER" tests/bin/Debug/Tests.dll -parallel none "$@"

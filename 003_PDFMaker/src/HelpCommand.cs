@@ -47,10 +47,6 @@ namespace PDFMaker
         {
             try
             {
-                // Mono's Help.ShowHelp does nothing, so a missing help file (looked for in the
-                // program's folder, as .NET does) is reported here.
-                if (!System.IO.File.Exists(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, this.URL)))
-                    throw new System.IO.FileNotFoundException(null, this.URL);
                 // A null parent shows help without an owner window; any failure is reported to the
                 // user with its message rather than thrown.
                 Help.ShowHelp(null, this.URL, this.Navigator, this.Parameters);
