@@ -50,6 +50,9 @@ namespace PDFDocumentComponents
                 if (value < TrackBarMin || value > TrackBarMax)
                     throw new ArgumentOutOfRangeException("Width");
 				gridStepH = value;
+				// Mono raises Scroll when the slider's handle is made (before Load), which would
+				// copy the slider's own value over the step; the slider holds the step from here on.
+				horizontalTrackBar.Value = value;
 			}
 		}
 
@@ -61,6 +64,9 @@ namespace PDFDocumentComponents
                 if (value < TrackBarMin || value > TrackBarMax)
                     throw new ArgumentOutOfRangeException("Width");
 				gridStepV = value;
+				// Mono raises Scroll when the slider's handle is made (before Load), which would
+				// copy the slider's own value over the step; the slider holds the step from here on.
+				verticalTrackBar.Value = value;
 			}
         }
 

@@ -602,6 +602,9 @@ namespace PDFDocumentComponents
             }
 
             ContextMenuStrip = contextMenuStrip;
+            // A right click in the text being edited lands on the text box, which shows its own
+            // menu.
+            TextBoxContextMenuStrip = contextMenuStrip;
         }
 
         public void CreateUIElementsContextMenu(List<UIElement> elements)
@@ -1206,21 +1209,12 @@ namespace PDFDocumentComponents
             // the target shows through them.
             imageAttributes.SetColorKey(Color.Bisque, Color.Bisque, ColorAdjustType.Bitmap);
 
-            PointF[] destPoints;
-            // Three points define the destination parallelogram: upper-left, upper-right and
-            // lower-left. Here they form a plain axis-aligned rectangle the size of destRect.
-            PointF [] points =
-            {
-                    new PointF(destRect.X, destRect.Y),
-                    new PointF(destRect.X + destRect.Width, destRect.Y),
-                    new PointF(destRect.X, destRect.Y + destRect.Height)
-             };
-
-            destPoints = points;
-
+            // The rectangle form keeps the target's transform under Mono (the points form drops
+            // it), so the transparent text box, which paints the page through a shifted
+            // transform, shows the block it edits.
             graphics.DrawImage(m_screenOffscreenBitmap, 
-                               destPoints, 
-                               (RectangleF)clipRect, 
+                               destRect, 
+                               clipRect.X, clipRect.Y, clipRect.Width, clipRect.Height, 
                                GraphicsUnit.Pixel,
                                imageAttributes);
         }

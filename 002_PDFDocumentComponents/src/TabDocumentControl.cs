@@ -338,7 +338,9 @@ namespace PDFDocumentComponents
       }
       page.Focus();
       page.Controls[0].Focus();
-      m_docPresenter.SelectedPageIndex = m_tabControl.SelectedIndex;
+      // The view's own index (its page list), which the presenter compares with: while a dragged
+      // tab is reselected its tab index is already the new one but the pages are not yet moved.
+      m_docPresenter.SelectedPageIndex = SelectedIndex;
     }
 
     private void m_tabControl_AfterTabMoved(int sourceIndex, int destIndex)
@@ -406,7 +408,9 @@ namespace PDFDocumentComponents
       this.m_tabControl.Dock = System.Windows.Forms.DockStyle.Fill;
       this.m_tabControl.Location = new System.Drawing.Point(0, 0);
       this.m_tabControl.Name = "tabControl1";
-      this.m_tabControl.SelectedIndex = 0;
+      // -1 while there are no tabs: the view opens its document from the constructor, and an
+      // index past the (empty) tab list makes SelectedTab throw. The first tab added is selected.
+      this.m_tabControl.SelectedIndex = -1;
       this.m_tabControl.Size = new System.Drawing.Size(150, 150);
       this.m_tabControl.TabIndex = 0;
       this.m_tabControl.MouseDown += new MouseEventHandler(this.m_tabControl_MouseDown);

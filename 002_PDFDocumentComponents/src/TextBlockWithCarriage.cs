@@ -1646,7 +1646,7 @@ namespace PDFDocumentComponents
                 }
             }
             GraphicsDocument document = Document as GraphicsDocument;
-            if (m_allowHighlight && !PrintingState && document != null && document.HighlightFields)
+            if (m_allowHighlight && m_isEditBlock && !PrintingState && document != null && document.HighlightFields)
             {
                 using (Brush brush = new SolidBrush(Color.FromArgb(204, 215, 255)))
                 {

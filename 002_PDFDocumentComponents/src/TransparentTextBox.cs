@@ -29,6 +29,9 @@ namespace PDFDocumentComponents
             AcceptsReturn = true;
             // Ctrl+C, Ctrl+V and the like go on to the page's menus, which act on the block.
             ShortcutsEnabled = false;
+            // Nor has it the edit menu Mono gives a text box: a right click shows the block's
+            // menu, which the page sets as this box's ContextMenuStrip.
+            ContextMenu = null;
             Cursor = Cursors.IBeam;
         }
         #endregion
