@@ -50,6 +50,8 @@ namespace Tests
                     {
                         form.Show();
                         form.CreateDocument();
+                        // The window paints once, as at start, before the user acts.
+                        Application.DoEvents();
                         DocumentPresenter doc = form.SelectedDocumentPresenter;
                         check(form, doc, doc.GetCurrentPagePresenter());
                     }
@@ -64,7 +66,7 @@ namespace Tests
             protected abstract void check(MainForm form, DocumentPresenter doc, PagePresenter page);
         }
 
-        private static void run<T>(bool home) where T : WindowProbe
+        internal static void run<T>(bool home) where T : WindowProbe
         {
             // The domain is left loaded: under Mono its unload finalizes the toolbars' combo boxes
             // that are off their strips, which fails on their fonts and times the unload out.
@@ -187,6 +189,216 @@ namespace Tests
         public void ToolsPlaceARectangleAPolygonAndATable()
         {
             run<PlaceProbe>(true);
+        }
+        /// <summary>
+        /// A tool switched off while the mouse rests on a handle of the element it just drew (the
+        /// page then waits in General mode to come back to placing) leaves the page in General
+        /// mode: a later click on the empty page selects nothing and places nothing.
+        /// </summary>
+        public class ToolOffOverHandleProbe : WindowProbe
+        {
+            protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
+            {
+                ToolStripItem[] tools = DocLayerToolbar.Instance(null).AddItems;
+                click(tools, PPRIMP.RECTANGLE);
+                page.OnMouseDownLeftButton(new Point(100, 100));
+                page.OnMouseMoveLeftButton(new Point(200, 200));
+                page.OnMouseUpLeftButton(new Point(200, 200));
+                page.OnMouseMoveNoneButton(new Point(200, 200));
+                click(tools, PPRIMP.RECTANGLE);
+                page.OnMouseMoveNoneButton(new Point(400, 400));
+                Assert.Equal(Mode.General, page.Mode);
+
+                press(page, 400, 400);
+                Assert.Equal(1, page.Page.ElementsCount);
+            }
+        }
+
+        [Fact]
+        public void ToolSwitchedOffOverAHandleLeavesTheEmptyPageClickable()
+        {
+            run<ToolOffOverHandleProbe>(true);
+        }
+
+        /// <summary>
+        /// Clicks the item of the given text anywhere in the window's main menu.
+        /// </summary>
+        private static bool menu(ToolStripItemCollection items, string text)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                ToolStripMenuItem parent = item as ToolStripMenuItem;
+                if (item.Text == text)
+                {
+                    item.PerformClick();
+                    return true;
+                }
+                if (parent != null && menu(parent.DropDownItems, text))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Delivers a mouse or key event to a control as Windows Forms does (its protected On...).
+        /// </summary>
+        private static void raise(Control control, string handler, EventArgs e)
+        {
+            control.GetType().GetMethod(handler, System.Reflection.BindingFlags.Instance
+                | System.Reflection.BindingFlags.NonPublic, null, new Type[] { e.GetType() }, null)
+                .Invoke(control, new object[] { e });
+        }
+
+        private static T find<T>(Control parent) where T : Control
+        {
+            foreach (Control control in parent.Controls)
+            {
+                T found = (control as T) ?? find<T>(control);
+                if (null != found)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        private static void mouseClick(Control view, int x, int y)
+        {
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
+            raise(view, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+            raise(view, "OnMouseDown", e);
+            raise(view, "OnMouseUp", e);
+            raise(view, "OnMouseClick", e);
+        }
+
+        /// <summary>
+        /// H12: a form of a check box, two radio buttons of one group and an edit box, filled in
+        /// the form-filling mode: clicks tick and choose, Tab goes on to the next field and Enter
+        /// chooses it, and what is typed into the edit box goes into it and shows on the page.
+        /// </summary>
+        public class FillProbe : WindowProbe
+        {
+            protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
+            {
+                ToolStripItem[] tools = DocLayerToolbar.Instance(null).AddItems;
+                Control view = find<PageControl>(form);
+                click(tools, PPRIMP.CHECKBOX);
+                press(page, 20, 80);
+                click(tools, PPRIMP.RADIOBUTTON);
+                press(page, 80, 80);
+                press(page, 140, 80);
+                click(tools, PPRIMP.EDITBOX);
+                press(page, 20, 200);
+                click(tools, PPRIMP.EDITBOX);
+                UIElement editBox = page.Page.GetElement(0);
+                GraphicsRadioButton second = (GraphicsRadioButton)page.Page.GetElement(1).Body;
+                GraphicsRadioButton first = (GraphicsRadioButton)page.Page.GetElement(2).Body;
+                GraphicsCheckBox checkBox = (GraphicsCheckBox)page.Page.GetElement(3).Body;
+
+                Assert.True(menu(form.MainMenuStrip.Items, PPRIMP.FORMFILLINGMODE));
+                mouseClick(view, 30, 90);
+                mouseClick(view, 150, 90);
+                mouseClick(view, 90, 90);
+                Assert.True(checkBox.Checked, page.Page.GetElement(3).Location + " " + checkBox.Size + " " + page.Mode + " " + doc.MainAppPresenter.Project + " " + page.Page.Document.LogZoom + " " + page.GetActiveElement());
+                Assert.True(first.Checked);
+                Assert.False(second.Checked);
+
+                page.ProcessTabKey();
+                page.ProcessEnterKey();
+                Assert.True(second.Checked);
+                Assert.False(first.Checked);
+                page.ProcessTabKey();
+                Assert.Same(editBox, page.GetActiveElement());
+
+                mouseClick(view, (int)editBox.Location.X + 5, (int)editBox.Location.Y + 5);
+                TransparentTextBox box = find<TransparentTextBox>(view);
+                foreach (char c in "WWW")
+                {
+                    raise(box, "OnKeyPress", new KeyPressEventArgs(c));
+                }
+                Assert.Equal("WWW", ((TextBlockWithCarriage)editBox.Body).Text);
+                // The box shows the page under it, with the text typed.
+                using (Bitmap shown = new Bitmap(box.Width, box.Height))
+                {
+                    box.DrawToBitmap(shown, new Rectangle(Point.Empty, box.Size));
+                    int dark = 0;
+                    for (int x = 0; x < shown.Width; x++)
+                    {
+                        for (int y = 0; y < shown.Height; y++)
+                        {
+                            dark += shown.GetPixel(x, y).GetBrightness() < 0.5f ? 1 : 0;
+                        }
+                    }
+                    Assert.True(dark > 20, dark + " dark pixels");
+                }
+            }
+        }
+
+        [Fact]
+        public void FormIsFilledByClicksTabEnterAndTyping()
+        {
+            run<FillProbe>(true);
+        }
+
+        /// <summary>
+        /// H16: a cropped picture shows its part in its own box and nothing of the rest around it.
+        /// </summary>
+        [Fact]
+        public void CroppedPictureIsDrawnOnlyInsideItsBox()
+        {
+            GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
+            Bitmap picture = new Bitmap(120, 80);
+            using (Graphics graphics = Graphics.FromImage(picture))
+            {
+                graphics.Clear(Color.Black);
+            }
+            GraphicsImage image = new GraphicsImage(picture);
+            UIElement element = new UIElement(image, PointF.Empty);
+            ((GraphicsPage)document.GetPage(0)).AddElement(element);
+            image.Crop(new PointF(20, 10), new SizeF(50, 40));
+
+            using (Bitmap page = new Bitmap(150, 100))
+            using (Graphics graphics = Graphics.FromImage(page))
+            {
+                graphics.Clear(Color.White);
+                element.Draw(graphics);
+                Assert.Equal(Color.Black.ToArgb(), page.GetPixel(45, 35).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), page.GetPixel(60, 20).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), page.GetPixel(20, 50).ToArgb());
+            }
+        }
+
+        /// <summary>
+        /// H18: the Snapshot tool takes the part of the page framed by the mouse to the clipboard
+        /// (the program tells so), Paste puts it on the page as a picture, and Undo takes it away.
+        /// </summary>
+        public class SnapshotProbe : WindowProbe
+        {
+            protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
+            {
+                ToolStripItem[] edit = DocLayerToolbar.Instance(null).EditItems;
+                click(edit, PPRIMP.SNAPSHOT);
+                using (answer<Form>(told => told.DialogResult = DialogResult.OK))
+                {
+                    page.OnMouseDownLeftButton(new Point(100, 100));
+                    page.OnMouseMoveLeftButton(new Point(180, 160));
+                    page.OnMouseUpLeftButton(new Point(180, 160));
+                }
+                click(edit, PPRIMP.PASTE);
+                GraphicsImage picture = Assert.IsType<GraphicsImage>(page.Page.GetElement(0).Body);
+                Assert.True(Math.Abs(picture.Size.Width - 80) <= 2 && Math.Abs(picture.Size.Height - 60) <= 2, picture.Size.ToString());
+
+                doc.CommandsHistory.Undo();
+                Assert.Equal(0, page.Page.ElementsCount);
+            }
+        }
+
+        [Fact]
+        public void SnapshotOfAPartOfThePageIsPastedAsAPicture()
+        {
+            run<SnapshotProbe>(true);
         }
     }
 }

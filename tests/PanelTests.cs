@@ -123,42 +123,39 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void PropertiesPanelChangeReachesTheTextBlockAndIsUndone()
+        /// <summary>
+        /// Selects an edit box on the page of the home edition's main window, so the window hands
+        /// it to its Properties panel, and sets a maximum length there.
+        /// </summary>
+        public class PropertiesProbe : JobTests2.WindowProbe
         {
-            using (Form form = new Form())
+            protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
             {
-                GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
                 TextBlockWithCarriage text = new TextBlockWithCarriage();
                 text.IsEditBlock = true;
                 text.Size = new SizeF(120, 30);
                 UIElement element = new UIElement(text, new PointF(20, 20));
-                ((GraphicsPage)document.GetPage(0)).AddElement(element);
+                page.Page.AddElement(element);
+                page.SetActiveElement(element);
 
-                DocumentPresenter presenter = new DocumentPresenter();
-                presenter.MainAppPresenter = new MainAppPresenter(ProjectType.FormPilotHome, AdditionalProjectType.NoDatabase, UserInterface.Standard);
-                FlowLayoutDocumentControl view = new FlowLayoutDocumentControl(presenter);
-                view.Dock = DockStyle.Fill;
-                form.Controls.Add(view);
-                form.Show();
-                presenter.Document = document;
-
-                TextPropertiesGrid grid = new TextPropertiesGrid();
-                grid.MainAppPresenter = presenter.MainAppPresenter;
-                grid.DocumentPresenter = presenter;
-                grid.UIElements = new List<UIElement> { element };
-                grid.CheckItemsStates();
+                TextPropertiesGrid grid = find<TextPropertiesGrid>(form);
                 TextPropertiesSettings settings = (TextPropertiesSettings)find<PropertyGrid>(grid).SelectedObject;
                 Assert.False(settings.MaxLength.MaxLengthEnable);
 
                 settings.MaxLength.SetProperties(true, 25);
                 Assert.Equal(25, text.MaxLength);
 
-                presenter.CommandsHistory.Undo();
+                doc.CommandsHistory.Undo();
                 Assert.Equal(-1, text.MaxLength);
                 grid.CheckItemsStates();
                 Assert.False(settings.MaxLength.MaxLengthEnable);
             }
+        }
+
+        [Fact]
+        public void PropertiesPanelChangeReachesTheTextBlockAndIsUndone()
+        {
+            JobTests2.run<PropertiesProbe>(true);
         }
     }
 }

@@ -40,6 +40,7 @@ namespace PDFDocumentComponents
                 return;
             }
 			// Always prints the full range, from page 1 to the page count.
+			CurrentPage = 0;
 			PrintDocument.PrinterSettings.FromPage = 1;
 			PrintDocument.PrinterSettings.ToPage = Document.PageCount;
 			// The document stays in Print state during printing and is set back to Read

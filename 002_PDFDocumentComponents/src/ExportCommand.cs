@@ -1,6 +1,8 @@
 using System;
 using System.Drawing.Imaging;
 using System.Drawing;
+using System.Runtime.InteropServices;
+using BitMiracle.LibTiff.Classic;
 
 namespace PDFDocumentComponents
 {
@@ -94,7 +96,14 @@ namespace PDFDocumentComponents
 			// open until then.
 			if (m_isFirstImagePrinted)
 			{
-				m_firstImage.SaveAdd(m_encoderParameters3);
+				try
+				{
+					m_firstImage.SaveAdd(m_encoderParameters3);
+				}
+				catch (NotImplementedException)
+				{
+					// libgdiplus (Mono) has written the whole file on Save already.
+				}
 				m_firstImage.Dispose();
 				m_firstImage = null;
 				m_isFirstImagePrinted = false;
@@ -137,10 +146,52 @@ namespace PDFDocumentComponents
 			else
 			{
 				Image image2 = image;
-				m_firstImage.SaveAdd(image2, m_encoderParameters2);
+				try
+				{
+					m_firstImage.SaveAdd(image2, m_encoderParameters2);
+				}
+				catch (NotImplementedException)
+				{
+					// libgdiplus (Mono) appends no frames, so LibTiff appends the page.
+					appendPage(targetFile, (Bitmap)image2);
+				}
 				// Appended pages are already written to the file and can be released; the first
 				// image must stay alive until the flush.
 				image2.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// Appends the page to the TIFF file as a new directory of 8-bit RGB rows.
+		/// </summary>
+		private static void appendPage(string targetFile, Bitmap page)
+		{
+			using (Tiff tiff = Tiff.Open(targetFile, "a"))
+			{
+				tiff.SetField(TiffTag.IMAGEWIDTH, page.Width);
+				tiff.SetField(TiffTag.IMAGELENGTH, page.Height);
+				tiff.SetField(TiffTag.SAMPLESPERPIXEL, 3);
+				tiff.SetField(TiffTag.BITSPERSAMPLE, 8);
+				tiff.SetField(TiffTag.PHOTOMETRIC, Photometric.RGB);
+				tiff.SetField(TiffTag.PLANARCONFIG, PlanarConfig.CONTIG);
+				tiff.SetField(TiffTag.XRESOLUTION, page.HorizontalResolution);
+				tiff.SetField(TiffTag.YRESOLUTION, page.VerticalResolution);
+				tiff.SetField(TiffTag.RESOLUTIONUNIT, ResUnit.INCH);
+				BitmapData data = page.LockBits(new Rectangle(Point.Empty, page.Size), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+				byte[] row = new byte[page.Width * 3];
+				for (int y = 0; y < page.Height; y++)
+				{
+					Marshal.Copy(data.Scan0 + y * data.Stride, row, 0, row.Length);
+					// GDI+ keeps blue first, TIFF red first.
+					for (int x = 0; x < row.Length; x += 3)
+					{
+						byte blue = row[x];
+						row[x] = row[x + 2];
+						row[x + 2] = blue;
+					}
+					tiff.WriteScanline(row, y);
+				}
+				page.UnlockBits(data);
 			}
 		}
 

@@ -277,7 +277,26 @@ namespace PDFDocumentComponents
                     // White and near-white (paper, scanning noise) is left out.
                     attributes.SetColorKey(Color.FromArgb(240, 240, 240), Color.White);
                 }
-                m_graphics.DrawImage(m_image, points, m_croppingRect, GraphicsUnit.Pixel, attributes);
+                if (m_graphics.DpiX == DocumentBase.Resolution)
+                {
+                    m_graphics.DrawImage(m_image, points, m_croppingRect, GraphicsUnit.Pixel, attributes);
+                    return;
+                }
+                // On a printer's Graphics Mono draws a picture given with a source rectangle 100/72
+                // times too large, so the shown part is drawn at the printer's resolution into a
+                // bitmap first (libgdiplus applies no transform to this form, so the points are
+                // moved by hand), and that is put into rect whole.
+                float scale = m_graphics.DpiX / DocumentBase.Resolution;
+                for (int i = 0; i < points.Length; i++)
+                {
+                    points[i] = new PointF((points[i].X - rect.X) * scale, (points[i].Y - rect.Y) * scale);
+                }
+                using (Bitmap part = new Bitmap((int)Math.Ceiling(rect.Width * scale), (int)Math.Ceiling(rect.Height * scale)))
+                using (Graphics graphics = Graphics.FromImage(part))
+                {
+                    graphics.DrawImage(m_image, points, m_croppingRect, GraphicsUnit.Pixel, attributes);
+                    m_graphics.DrawImage(part, rect);
+                }
             }
         }
         #endregion

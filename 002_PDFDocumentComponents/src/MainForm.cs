@@ -1254,7 +1254,10 @@ namespace PDFDocumentComponents
 			thumbnailComponents.DocumentPresenter = null;
 			docPresenterList.RemoveAt(this.selectedDocumentTabIndexInDocPresenters);
 			// Removing a tab changes the selection, which runs mainTabControl_SelectedIndexChanged
-			// and updates the recorded indices.
+			// and updates the recorded indices. The focus leaves the page first: under Mono a
+			// focused last tab that is removed moves the focus onto the tab control while its
+			// selected index still names that tab, which throws.
+			mainTabControl.Focus();
 			mainTabControl.Controls.RemoveAt(this.selectedDocumentTabIndex);
 			if (mainTabControl.Controls.Count == 0)
 			{

@@ -1138,6 +1138,12 @@ namespace PDFDocumentComponents
             contextMenuStrip.SuspendLayout();
             contextMenuStrip.ImageList = il;
             
+            // The items are taken off the menu they were last shown on: Mono's Items.Add leaves
+            // them there, drawn on neither menu.
+            foreach (ToolStripItem item in items)
+            {
+                item.Owner = null;
+            }
             contextMenuStrip.Items.AddRange(items);
             
             foreach (ToolStripItem item in contextMenuStrip.Items)

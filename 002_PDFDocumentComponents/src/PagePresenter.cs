@@ -306,15 +306,16 @@ namespace PDFDocumentComponents
         {
             set
             {
+                // Both fields get the new value, so an explicit mode, even the one a hover has
+                // already put the page in, clears the pending PositionLocation restore used by
+                // CheckCursorToCorrectMode.
+                this.oldMode = value;
                 if (this.mode == value)
                 {
                     return;
                 }
 
                 this.mode = value;
-                // Both fields get the new value, so an explicit mode change clears the pending
-                // PositionLocation restore used by CheckCursorToCorrectMode.
-                this.oldMode = this.mode;
                 // Borders cache the mode, so every active border must be told about the change.
                 UpdateBorderMode();
                 if (ModeChanged != null)

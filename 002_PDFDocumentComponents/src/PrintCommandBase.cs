@@ -19,6 +19,16 @@ namespace PDFDocumentComponents
 		{
 			m_printDocument.PrintPage += new PrintPageEventHandler(OnPrintPage);
 			m_printDocument.QueryPageSettings += new QueryPageSettingsEventHandler(OnQueryPageSettings);
+			m_printDocument.BeginPrint += new PrintEventHandler(OnBeginPrint);
+		}
+
+		private void OnBeginPrint(object sender, PrintEventArgs e)
+		{
+			// Mono prints the whole job on the paper of DefaultPageSettings and takes no paper from
+			// OnQueryPageSettings, so the job gets the paper of its first page.
+			GraphicsPage page = Document.GetPage(m_currentPage) as GraphicsPage;
+			m_printDocument.DefaultPageSettings.Landscape = page.PageSettings.Landscape;
+			m_printDocument.DefaultPageSettings.PaperSize = page.PageSettings.PaperSize;
 		}
 
 		private void OnQueryPageSettings(object sender, QueryPageSettingsEventArgs e)
