@@ -183,12 +183,15 @@ namespace Tests
             public int[] FaxTwice(string iniFile)
             {
                 start(false, iniFile);
-                PreviewPrintController preview = new PreviewPrintController();
-                DirectPrintCommand.Instance().PrintDocument.PrintController = preview;
-                click(R.FILE_MENU, R.SEND_MENU, R.SENDBYFAX, null, "OK", "OK");
-                int first = preview.GetPreviewPageInfo().Length;
-                click(R.FILE_MENU, R.SEND_MENU, R.SENDBYFAX, null, "OK", "OK");
-                return new int[] { first, preview.GetPreviewPageInfo().Length };
+                int[] pages = new int[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    PreviewPrintController preview = new PreviewPrintController();
+                    DirectPrintCommand.Instance().PrintDocument.PrintController = preview;
+                    click(R.FILE_MENU, R.SEND_MENU, R.SENDBYFAX, null, "OK", "OK");
+                    pages[i] = preview.GetPreviewPageInfo().Length;
+                }
+                return pages;
             }
         }
 

@@ -54,6 +54,10 @@ namespace Tests
                         Application.DoEvents();
                         DocumentPresenter doc = form.SelectedDocumentPresenter;
                         check(form, doc, doc.GetCurrentPagePresenter());
+                        // This domain stays loaded and would keep owning the X clipboard, so a
+                        // later window waiting for it would hang: the clipboard is given up.
+                        Clipboard.Clear();
+                        Application.DoEvents();
                     }
                     return null;
                 }
@@ -93,7 +97,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// Answers the next dialog of type T with the given action, as the user would.
+        /// Answers the next dialog of type T (a message box is a Form) with the given action, as
+        /// the user would.
         /// </summary>
         private static Timer answer<T>(Action<T> action) where T : Form
         {
@@ -103,7 +108,7 @@ namespace Tests
             {
                 foreach (Form open in Application.OpenForms)
                 {
-                    if (open is T)
+                    if (open is T && !(open is MainForm))
                     {
                         timer.Stop();
                         action((T)open);
@@ -372,33 +377,72 @@ namespace Tests
 
         /// <summary>
         /// H18: the Snapshot tool takes the part of the page framed by the mouse to the clipboard
-        /// (the program tells so), Paste puts it on the page as a picture, and Undo takes it away.
+        /// as a picture and tells so. (Mono's clipboard gives no picture back to Paste, so pasting
+        /// it can't be checked here.)
         /// </summary>
         public class SnapshotProbe : WindowProbe
         {
             protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
             {
-                ToolStripItem[] edit = DocLayerToolbar.Instance(null).EditItems;
-                click(edit, PPRIMP.SNAPSHOT);
-                using (answer<Form>(told => told.DialogResult = DialogResult.OK))
+                Clipboard.Clear();
+                click(DocLayerToolbar.Instance(null).EditItems, PPRIMP.SNAPSHOT);
+                string told = null;
+                using (answer<Form>(box =>
+                {
+                    told = box.Text;
+                    box.DialogResult = DialogResult.OK;
+                }))
                 {
                     page.OnMouseDownLeftButton(new Point(100, 100));
                     page.OnMouseMoveLeftButton(new Point(180, 160));
                     page.OnMouseUpLeftButton(new Point(180, 160));
                 }
-                click(edit, PPRIMP.PASTE);
-                GraphicsImage picture = Assert.IsType<GraphicsImage>(page.Page.GetElement(0).Body);
-                Assert.True(Math.Abs(picture.Size.Width - 80) <= 2 && Math.Abs(picture.Size.Height - 60) <= 2, picture.Size.ToString());
-
-                doc.CommandsHistory.Undo();
-                Assert.Equal(0, page.Page.ElementsCount);
+                Assert.Equal(doc.MainAppPresenter.AboutProgram.AssemblyProduct, told);
+                Assert.True(Clipboard.ContainsImage());
+                Assert.False(MakeSnapshotCommand.Instance().Checked);
             }
         }
 
         [Fact]
-        public void SnapshotOfAPartOfThePageIsPastedAsAPicture()
+        public void SnapshotTakesTheFramedPartOfThePageToTheClipboard()
         {
             run<SnapshotProbe>(true);
+        }
+
+        /// <summary>
+        /// H13: a label typed on the page and turned vertical from its context menu (opened by a
+        /// right click in the text being edited) turns its box with its text; Undo turns both back.
+        /// </summary>
+        public class TurnProbe : WindowProbe
+        {
+            protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
+            {
+                Control view = find<PageControl>(form);
+                click(DocLayerToolbar.Instance(null).AddItems, PPRIMP.TEXT);
+                mouseClick(view, 100, 100);
+                TransparentTextBox box = find<TransparentTextBox>(view);
+                foreach (char c in "Vertical")
+                {
+                    raise(box, "OnKeyPress", new KeyPressEventArgs(c));
+                }
+                TextBlockWithCarriage label = (TextBlockWithCarriage)page.Page.GetElement(0).Body;
+                SizeF size = label.Size;
+
+                raise(box, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                Assert.True(menu(box.ContextMenuStrip.Items, PPRIMP.VERTICALTOPDOWN));
+                Assert.Equal(90, label.Angle);
+                Assert.Equal(new SizeF(size.Height, size.Width), label.Size);
+
+                doc.CommandsHistory.Undo();
+                Assert.Equal(0, label.Angle);
+                Assert.Equal(size.Width, label.Size.Width);
+            }
+        }
+
+        [Fact]
+        public void LabelTurnedVerticalFromItsMenuTurnsItsBox()
+        {
+            run<TurnProbe>(true);
         }
     }
 }

@@ -52,6 +52,11 @@ namespace Tests
                     aboutProgram = new Maker::FormPilotHome.AboutProgram();
                     project = ProjectType.PDFMaker;
                 }
+                // Under Mono the clipboard may belong to a domain (or the test runner's) that no
+                // longer answers, and the window's paste items would wait on it for ever: the
+                // clipboard is emptied first, and given up again at the end. DoEvents sends it off.
+                Clipboard.Clear();
+                Application.DoEvents();
                 try
                 {
                     using (form = new MainForm("", aboutProgram, settings, project,
@@ -66,6 +71,11 @@ namespace Tests
                 catch (Exception e)
                 {
                     return e.ToString();
+                }
+                finally
+                {
+                    Clipboard.Clear();
+                    Application.DoEvents();
                 }
             }
 
@@ -148,8 +158,7 @@ namespace Tests
                         return;
                     }
                 }
-                string texts = ""; foreach (ToolStripItem i in menu.Items) texts += i.Text + "|";
-                throw new InvalidOperationException("no " + typeof(T).Name + " item in " + texts);
+                throw new InvalidOperationException("no " + typeof(T).Name + " item");
             }
 
             protected static object field(object owner, string name)
@@ -248,14 +257,7 @@ namespace Tests
                         return false;
                     }
                     dialog.Color = colour;
-                    foreach (Control control in window.Controls)
-                    {
-                        if (control is Button && control.Text == "OK")
-                        {
-                            window.BeginInvoke((MethodInvoker)((Button)control).PerformClick);
-                        }
-                    }
-                    return true;
+                    return press(window, "OK");
                 });
             }
         }

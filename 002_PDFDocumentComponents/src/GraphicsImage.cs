@@ -270,8 +270,6 @@ namespace PDFDocumentComponents
 
             using (ImageAttributes attributes = new ImageAttributes())
             {
-                // Keeps the edges of a scaled picture from fading into the page.
-                attributes.SetWrapMode(System.Drawing.Drawing2D.WrapMode.TileFlipXY);
                 if (m_isTransparent && !IsMetafile)
                 {
                     // White and near-white (paper, scanning noise) is left out.

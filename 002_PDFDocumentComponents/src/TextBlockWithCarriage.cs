@@ -442,8 +442,9 @@ namespace PDFDocumentComponents
         }
 
         /// <summary>
-        /// The direction of the text in degrees (0, 90 top-down, 270 bottom-up). The box is not
-        /// turned here; the orientation command swaps its width and height.
+        /// The direction of the text in degrees (0, 90 top-down, 270 bottom-up). The box turns
+        /// with the text: a change between horizontal and vertical swaps its width and height
+        /// (the orientation command of a table cell swaps them back).
         /// </summary>
         public int Angle
         {
@@ -457,7 +458,13 @@ namespace PDFDocumentComponents
                 {
                     return;
                 }
+                bool wasVertical = isVertical();
                 m_angle = value;
+                if (isVertical() != wasVertical)
+                {
+                    m_size = new SizeF(m_size.Height, m_size.Width);
+                    m_borderedRect.Size = m_size;
+                }
                 splitText(false);
                 if (AngleChanged != null)
                 {
