@@ -45,6 +45,9 @@ namespace Tests
                 }
                 try
                 {
+                    // A test before may have left the clipboard owned by a domain that can't
+                    // answer now; the window asks it at once (Paste's state), so it is taken over.
+                    Clipboard.Clear();
                     using (MainForm form = new MainForm("", aboutProgram, settings, project,
                         AdditionalProjectType.NoDatabase, UserInterface.Standard))
                     {
@@ -137,6 +140,59 @@ namespace Tests
         }
 
         /// <summary>
+        /// Clicks the item of the given text anywhere in the window's main menu.
+        /// </summary>
+        private static bool menu(ToolStripItemCollection items, string text)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                ToolStripMenuItem parent = item as ToolStripMenuItem;
+                if (item.Text == text)
+                {
+                    item.PerformClick();
+                    return true;
+                }
+                if (parent != null && menu(parent.DropDownItems, text))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Delivers a mouse or key event to a control as Windows Forms does (its protected On...).
+        /// </summary>
+        private static void raise(Control control, string handler, EventArgs e)
+        {
+            control.GetType().GetMethod(handler, System.Reflection.BindingFlags.Instance
+                | System.Reflection.BindingFlags.NonPublic, null, new Type[] { e.GetType() }, null)
+                .Invoke(control, new object[] { e });
+        }
+
+        private static T find<T>(Control parent) where T : Control
+        {
+            foreach (Control control in parent.Controls)
+            {
+                T found = (control as T) ?? find<T>(control);
+                if (null != found)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        private static void mouseClick(Control view, int x, int y)
+        {
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
+            raise(view, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+            raise(view, "OnMouseDown", e);
+            raise(view, "OnMouseUp", e);
+            raise(view, "OnMouseClick", e);
+        }
+
+        /// <summary>
         /// H11: the Doc toolbar's tools place a rectangle by a drag, a polygon point by point (Esc
         /// takes the last point back, the right button finishes it) and a table through its dialog.
         /// </summary>
@@ -193,8 +249,9 @@ namespace Tests
         [Fact]
         public void ToolsPlaceARectangleAPolygonAndATable()
         {
-            run<PlaceProbe>(true);
+            run<PlaceProbe>(false);
         }
+
         /// <summary>
         /// A tool switched off while the mouse rests on a handle of the element it just drew (the
         /// page then waits in General mode to come back to placing) leaves the page in General
@@ -226,59 +283,6 @@ namespace Tests
         }
 
         /// <summary>
-        /// Clicks the item of the given text anywhere in the window's main menu.
-        /// </summary>
-        private static bool menu(ToolStripItemCollection items, string text)
-        {
-            foreach (ToolStripItem item in items)
-            {
-                ToolStripMenuItem parent = item as ToolStripMenuItem;
-                if (item.Text == text)
-                {
-                    item.PerformClick();
-                    return true;
-                }
-                if (parent != null && menu(parent.DropDownItems, text))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        /// <summary>
-        /// Delivers a mouse or key event to a control as Windows Forms does (its protected On...).
-        /// </summary>
-        private static void raise(Control control, string handler, EventArgs e)
-        {
-            control.GetType().GetMethod(handler, System.Reflection.BindingFlags.Instance
-                | System.Reflection.BindingFlags.NonPublic, null, new Type[] { e.GetType() }, null)
-                .Invoke(control, new object[] { e });
-        }
-
-        private static T find<T>(Control parent) where T : Control
-        {
-            foreach (Control control in parent.Controls)
-            {
-                T found = (control as T) ?? find<T>(control);
-                if (null != found)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        private static void mouseClick(Control view, int x, int y)
-        {
-            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
-            raise(view, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
-            raise(view, "OnMouseDown", e);
-            raise(view, "OnMouseUp", e);
-            raise(view, "OnMouseClick", e);
-        }
-
-        /// <summary>
         /// H12: a form of a check box, two radio buttons of one group and an edit box, filled in
         /// the form-filling mode: clicks tick and choose, Tab goes on to the next field and Enter
         /// chooses it, and what is typed into the edit box goes into it and shows on the page.
@@ -306,7 +310,7 @@ namespace Tests
                 mouseClick(view, 30, 90);
                 mouseClick(view, 150, 90);
                 mouseClick(view, 90, 90);
-                Assert.True(checkBox.Checked, page.Page.GetElement(3).Location + " " + checkBox.Size + " " + page.Mode + " " + doc.MainAppPresenter.Project + " " + page.Page.Document.LogZoom + " " + page.GetActiveElement());
+                Assert.True(checkBox.Checked);
                 Assert.True(first.Checked);
                 Assert.False(second.Checked);
 
@@ -372,6 +376,33 @@ namespace Tests
                 Assert.Equal(Color.Black.ToArgb(), page.GetPixel(45, 35).ToArgb());
                 Assert.Equal(Color.White.ToArgb(), page.GetPixel(60, 20).ToArgb());
                 Assert.Equal(Color.White.ToArgb(), page.GetPixel(20, 50).ToArgb());
+            }
+        }
+
+        /// <summary>
+        /// H12: Highlight fields colours the fields (here an edit box), not the labels.
+        /// </summary>
+        [Fact]
+        public void HighlightColoursEditBoxesAndNotLabels()
+        {
+            GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
+            document.HighlightFields = true;
+            TextBlockWithCarriage label = new TextBlockWithCarriage();
+            TextBlockWithCarriage editBox = new TextBlockWithCarriage();
+            editBox.IsEditBlock = true;
+            UIElement labelElement = new UIElement(label, new PointF(0, 0));
+            UIElement editBoxElement = new UIElement(editBox, new PointF(0, 50));
+            ((GraphicsPage)document.GetPage(0)).AddElement(labelElement);
+            ((GraphicsPage)document.GetPage(0)).AddElement(editBoxElement);
+
+            using (Bitmap page = new Bitmap(150, 100))
+            using (Graphics graphics = Graphics.FromImage(page))
+            {
+                graphics.Clear(Color.White);
+                labelElement.Draw(graphics);
+                editBoxElement.Draw(graphics);
+                Assert.Equal(Color.White.ToArgb(), page.GetPixel(50, 10).ToArgb());
+                Assert.NotEqual(Color.White.ToArgb(), page.GetPixel(50, 60).ToArgb());
             }
         }
 
