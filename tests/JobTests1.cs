@@ -92,6 +92,7 @@ namespace Tests
                 }
             }
 
+            /// <summary>A main menu item: its path, null, then the replies.</summary>
             private void click(params string[] pathAndReplies)
             {
                 int menus = pathAndReplies.TakeWhile(s => s != null).Count();
