@@ -297,6 +297,10 @@ namespace Tests
                     Assert.Equal(new[] { elements[0] }, order(page));
                     presenter.CommandsHistory.Undo();
                     Assert.Equal(elements, order(page));
+                    // Under Mono this thread owns the X clipboard until it gives it up; a window
+                    // test on another thread would wait for it for ever.
+                    Clipboard.Clear();
+                    Application.DoEvents();
                 }, new GraphicsRectangle(), new GraphicsRectangle(), new GraphicsEllipse());
             });
         }

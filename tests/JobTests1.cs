@@ -368,7 +368,7 @@ namespace Tests
             }
         }
 
-        [Fact]
+        [PdfPrinterFact]
         public void SendingByFaxTwicePrintsEveryPageBothTimes()
         {
             string folder = tempFolder();
