@@ -14,80 +14,32 @@ namespace PDFDocumentComponents
     {
         public static bool ContainsData(string format, ref bool success)
         {
-            try
-            {
-                return Clipboard.ContainsData(format);
-            }
-            catch (Exception)
-            {
-                success = false;
-                return false;
-            }
+            return tryClipboard(() => Clipboard.ContainsData(format), false, ref success);
         }
 
         public static bool ContainsImage(ref bool success)
         {
-            try
-            {
-                return Clipboard.ContainsImage();
-            }
-            catch (Exception)
-            {
-                success = false;
-                return false;
-            }
+            return tryClipboard(() => Clipboard.ContainsImage(), false, ref success);
         }
 
         public static bool ContainsText(ref bool success)
         {
-            try
-            {
-                return Clipboard.ContainsText();
-            }
-            catch (Exception)
-            {
-                success = false;
-                return false;
-            }
+            return tryClipboard(() => Clipboard.ContainsText(), false, ref success);
         }
 
         public static object GetData(string format, ref bool success)
         {
-            try
-            {
-                return Clipboard.GetData(format);
-            }
-            catch (Exception)
-            {
-                success = false;
-                return null;
-            }
+            return tryClipboard(() => Clipboard.GetData(format), null, ref success);
         }
 
         public static Image GetImage(ref bool success)
         {
-            try
-            {
-                return Clipboard.GetImage();
-            }
-            catch (Exception)
-            {
-                success = false;
-                return null;
-            }
+            return tryClipboard(() => Clipboard.GetImage(), null, ref success);
         }
 
         public static string GetText(ref bool success)
         {
-            try
-            {
-                return Clipboard.GetText();
-            }
-            catch (Exception)
-            {
-                success = false;
-                return null;
-            }
+            return tryClipboard(() => Clipboard.GetText(), null, ref success);
         }
 
         /// <summary>
@@ -96,13 +48,23 @@ namespace PDFDocumentComponents
         /// </summary>
         public static void SetData(string format, object data, ref bool success)
         {
+            tryClipboard(() => { Clipboard.SetData(format, data); return true; }, false, ref success);
+        }
+
+        /// <summary>
+        /// The result of the clipboard call; when it throws, success is cleared and failed is
+        /// returned instead.
+        /// </summary>
+        private static T tryClipboard<T>(Func<T> call, T failed, ref bool success)
+        {
             try
             {
-                Clipboard.SetData(format, data);
+                return call();
             }
             catch (Exception)
             {
                 success = false;
+                return failed;
             }
         }
     }

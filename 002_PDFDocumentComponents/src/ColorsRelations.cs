@@ -150,11 +150,6 @@ namespace PDFDocumentComponents
             cleanup();
         }
 
-        internal void ClearColors()
-        {
-            cleanup();
-        }
-
         /// <summary>
         /// The colour of the whole range, or Color.Empty when the range is mixed.
         /// </summary>
@@ -170,16 +165,6 @@ namespace PDFDocumentComponents
             }
 
             int colorKey = getKey(startPos, endPos);
-            if (-1 != colorKey)
-            {
-                return m_colors[colorKey];
-            }
-            return Color.Empty;
-        }
-
-        internal Color GetDominatingColor()
-        {
-            int colorKey = getDominatingKey(m_colors.Count);
             if (-1 != colorKey)
             {
                 return m_colors[colorKey];

@@ -1216,10 +1216,17 @@ namespace PDFDocumentComponents
         #endregion
 
         #region Layout
+        /// <summary>
+        /// The Angle in quarter turns, 0 to 3.
+        /// </summary>
+        private int quarterTurns()
+        {
+            return ((m_angle / 90) % 4 + 4) % 4;
+        }
+
         private bool isVertical()
         {
-            int quarters = ((m_angle / 90) % 4 + 4) % 4;
-            return quarters % 2 == 1;
+            return quarterTurns() % 2 == 1;
         }
 
         private float layoutWidth()
@@ -1558,7 +1565,7 @@ namespace PDFDocumentComponents
         /// </summary>
         private PointF toLayout(PointF point)
         {
-            switch (((m_angle / 90) % 4 + 4) % 4)
+            switch (quarterTurns())
             {
                 case 1:
                     return new PointF(point.Y, m_size.Width - point.X);
@@ -1604,7 +1611,7 @@ namespace PDFDocumentComponents
             }
             drawBox(box, zoom);
 
-            switch (((m_angle / 90) % 4 + 4) % 4)
+            switch (quarterTurns())
             {
                 case 1:
                     m_graphics.TranslateTransform(m_size.Width, 0);
@@ -1621,14 +1628,17 @@ namespace PDFDocumentComponents
             }
             m_graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
             bool onScreen = !PrintingState;
-            for (int i = 0; i < m_lines.Count; i++)
+            using (StringFormat format = createDrawFormat())
             {
-                float y = lineTop(i);
-                if (onScreen && m_isActive && IsSelect)
+                for (int i = 0; i < m_lines.Count; i++)
                 {
-                    drawSelection(i, y);
+                    float y = lineTop(i);
+                    if (onScreen && m_isActive && IsSelect)
+                    {
+                        drawSelection(i, y);
+                    }
+                    drawLine(i, y, format);
                 }
-                drawLine(i, y);
             }
             if (onScreen && m_isActive && !IsSelect)
             {
@@ -1705,46 +1715,18 @@ namespace PDFDocumentComponents
             List<KeyValuePair<RectangleF, TextSubLine>> runs = new List<KeyValuePair<RectangleF, TextSubLine>>();
             for (int line = 0; line < m_lines.Count; line++)
             {
-                TextLine textLine = m_lines[line];
-                int pos = m_lineStarts[line];
-                foreach (TextSubLine subLine in textLine.Content)
-                {
-                    if (subLine.Content.Length == 0)
-                    {
-                        continue;
-                    }
-                    float runTop = lineTop(line) + textLine.TotalHeight - subLine.Height;
-                    if (m_stepped && m_charStep > 0)
-                    {
-                        for (int i = 0; i < subLine.Content.Length; i++)
-                        {
-                            string character = subLine.Content.Substring(i, 1);
-                            float cellLeft = Math.Min(caretX(pos + i, line), caretX(pos + i + 1, line));
-                            float charWidth = ComputeStringWidth(character, subLine.Font);
-                            runs.Add(new KeyValuePair<RectangleF, TextSubLine>(
-                                new RectangleF(cellLeft + (m_charStep - charWidth) / 2, runTop, charWidth + 1, subLine.Height + 1),
-                                new TextSubLine(character, subLine.Font, subLine.Color, charWidth, subLine.Height)));
-                        }
-                    }
-                    else
-                    {
-                        float x1 = caretX(pos, line);
-                        float x2 = caretX(pos + subLine.Content.Length, line);
-                        runs.Add(new KeyValuePair<RectangleF, TextSubLine>(
-                            new RectangleF(Math.Min(x1, x2), runTop, Math.Abs(x2 - x1) + 1, subLine.Height + 1), subLine));
-                    }
-                    pos += subLine.Content.Length;
-                }
+                addLineRuns(line, lineTop(line), runs);
             }
             return runs;
         }
 
-        private void drawLine(int line, float y)
+        /// <summary>
+        /// Adds the runs of one line, whose top is y, as GetTextRuns gives them.
+        /// </summary>
+        private void addLineRuns(int line, float y, List<KeyValuePair<RectangleF, TextSubLine>> runs)
         {
             TextLine textLine = m_lines[line];
-            float lineHeight = textLine.TotalHeight;
             int pos = m_lineStarts[line];
-            StringFormat format = createDrawFormat();
             foreach (TextSubLine subLine in textLine.Content)
             {
                 if (subLine.Content.Length == 0)
@@ -1752,32 +1734,41 @@ namespace PDFDocumentComponents
                     continue;
                 }
                 // Runs of one line share their bottom, so mixed sizes stand on one base.
-                float runTop = y + lineHeight - subLine.Height;
-                using (Brush brush = new SolidBrush(subLine.Color))
+                float runTop = y + textLine.TotalHeight - subLine.Height;
+                if (m_stepped && m_charStep > 0)
                 {
-                    if (m_stepped && m_charStep > 0)
+                    for (int i = 0; i < subLine.Content.Length; i++)
                     {
-                        for (int i = 0; i < subLine.Content.Length; i++)
-                        {
-                            string character = subLine.Content.Substring(i, 1);
-                            float cellLeft = Math.Min(caretX(pos + i, line), caretX(pos + i + 1, line));
-                            float charWidth = ComputeStringWidth(character, subLine.Font);
-                            RectangleF cell = new RectangleF(cellLeft + (m_charStep - charWidth) / 2, runTop,
-                                charWidth + 1, subLine.Height + 1);
-                            m_graphics.DrawString(character, subLine.Font, brush, cell, format);
-                        }
+                        string character = subLine.Content.Substring(i, 1);
+                        float cellLeft = Math.Min(caretX(pos + i, line), caretX(pos + i + 1, line));
+                        float charWidth = ComputeStringWidth(character, subLine.Font);
+                        runs.Add(new KeyValuePair<RectangleF, TextSubLine>(
+                            new RectangleF(cellLeft + (m_charStep - charWidth) / 2, runTop, charWidth + 1, subLine.Height + 1),
+                            new TextSubLine(character, subLine.Font, subLine.Color, charWidth, subLine.Height)));
                     }
-                    else
-                    {
-                        float x1 = caretX(pos, line);
-                        float x2 = caretX(pos + subLine.Content.Length, line);
-                        RectangleF rect = new RectangleF(Math.Min(x1, x2), runTop, Math.Abs(x2 - x1) + 1, subLine.Height + 1);
-                        m_graphics.DrawString(subLine.Content, subLine.Font, brush, rect, format);
-                    }
+                }
+                else
+                {
+                    float x1 = caretX(pos, line);
+                    float x2 = caretX(pos + subLine.Content.Length, line);
+                    runs.Add(new KeyValuePair<RectangleF, TextSubLine>(
+                        new RectangleF(Math.Min(x1, x2), runTop, Math.Abs(x2 - x1) + 1, subLine.Height + 1), subLine));
                 }
                 pos += subLine.Content.Length;
             }
-            format.Dispose();
+        }
+
+        private void drawLine(int line, float y, StringFormat format)
+        {
+            List<KeyValuePair<RectangleF, TextSubLine>> runs = new List<KeyValuePair<RectangleF, TextSubLine>>();
+            addLineRuns(line, y, runs);
+            foreach (KeyValuePair<RectangleF, TextSubLine> run in runs)
+            {
+                using (Brush brush = new SolidBrush(run.Value.Color))
+                {
+                    m_graphics.DrawString(run.Value.Content, run.Value.Font, brush, run.Key, format);
+                }
+            }
         }
 
         /// <summary>
