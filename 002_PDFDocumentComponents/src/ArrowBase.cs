@@ -10,11 +10,9 @@ namespace PDFDocumentComponents
 	/// An arrow along one diagonal of its box, with its head at one end.
 	/// </summary>
 	[Serializable]
-	public abstract class ArrowBase : Shape, ISerializable, IXmlSerializable
+	public abstract class ArrowBase : DiagonalShapeBase, ISerializable, IXmlSerializable
 	{
 		#region Variables
-		// true - from the left top to the right bottom, false - from the right top to the left bottom
-		protected bool m_typePosition = true;
 		// true - the head is at the right end, false - at the left end
 		protected bool m_orientation = true;
 		#endregion
@@ -27,7 +25,6 @@ namespace PDFDocumentComponents
 		protected ArrowBase(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{
-			m_typePosition = info.GetBoolean("m_typePosition");
 			m_orientation = info.GetBoolean("m_orientation");
 		}
 		#endregion
@@ -35,7 +32,6 @@ namespace PDFDocumentComponents
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			base.GetObjectData(info, context);
-			info.AddValue("m_typePosition", m_typePosition);
 			info.AddValue("m_orientation", m_orientation);
 		}
 
@@ -43,31 +39,17 @@ namespace PDFDocumentComponents
 		public new void WriteXml(XmlWriter writer)
 		{
 			base.WriteXml(writer);
-			writer.WriteElementString("TypePosition", m_typePosition ? "1" : "0");
 			writer.WriteElementString("Orientation", m_orientation ? "1" : "0");
 		}
 
 		public new void ReadXml(XmlReader reader)
 		{
 			base.ReadXml(reader);
-			m_typePosition = readFlag(reader, "TypePosition");
 			m_orientation = readFlag(reader, "Orientation");
 		}
 		#endregion
 
 		#region Properties
-		public bool TypePosition
-		{
-			get
-			{
-				return m_typePosition;
-			}
-			set
-			{
-				m_typePosition = value;
-			}
-		}
-
 		public bool Orientation
 		{
 			get
@@ -77,25 +59,6 @@ namespace PDFDocumentComponents
 			set
 			{
 				m_orientation = value;
-			}
-		}
-
-		/// <summary>
-		/// A signed size is stored positive; its signs choose the diagonal, as for lines.
-		/// </summary>
-		public override SizeF Size
-		{
-			get
-			{
-				return m_size;
-			}
-			set
-			{
-				if (value.Width < 0 || value.Height < 0)
-				{
-					m_typePosition = (value.Width < 0) == (value.Height < 0);
-				}
-				m_size = new SizeF(Math.Abs(value.Width), Math.Abs(value.Height));
 			}
 		}
 		#endregion

@@ -49,7 +49,7 @@ namespace PDFDocumentComponents
 		{
 			if (IsNoMove)
 			{
-				MovePoints(m_points, ref m_oldPosition, ref m_oldSize, left, top);
+				MovePoints(left, top);
 			}
 			float zoom = Page.Document.LogZoom;
 			GraphicsState state = m_graphics.Save();

@@ -65,7 +65,7 @@ namespace PDFDocumentComponents
 		{
 			if (IsNoMove)
 			{
-				MovePoints(m_points, ref m_oldPosition, ref m_oldSize, left, top);
+				MovePoints(left, top);
 			}
 			if (m_points.Count < 2)
 			{

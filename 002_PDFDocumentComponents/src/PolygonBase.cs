@@ -3,26 +3,17 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
-using System.Xml;
 using System.Xml.Serialization;
 
 namespace PDFDocumentComponents
 {
 	/// <summary>
-	/// A closed polygon. Its points are absolute page positions kept in the frame OldPosition /
-	/// OldSize; once IsNoMove is set, each draw moves and scales them into the element's current
-	/// location and size, as GraphicsEraserRegion does with its rectangles.
+	/// A closed polygon. Its points follow the element's location and size as described in
+	/// PointListShapeBase.
 	/// </summary>
 	[Serializable]
-	public abstract class PolygonBase : Shape, ISerializable, IXmlSerializable
+	public abstract class PolygonBase : PointListShapeBase, ISerializable, IXmlSerializable
 	{
-		#region Variables
-		protected List<PointF> m_points = new List<PointF>();
-		protected PointF m_oldPosition;
-		protected SizeF m_oldSize;
-		protected bool m_isNoMove;
-		#endregion
-
 		#region Constructors
 		protected PolygonBase()
 		{
@@ -31,60 +22,6 @@ namespace PDFDocumentComponents
 		protected PolygonBase(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{
-			m_points = (List<PointF>)info.GetValue("m_points", typeof(List<PointF>));
-			m_oldPosition = (PointF)info.GetValue("m_oldPosition", typeof(PointF));
-			m_oldSize = (SizeF)info.GetValue("m_oldSize", typeof(SizeF));
-			IsNoMove = info.GetBoolean("m_isNoMove");
-		}
-		#endregion
-
-		public override void GetObjectData(SerializationInfo info, StreamingContext context)
-		{
-			base.GetObjectData(info, context);
-			info.AddValue("m_points", m_points);
-			info.AddValue("m_oldPosition", m_oldPosition);
-			info.AddValue("m_oldSize", m_oldSize);
-			info.AddValue("m_isNoMove", m_isNoMove);
-		}
-
-		#region IXmlSerializable Members
-		public new void WriteXml(XmlWriter writer)
-		{
-			base.WriteXml(writer);
-			WritePoints(writer, m_points);
-			writer.WriteStartElement("OldPosition");
-			XmlUtilities.WriteElement(writer, m_oldPosition);
-			writer.WriteEndElement();
-			writer.WriteElementString("IsMove", m_isNoMove ? "1" : "0");
-			writer.WriteStartElement("OldSize");
-			XmlUtilities.WriteElement(writer, m_oldSize);
-			writer.WriteEndElement();
-		}
-
-		/// <summary>
-		/// Points, OldPosition and OldSize are multiplied by DocumentBase.ResolutionFactor.
-		/// </summary>
-		public new void ReadXml(XmlReader reader)
-		{
-			base.ReadXml(reader);
-			m_points = ReadPoints(reader);
-			if (!reader.IsStartElement("OldPosition"))
-			{
-				throw new ArgumentException("OldPosition");
-			}
-			reader.ReadStartElement();
-			PointF position = XmlUtilities.ReadElementAsPoint(reader);
-			m_oldPosition = new PointF(position.X * DocumentBase.ResolutionFactor, position.Y * DocumentBase.ResolutionFactor);
-			reader.ReadEndElement();
-			IsNoMove = readFlag(reader, "IsMove");
-			if (!reader.IsStartElement("OldSize"))
-			{
-				throw new ArgumentException("OldSize");
-			}
-			reader.ReadStartElement();
-			SizeF size = XmlUtilities.ReadElementAsSize(reader);
-			m_oldSize = new SizeF(size.Width * DocumentBase.ResolutionFactor, size.Height * DocumentBase.ResolutionFactor);
-			reader.ReadEndElement();
 		}
 		#endregion
 
@@ -94,55 +31,6 @@ namespace PDFDocumentComponents
 			get
 			{
 				return m_points;
-			}
-		}
-
-		public int PointsCount
-		{
-			get
-			{
-				return m_points.Count;
-			}
-		}
-
-		public PointF OldPosition
-		{
-			get
-			{
-				return m_oldPosition;
-			}
-			set
-			{
-				m_oldPosition = value;
-			}
-		}
-
-		public SizeF OldSize
-		{
-			get
-			{
-				return m_oldSize;
-			}
-			set
-			{
-				m_oldSize = value;
-			}
-		}
-
-		/// <summary>
-		/// Set once the polygon is complete: from then on the points follow the element's
-		/// location and size. It also drives CheckClipIntersection, as for the eraser region.
-		/// </summary>
-		public bool IsNoMove
-		{
-			get
-			{
-				return m_isNoMove;
-			}
-			set
-			{
-				m_isNoMove = value;
-				CheckClipIntersection = value;
 			}
 		}
 		#endregion
@@ -160,7 +48,7 @@ namespace PDFDocumentComponents
 			PointF[] points = new PointF[m_points.Count];
 			for (int i = 0; i < points.Length; i++)
 			{
-				points[i] = ToRelativePoint(m_points[i], m_oldPosition, m_oldSize);
+				points[i] = ToRelativePoint(m_points[i]);
 			}
 			for (int i = 0; i < points.Length; i++)
 			{

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
@@ -346,85 +345,6 @@ namespace PDFDocumentComponents
 			{
 				return 4f + 1.5f * m_lineWidth;
 			}
-		}
-
-		/// <summary>
-		/// Moves and scales the points kept in the frame (oldPosition, oldSize) into the frame at
-		/// (left, top) with the current size, and makes that the new frame. The (-1000,-1000)
-		/// separators stay as they are; a side of zero keeps the scale at 1.
-		/// </summary>
-		protected void MovePoints(List<PointF> points, ref PointF oldPosition, ref SizeF oldSize, float left, float top)
-		{
-			for (int i = 0; i < points.Count; i++)
-			{
-				if (points[i].X != -1000)
-				{
-					PointF relative = ToRelativePoint(points[i], oldPosition, oldSize);
-					points[i] = new PointF(left + relative.X, top + relative.Y);
-				}
-			}
-			oldPosition = new PointF(left, top);
-			oldSize = m_size;
-		}
-
-		/// <summary>
-		/// Writes the points as PointsCount and Points/Point.
-		/// </summary>
-		protected static void WritePoints(XmlWriter writer, List<PointF> points)
-		{
-			writer.WriteElementString("PointsCount", points.Count.ToString());
-			writer.WriteStartElement("Points");
-			foreach (PointF point in points)
-			{
-				XmlUtilities.WriteElement(writer, point);
-			}
-			writer.WriteEndElement();
-		}
-
-		/// <summary>
-		/// Reads what WritePoints wrote; the points other than the (-1000,-1000) separators are
-		/// multiplied by DocumentBase.ResolutionFactor.
-		/// </summary>
-		protected static List<PointF> ReadPoints(XmlReader reader)
-		{
-			if (!reader.IsStartElement("PointsCount"))
-			{
-				throw new ArgumentException("PointsCount");
-			}
-			int count = reader.ReadElementContentAsInt();
-			if (!reader.IsStartElement("Points"))
-			{
-				throw new ArgumentException("Points");
-			}
-			List<PointF> points = new List<PointF>(count);
-			if (count == 0)
-			{
-				reader.Skip();
-				return points;
-			}
-			reader.ReadStartElement();
-			for (int i = 0; i < count; i++)
-			{
-				PointF point = XmlUtilities.ReadElementAsPoint(reader);
-				if (point.X != -1000)
-				{
-					point = new PointF(point.X * DocumentBase.ResolutionFactor, point.Y * DocumentBase.ResolutionFactor);
-				}
-				points.Add(point);
-			}
-			reader.ReadEndElement();
-			return points;
-		}
-
-		/// <summary>
-		/// Maps a point stored in the frame (oldPosition, oldSize) to the element's current frame,
-		/// relative to its location. A side of zero keeps the scale at 1.
-		/// </summary>
-		protected PointF ToRelativePoint(PointF point, PointF oldPosition, SizeF oldSize)
-		{
-			float scaleX = (oldSize.Width != 0 && m_size.Width != 0) ? m_size.Width / oldSize.Width : 1f;
-			float scaleY = (oldSize.Height != 0 && m_size.Height != 0) ? m_size.Height / oldSize.Height : 1f;
-			return new PointF((point.X - oldPosition.X) * scaleX, (point.Y - oldPosition.Y) * scaleY);
 		}
 
 		/// <summary>
