@@ -5,7 +5,7 @@ namespace PDFDocumentComponents
     /// <summary>
     /// Checks or unchecks a check box. Undo toggles it back.
     /// </summary>
-    public class ChangeCheckBoxCheckedStateCommand : ElementCommandWithoutSizeChanging
+    public class ChangeCheckBoxCheckedStateCommand : ToggleElementCommandBase
     {
         #region Constructors
 
@@ -13,14 +13,9 @@ namespace PDFDocumentComponents
         {
         }
 
-        public ChangeCheckBoxCheckedStateCommand Clone()
+        protected override ToggleElementCommandBase createCommand()
         {
-            ChangeCheckBoxCheckedStateCommand command = new ChangeCheckBoxCheckedStateCommand();
-            command.AllowUpdating = this.AllowUpdating;
-            command.m_docPresenter = this.m_docPresenter;
-            command.m_element = this.m_element;
-
-            return command;
+            return new ChangeCheckBoxCheckedStateCommand();
         }
 
         #endregion
@@ -39,40 +34,21 @@ namespace PDFDocumentComponents
             }
         }
 
+        protected override bool State
+        {
+            get
+            {
+                return (m_element.Body as CheckBoxBase).Checked;
+            }
+            set
+            {
+                (m_element.Body as CheckBoxBase).Checked = value;
+            }
+        }
+
         #endregion
 
         #region Methods
-
-        public override void Execute(bool addToHistory)
-        {
-            if (!canContinue())
-            {
-                return;
-            }
-
-            // Redo toggles as well, so one redo repeats one run.
-            toggle();
-
-            if (addToHistory)
-            {
-                Executed = true;
-                addCloneToHistory();
-            }
-
-            updateParentPage();
-        }
-
-        public override void UnExecute()
-        {
-            toggle();
-
-            updateParentPage();
-        }
-
-        public override bool Reversible()
-        {
-            return true;
-        }
 
         protected override void checkEnableState()
         {
@@ -112,22 +88,6 @@ namespace PDFDocumentComponents
             command.CheckBox = element;
 
             return command;
-        }
-
-        private void toggle()
-        {
-            (m_element.Body as CheckBoxBase).Checked = !(m_element.Body as CheckBoxBase).Checked;
-            // Keeps Checked in step with the new state.
-            Checked = (m_element.Body as CheckBoxBase).Checked;
-        }
-
-        private void addCloneToHistory()
-        {
-            CommandsHistory history = m_docPresenter.CommandsHistory;
-            if (history != null)
-            {
-                history.AddCommand(this.Clone());
-            }
         }
 
         #endregion

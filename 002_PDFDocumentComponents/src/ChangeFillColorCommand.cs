@@ -1,6 +1,4 @@
-using System;
 using System.Drawing;
-using System.Windows.Forms;
 
 namespace PDFDocumentComponents
 {
@@ -8,113 +6,38 @@ namespace PDFDocumentComponents
     /// Sets the fill colour of a shape, picked in the colour dialog or preset by the
     /// multi-selection command. Undo restores the old colour.
     /// </summary>
-    public class ChangeFillColorCommand : ElementCommandWithoutSizeChanging
+    public class ChangeFillColorCommand : ChangeShapeColorCommandBase
     {
-        #region Fields
-
-        private Color m_oldColor;
-        private Color m_newColor;
-
-        /// <summary>
-        /// Set when the colour is given, so Execute shows no dialog.
-        /// </summary>
-        private bool m_isAutomatically;
-
-        #endregion
-
         #region Constructors
 
         public ChangeFillColorCommand()
         {
         }
 
-        public ChangeFillColorCommand Clone()
+        protected override ChangeShapeColorCommandBase createCommand()
         {
-            ChangeFillColorCommand command = new ChangeFillColorCommand();
-            command.AllowUpdating = this.AllowUpdating;
-            command.m_docPresenter = this.m_docPresenter;
-            command.m_element = this.m_element;
-            command.m_oldColor = this.m_oldColor;
-            command.m_newColor = this.m_newColor;
-
-            return command;
+            return new ChangeFillColorCommand();
         }
 
         #endregion
 
         #region Properties
 
-        public UIElement Shape
-        {
-            set
-            {
-                if (value != null && !(value.Body is Shape))
-                {
-                    throw new ArgumentException("not valid type");
-                }
-                m_element = value;
-            }
-        }
-
-        protected Shape shape
+        protected override Color ShapeColor
         {
             get
             {
-                return m_element.Body as Shape;
+                return shape.FillColor;
+            }
+            set
+            {
+                shape.FillColor = value;
             }
         }
 
         #endregion
 
         #region Methods
-
-        public override void Execute(bool addToHistory)
-        {
-            if (!canContinue())
-            {
-                return;
-            }
-
-            if (addToHistory)
-            {
-                m_oldColor = shape.FillColor;
-                if (m_isAutomatically)
-                {
-                    m_isAutomatically = false;
-                }
-                else if (!ChangeColor(m_oldColor, ref m_newColor))
-                {
-                    return;
-                }
-
-                // The same colour again changes nothing and is not recorded.
-                Executed = m_oldColor.ToArgb() != m_newColor.ToArgb();
-                if (!Executed)
-                {
-                    return;
-                }
-                shape.FillColor = m_newColor;
-                addCloneToHistory();
-            }
-            else
-            {
-                shape.FillColor = m_newColor;
-            }
-
-            updateParentPage();
-        }
-
-        public override void UnExecute()
-        {
-            shape.FillColor = m_oldColor;
-
-            updateParentPage();
-        }
-
-        public override bool Reversible()
-        {
-            return true;
-        }
 
         protected override void checkEnableState()
         {
@@ -139,33 +62,6 @@ namespace PDFDocumentComponents
             command.m_isAutomatically = true;
 
             return command;
-        }
-
-        /// <summary>
-        /// The colour dialog of the colour commands, opened on the old colour. False when it is
-        /// cancelled; newColor is then left as it is.
-        /// </summary>
-        public static bool ChangeColor(Color oldColor, ref Color newColor)
-        {
-            using (ColorDialog colorDialog = new ColorDialog())
-            {
-                colorDialog.Color = oldColor;
-                if (colorDialog.ShowDialog() == DialogResult.OK)
-                {
-                    newColor = colorDialog.Color;
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        private void addCloneToHistory()
-        {
-            CommandsHistory history = m_docPresenter.CommandsHistory;
-            if (history != null)
-            {
-                history.AddCommand(this.Clone());
-            }
         }
 
         #endregion

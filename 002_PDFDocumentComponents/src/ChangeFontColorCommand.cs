@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 
 namespace PDFDocumentComponents
@@ -7,113 +6,38 @@ namespace PDFDocumentComponents
     /// Sets the glyph (font) colour of a shape, picked in the colour dialog or preset by the
     /// multi-selection command. Undo restores the old colour.
     /// </summary>
-    public class ChangeFontColorCommand : ElementCommandWithoutSizeChanging
+    public class ChangeFontColorCommand : ChangeShapeColorCommandBase
     {
-        #region Fields
-
-        private Color m_oldColor;
-        private Color m_newColor;
-
-        /// <summary>
-        /// Set when the colour is given, so Execute shows no dialog.
-        /// </summary>
-        private bool m_isAutomatically;
-
-        #endregion
-
         #region Constructors
 
         public ChangeFontColorCommand()
         {
         }
 
-        public ChangeFontColorCommand Clone()
+        protected override ChangeShapeColorCommandBase createCommand()
         {
-            ChangeFontColorCommand command = new ChangeFontColorCommand();
-            command.AllowUpdating = this.AllowUpdating;
-            command.m_docPresenter = this.m_docPresenter;
-            command.m_element = this.m_element;
-            command.m_oldColor = this.m_oldColor;
-            command.m_newColor = this.m_newColor;
-
-            return command;
+            return new ChangeFontColorCommand();
         }
 
         #endregion
 
         #region Properties
 
-        public UIElement Shape
-        {
-            set
-            {
-                if (value != null && !(value.Body is Shape))
-                {
-                    throw new ArgumentException("not valid type");
-                }
-                m_element = value;
-            }
-        }
-
-        protected Shape shape
+        protected override Color ShapeColor
         {
             get
             {
-                return m_element.Body as Shape;
+                return shape.FontColor;
+            }
+            set
+            {
+                shape.FontColor = value;
             }
         }
 
         #endregion
 
         #region Methods
-
-        public override void Execute(bool addToHistory)
-        {
-            if (!canContinue())
-            {
-                return;
-            }
-
-            if (addToHistory)
-            {
-                m_oldColor = shape.FontColor;
-                if (m_isAutomatically)
-                {
-                    m_isAutomatically = false;
-                }
-                else if (!ChangeFillColorCommand.ChangeColor(m_oldColor, ref m_newColor))
-                {
-                    return;
-                }
-
-                // The same colour again changes nothing and is not recorded.
-                Executed = m_oldColor.ToArgb() != m_newColor.ToArgb();
-                if (!Executed)
-                {
-                    return;
-                }
-                shape.FontColor = m_newColor;
-                addCloneToHistory();
-            }
-            else
-            {
-                shape.FontColor = m_newColor;
-            }
-
-            updateParentPage();
-        }
-
-        public override void UnExecute()
-        {
-            shape.FontColor = m_oldColor;
-
-            updateParentPage();
-        }
-
-        public override bool Reversible()
-        {
-            return true;
-        }
 
         protected override void checkEnableState()
         {
@@ -138,15 +62,6 @@ namespace PDFDocumentComponents
             command.m_isAutomatically = true;
 
             return command;
-        }
-
-        private void addCloneToHistory()
-        {
-            CommandsHistory history = m_docPresenter.CommandsHistory;
-            if (history != null)
-            {
-                history.AddCommand(this.Clone());
-            }
         }
 
         #endregion

@@ -5,7 +5,7 @@ namespace PDFDocumentComponents
     /// <summary>
     /// Switches the filling of a shape on or off. Undo toggles it back.
     /// </summary>
-    public class ChangeIsFillCommand : ElementCommandWithoutSizeChanging
+    public class ChangeIsFillCommand : ToggleElementCommandBase
     {
         #region Constructors
 
@@ -13,14 +13,9 @@ namespace PDFDocumentComponents
         {
         }
 
-        public ChangeIsFillCommand Clone()
+        protected override ToggleElementCommandBase createCommand()
         {
-            ChangeIsFillCommand command = new ChangeIsFillCommand();
-            command.AllowUpdating = this.AllowUpdating;
-            command.m_docPresenter = this.m_docPresenter;
-            command.m_element = this.m_element;
-
-            return command;
+            return new ChangeIsFillCommand();
         }
 
         #endregion
@@ -39,40 +34,21 @@ namespace PDFDocumentComponents
             }
         }
 
+        protected override bool State
+        {
+            get
+            {
+                return (m_element.Body as Shape).IsFill;
+            }
+            set
+            {
+                (m_element.Body as Shape).IsFill = value;
+            }
+        }
+
         #endregion
 
         #region Methods
-
-        public override void Execute(bool addToHistory)
-        {
-            if (!canContinue())
-            {
-                return;
-            }
-
-            // Redo toggles as well, so one redo repeats one run.
-            toggle();
-
-            if (addToHistory)
-            {
-                Executed = true;
-                addCloneToHistory();
-            }
-
-            updateParentPage();
-        }
-
-        public override void UnExecute()
-        {
-            toggle();
-
-            updateParentPage();
-        }
-
-        public override bool Reversible()
-        {
-            return true;
-        }
 
         protected override void checkEnableState()
         {
@@ -112,22 +88,6 @@ namespace PDFDocumentComponents
             command.Shape = element;
 
             return command;
-        }
-
-        private void toggle()
-        {
-            (m_element.Body as Shape).IsFill = !(m_element.Body as Shape).IsFill;
-            // Keeps Checked in step with the new state.
-            Checked = (m_element.Body as Shape).IsFill;
-        }
-
-        private void addCloneToHistory()
-        {
-            CommandsHistory history = m_docPresenter.CommandsHistory;
-            if (history != null)
-            {
-                history.AddCommand(this.Clone());
-            }
         }
 
         #endregion

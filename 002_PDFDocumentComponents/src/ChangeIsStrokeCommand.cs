@@ -5,7 +5,7 @@ namespace PDFDocumentComponents
     /// <summary>
     /// Switches the outline of a shape on or off. Undo toggles it back.
     /// </summary>
-    public class ChangeIsStrokeCommand : ElementCommandWithoutSizeChanging
+    public class ChangeIsStrokeCommand : ToggleElementCommandBase
     {
         #region Constructors
 
@@ -13,14 +13,9 @@ namespace PDFDocumentComponents
         {
         }
 
-        public ChangeIsStrokeCommand Clone()
+        protected override ToggleElementCommandBase createCommand()
         {
-            ChangeIsStrokeCommand command = new ChangeIsStrokeCommand();
-            command.AllowUpdating = this.AllowUpdating;
-            command.m_docPresenter = this.m_docPresenter;
-            command.m_element = this.m_element;
-
-            return command;
+            return new ChangeIsStrokeCommand();
         }
 
         #endregion
@@ -39,40 +34,21 @@ namespace PDFDocumentComponents
             }
         }
 
+        protected override bool State
+        {
+            get
+            {
+                return (m_element.Body as Shape).IsStroke;
+            }
+            set
+            {
+                (m_element.Body as Shape).IsStroke = value;
+            }
+        }
+
         #endregion
 
         #region Methods
-
-        public override void Execute(bool addToHistory)
-        {
-            if (!canContinue())
-            {
-                return;
-            }
-
-            // Redo toggles as well, so one redo repeats one run.
-            toggle();
-
-            if (addToHistory)
-            {
-                Executed = true;
-                addCloneToHistory();
-            }
-
-            updateParentPage();
-        }
-
-        public override void UnExecute()
-        {
-            toggle();
-
-            updateParentPage();
-        }
-
-        public override bool Reversible()
-        {
-            return true;
-        }
 
         protected override void checkEnableState()
         {
@@ -112,22 +88,6 @@ namespace PDFDocumentComponents
             command.Shape = element;
 
             return command;
-        }
-
-        private void toggle()
-        {
-            (m_element.Body as Shape).IsStroke = !(m_element.Body as Shape).IsStroke;
-            // Keeps Checked in step with the new state.
-            Checked = (m_element.Body as Shape).IsStroke;
-        }
-
-        private void addCloneToHistory()
-        {
-            CommandsHistory history = m_docPresenter.CommandsHistory;
-            if (history != null)
-            {
-                history.AddCommand(this.Clone());
-            }
         }
 
         #endregion

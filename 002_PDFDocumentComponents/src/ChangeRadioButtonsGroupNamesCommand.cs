@@ -55,7 +55,7 @@ namespace PDFDocumentComponents
             {
                 return;
             }
-            if (!ChangeRadioButtonGroupNameCommand.ChangeGroupNameProperties(groupNames, getGroupName(), ref m_newGroupName))
+            if (!ChangeRadioButtonGroupNameCommand.ChangeGroupNameProperties(groupNames, GetSharedGroupName(m_elements), ref m_newGroupName))
             {
                 return;
             }
@@ -75,12 +75,12 @@ namespace PDFDocumentComponents
         /// <summary>
         /// The group name all the buttons share, or null when they differ.
         /// </summary>
-        private string getGroupName()
+        internal static string GetSharedGroupName(List<UIElement> radioButtons)
         {
-            string groupName = (m_elements[0].Body as RadioButtonBase).GroupName;
-            for (int i = 1; i < m_elements.Count; i++)
+            string groupName = (radioButtons[0].Body as RadioButtonBase).GroupName;
+            for (int i = 1; i < radioButtons.Count; i++)
             {
-                if (groupName != (m_elements[i].Body as RadioButtonBase).GroupName)
+                if (groupName != (radioButtons[i].Body as RadioButtonBase).GroupName)
                 {
                     return null;
                 }

@@ -62,13 +62,10 @@ namespace PDFDocumentComponents
 
             if (addToHistory)
             {
+                // The new angle always differs from the old one, so every run is recorded.
+                Executed = true;
                 m_oldAngle = (m_element.Body as SizeArrowBase).Angle;
                 m_angle = m_oldAngle == 0 ? 90 : 0;
-                Executed = m_oldAngle != m_angle;
-                if (!Executed)
-                {
-                    return;
-                }
                 (m_element.Body as SizeArrowBase).Angle = m_angle;
                 addCloneToHistory();
             }

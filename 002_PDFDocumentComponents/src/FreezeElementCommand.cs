@@ -3,7 +3,7 @@ namespace PDFDocumentComponents
     /// <summary>
     /// Freezes an element (it can no longer be picked with the mouse) or frees it. Undo toggles it back.
     /// </summary>
-    public class FreezeElementCommand : ElementCommandWithoutSizeChanging
+    public class FreezeElementCommand : ToggleElementCommandBase
     {
         #region Constructors
 
@@ -11,14 +11,9 @@ namespace PDFDocumentComponents
         {
         }
 
-        public FreezeElementCommand Clone()
+        protected override ToggleElementCommandBase createCommand()
         {
-            FreezeElementCommand command = new FreezeElementCommand();
-            command.AllowUpdating = this.AllowUpdating;
-            command.m_docPresenter = this.m_docPresenter;
-            command.m_element = this.m_element;
-
-            return command;
+            return new FreezeElementCommand();
         }
 
         #endregion
@@ -33,40 +28,21 @@ namespace PDFDocumentComponents
             }
         }
 
+        protected override bool State
+        {
+            get
+            {
+                return m_element.Body.IsFreezed;
+            }
+            set
+            {
+                m_element.Body.IsFreezed = value;
+            }
+        }
+
         #endregion
 
         #region Methods
-
-        public override void Execute(bool addToHistory)
-        {
-            if (!canContinue())
-            {
-                return;
-            }
-
-            // Redo toggles as well, so one redo repeats one run.
-            toggle();
-
-            if (addToHistory)
-            {
-                Executed = true;
-                addCloneToHistory();
-            }
-
-            updateParentPage();
-        }
-
-        public override void UnExecute()
-        {
-            toggle();
-
-            updateParentPage();
-        }
-
-        public override bool Reversible()
-        {
-            return true;
-        }
 
         protected override void checkEnableState()
         {
@@ -106,22 +82,6 @@ namespace PDFDocumentComponents
             command.Element = element;
 
             return command;
-        }
-
-        private void toggle()
-        {
-            m_element.Body.IsFreezed = !m_element.Body.IsFreezed;
-            // Keeps Checked in step with the new state.
-            Checked = m_element.Body.IsFreezed;
-        }
-
-        private void addCloneToHistory()
-        {
-            CommandsHistory history = m_docPresenter.CommandsHistory;
-            if (history != null)
-            {
-                history.AddCommand(this.Clone());
-            }
         }
 
         #endregion

@@ -110,15 +110,7 @@ namespace PDFDocumentComponents
             {
                 return;
             }
-            string name = (m_elements[0].Body as RadioButtonBase).GroupName;
-            for (int i = 1; i < m_elements.Count; i++)
-            {
-                if (name != (m_elements[i].Body as RadioButtonBase).GroupName)
-                {
-                    name = null;
-                    break;
-                }
-            }
+            string name = ChangeRadioButtonsGroupNamesCommand.GetSharedGroupName(m_elements);
             if (m_oldName == name)
             {
                 return;
