@@ -45,7 +45,7 @@ namespace PDFDocumentComponents
 		public new void ReadXml(XmlReader reader)
 		{
 			base.ReadXml(reader);
-			m_orientation = readFlag(reader, "Orientation");
+			m_orientation = XmlUtilities.ReadElementAsFlag(reader, "Orientation");
 		}
 		#endregion
 

@@ -46,7 +46,7 @@ namespace PDFDocumentComponents
 		public new void ReadXml(XmlReader reader)
 		{
 			base.ReadXml(reader);
-			m_typePosition = readFlag(reader, "TypePosition");
+			m_typePosition = XmlUtilities.ReadElementAsFlag(reader, "TypePosition");
 		}
 		#endregion
 

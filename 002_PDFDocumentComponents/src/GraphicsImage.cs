@@ -84,8 +84,8 @@ namespace PDFDocumentComponents
             }
             string location = reader.ReadElementContentAsString();
             m_imageLocation = location.Length != 0 ? location : null;
-            m_isVisible = readFlag(reader, "IsVisible");
-            m_changeless = readFlag(reader, "Changeless");
+            m_isVisible = XmlUtilities.ReadElementAsFlag(reader, "IsVisible");
+            m_changeless = XmlUtilities.ReadElementAsFlag(reader, "Changeless");
 
             reader.ReadEndElement();
         }

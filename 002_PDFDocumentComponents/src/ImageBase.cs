@@ -84,7 +84,7 @@ namespace PDFDocumentComponents
 				throw new ArgumentException("Angle");
 			}
 			m_angle = reader.ReadElementContentAsInt();
-			m_isTransparent = readFlag(reader, "IsTransparent");
+			m_isTransparent = XmlUtilities.ReadElementAsFlag(reader, "IsTransparent");
 
 			if (!reader.IsStartElement("CroppingRect"))
 			{

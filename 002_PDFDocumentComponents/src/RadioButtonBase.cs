@@ -51,7 +51,7 @@ namespace PDFDocumentComponents
 		public new void ReadXml(XmlReader reader)
 		{
 			base.ReadXml(reader);
-			m_checked = readFlag(reader, "Checked");
+			m_checked = XmlUtilities.ReadElementAsFlag(reader, "Checked");
 			if (!reader.IsStartElement("GroupName"))
 			{
 				throw new ArgumentException("GroupName");

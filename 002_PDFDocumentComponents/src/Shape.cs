@@ -101,8 +101,8 @@ namespace PDFDocumentComponents
 			m_strokeColor = XmlUtilities.ReadElementAsColor(reader, "StrokeColor");
 			m_fillColor = XmlUtilities.ReadElementAsColor(reader, "FillColor");
 			m_fontColor = XmlUtilities.ReadElementAsColor(reader, "FontColor");
-			m_isFill = readFlag(reader, "IsFill");
-			m_isStroke = readFlag(reader, "IsStroke");
+			m_isFill = XmlUtilities.ReadElementAsFlag(reader, "IsFill");
+			m_isStroke = XmlUtilities.ReadElementAsFlag(reader, "IsStroke");
 			if (!reader.IsStartElement("LineWidth"))
 			{
 				throw new ArgumentException("LineWidth");
@@ -113,15 +113,6 @@ namespace PDFDocumentComponents
 				throw new ArgumentException("DashStyle");
 			}
 			m_dashStyle = (DashStyle)reader.ReadElementContentAsInt();
-		}
-
-		protected static bool readFlag(XmlReader reader, string name)
-		{
-			if (!reader.IsStartElement(name))
-			{
-				throw new ArgumentException(name);
-			}
-			return reader.ReadElementContentAsBoolean();
 		}
 		#endregion
 

@@ -237,14 +237,14 @@ namespace PDFDocumentComponents
                 throw new ArgumentException("Text");
             }
             m_text = normalizeText(reader.ReadElementContentAsString());
-            m_isEditBlock = readFlag(reader, "IsEditBlock");
-            m_multiline = readFlag(reader, "Multiline");
-            m_wordwrap = readFlag(reader, "Wordwrap");
-            m_rightToLeft = readFlag(reader, "RightToLeft");
-            m_requiredForFilling = readFlag(reader, "RequiredForFilling");
-            m_showBorder = readFlag(reader, "ShowBorder");
-            m_stepped = readFlag(reader, "Stepped");
-            m_isTableCell = readFlag(reader, "IsTableCell");
+            m_isEditBlock = XmlUtilities.ReadElementAsFlag(reader, "IsEditBlock");
+            m_multiline = XmlUtilities.ReadElementAsFlag(reader, "Multiline");
+            m_wordwrap = XmlUtilities.ReadElementAsFlag(reader, "Wordwrap");
+            m_rightToLeft = XmlUtilities.ReadElementAsFlag(reader, "RightToLeft");
+            m_requiredForFilling = XmlUtilities.ReadElementAsFlag(reader, "RequiredForFilling");
+            m_showBorder = XmlUtilities.ReadElementAsFlag(reader, "ShowBorder");
+            m_stepped = XmlUtilities.ReadElementAsFlag(reader, "Stepped");
+            m_isTableCell = XmlUtilities.ReadElementAsFlag(reader, "IsTableCell");
             m_maxLength = reader.ReadElementContentAsInt("MaxLength", string.Empty);
             m_charStep = reader.ReadElementContentAsFloat("CharStep", string.Empty) * factor;
             m_lineSpacing = reader.ReadElementContentAsFloat("LineSpacing", string.Empty) * factor;
@@ -257,16 +257,16 @@ namespace PDFDocumentComponents
             format.DecimalPlaces = reader.ReadElementContentAsInt("DecimalPlaces", string.Empty);
             format.FormatTemplate = reader.ReadElementContentAsString("FormatTemplate", string.Empty);
             format.Symbol = reader.ReadElementContentAsString("Symbol", string.Empty);
-            format.Pre = readFlag(reader, "Pre");
-            format.ContainsFormula = readFlag(reader, "ContainsFormula");
+            format.Pre = XmlUtilities.ReadElementAsFlag(reader, "Pre");
+            format.ContainsFormula = XmlUtilities.ReadElementAsFlag(reader, "ContainsFormula");
             format.FormulaValue = reader.ReadElementContentAsString("FormulaValue", string.Empty);
             m_format = format;
             reader.ReadEndElement();
 
             reader.ReadStartElement("BorderedRect");
-            m_borderedRect.IsFill = readFlag(reader, "IsFill");
+            m_borderedRect.IsFill = XmlUtilities.ReadElementAsFlag(reader, "IsFill");
             m_borderedRect.FillColor = XmlUtilities.ReadElementAsColor(reader, "FillColor");
-            m_borderedRect.IsStroke = readFlag(reader, "IsStroke");
+            m_borderedRect.IsStroke = XmlUtilities.ReadElementAsFlag(reader, "IsStroke");
             m_borderedRect.StrokeColor = XmlUtilities.ReadElementAsColor(reader, "StrokeColor");
             m_borderedRect.LineWidth = reader.ReadElementContentAsFloat("LineWidth", string.Empty) * factor;
             m_borderedRect.DashStyle = (DashStyle)reader.ReadElementContentAsInt("DashStyle", string.Empty);
@@ -282,15 +282,6 @@ namespace PDFDocumentComponents
             m_borderedRect.Size = m_size;
             m_caretPos = m_anchorPos = m_text.Length;
             splitText(false);
-        }
-
-        private static bool readFlag(XmlReader reader, string name)
-        {
-            if (!reader.IsStartElement(name))
-            {
-                throw new ArgumentException(name);
-            }
-            return reader.ReadElementContentAsBoolean();
         }
         #endregion
 

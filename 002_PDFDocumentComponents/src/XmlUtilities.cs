@@ -94,6 +94,19 @@ namespace PDFDocumentComponents
 			}
 			return Color.FromArgb(reader.ReadElementContentAsInt());
 		}
+
+		/// <summary>
+		/// Reads a flag written as "1" or "0" under the given name; a missing element raises
+		/// ArgumentException with its name.
+		/// </summary>
+		public static bool ReadElementAsFlag(XmlReader reader, string name)
+		{
+			if (!reader.IsStartElement(name))
+			{
+				throw new ArgumentException(name);
+			}
+			return reader.ReadElementContentAsBoolean();
+		}
 		#endregion
 
 		#region File names
