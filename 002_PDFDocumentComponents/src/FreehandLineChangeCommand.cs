@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.Drawing;
-
 namespace PDFDocumentComponents
 {
 	/// <summary>
@@ -12,46 +9,6 @@ namespace PDFDocumentComponents
 		public FreehandLineChangeCommand(UIElement element)
 			: base(element, typeof(FreehandLineBase))
 		{
-		}
-
-		private FreehandLineBase freehandLine
-		{
-			get
-			{
-				return m_element.Body as FreehandLineBase;
-			}
-		}
-
-		protected override List<PointF> points
-		{
-			get
-			{
-				return freehandLine.FreehandLinePoints;
-			}
-		}
-
-		protected override PointF framePosition
-		{
-			get
-			{
-				return freehandLine.OldPosition;
-			}
-			set
-			{
-				freehandLine.OldPosition = value;
-			}
-		}
-
-		protected override SizeF frameSize
-		{
-			get
-			{
-				return freehandLine.OldSize;
-			}
-			set
-			{
-				freehandLine.OldSize = value;
-			}
 		}
 	}
 }

@@ -76,7 +76,7 @@ namespace PDFDocumentComponents
 			PointF position = XmlUtilities.ReadElementAsPoint(reader);
 			m_oldPosition = new PointF(position.X * DocumentBase.ResolutionFactor, position.Y * DocumentBase.ResolutionFactor);
 			reader.ReadEndElement();
-			IsNoMove = readFlag(reader, "IsMove");
+			IsNoMove = XmlUtilities.ReadElementAsFlag(reader, "IsMove");
 			if (!reader.IsStartElement("OldSize"))
 			{
 				throw new ArgumentException("OldSize");
@@ -138,6 +138,17 @@ namespace PDFDocumentComponents
 		#endregion
 
 		#region Properties
+		/// <summary>
+		/// The live list of points (PolygonPoints, FreehandLinePoints), for the point-change commands.
+		/// </summary>
+		internal List<PointF> Points
+		{
+			get
+			{
+				return m_points;
+			}
+		}
+
 		public int PointsCount
 		{
 			get

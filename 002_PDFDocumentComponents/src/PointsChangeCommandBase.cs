@@ -8,7 +8,7 @@ namespace PDFDocumentComponents
 	/// Undoable change of the points of a polygon or a freehand line, recorded when drawing of the
 	/// shape begins. The points are kept in the frame OldPosition / OldSize, so that frame and the
 	/// size are kept with them; snapshots are copies so later edits to the live list do not alter
-	/// them. PolygonChangeCommand and FreehandLineChangeCommand give the shape's members.
+	/// them. PolygonChangeCommand and FreehandLineChangeCommand name the body type.
 	/// </summary>
 	public abstract class PointsChangeCommandBase : ElementCommandWithSizeChanging
 	{
@@ -20,7 +20,7 @@ namespace PDFDocumentComponents
 		private SizeF m_newFrameSize;
 
 		/// <summary>
-		/// The body of the element must be a bodyType; the subclass members read it.
+		/// The body of the element must be a bodyType (a PointListShapeBase).
 		/// </summary>
 		protected PointsChangeCommandBase(UIElement element, Type bodyType)
 		{
@@ -35,27 +35,20 @@ namespace PDFDocumentComponents
 			m_element = element;
 			m_oldSize = m_element.Body.Size;
 			// Copied so that further drawing does not change the state restored by UnExecute.
-			m_oldPoints = new List<PointF>(points);
-			m_oldPosition = framePosition;
-			m_oldFrameSize = frameSize;
+			m_oldPoints = new List<PointF>(shape.Points);
+			m_oldPosition = shape.OldPosition;
+			m_oldFrameSize = shape.OldSize;
 
 			m_oldUnScaledInvalidRect = m_newUnScaledInvalidRect = m_element.GetUnScaledInvalidRectForElement();
 		}
 
-		/// <summary>
-		/// The shape's live list of points.
-		/// </summary>
-		protected abstract List<PointF> points { get; }
-
-		/// <summary>
-		/// The shape's OldPosition.
-		/// </summary>
-		protected abstract PointF framePosition { get; set; }
-
-		/// <summary>
-		/// The shape's OldSize.
-		/// </summary>
-		protected abstract SizeF frameSize { get; set; }
+		private PointListShapeBase shape
+		{
+			get
+			{
+				return (PointListShapeBase)m_element.Body;
+			}
+		}
 
 		public override void Execute(bool addToHistory)
 		{
@@ -79,9 +72,9 @@ namespace PDFDocumentComponents
 			// The current state is captured on undo, so a redo with addToHistory false restores
 			// exactly what was undone.
 			m_newSize = m_element.Body.Size;
-			m_newPoints = new List<PointF>(points);
-			m_newPosition = framePosition;
-			m_newFrameSize = frameSize;
+			m_newPoints = new List<PointF>(shape.Points);
+			m_newPosition = shape.OldPosition;
+			m_newFrameSize = shape.OldSize;
 
 			m_newUnScaledInvalidRect = m_element.GetUnScaledInvalidRectForElement();
 
@@ -101,10 +94,10 @@ namespace PDFDocumentComponents
 
 		private void setState(List<PointF> savedPoints, PointF savedPosition, SizeF savedFrameSize, SizeF savedSize)
 		{
-			points.Clear();
-			points.AddRange(savedPoints);
-			framePosition = savedPosition;
-			frameSize = savedFrameSize;
+			shape.Points.Clear();
+			shape.Points.AddRange(savedPoints);
+			shape.OldPosition = savedPosition;
+			shape.OldSize = savedFrameSize;
 			m_element.Body.Size = savedSize;
 		}
 

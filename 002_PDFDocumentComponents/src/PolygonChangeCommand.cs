@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.Drawing;
-
 namespace PDFDocumentComponents
 {
 	/// <summary>
@@ -12,46 +9,6 @@ namespace PDFDocumentComponents
 		public PolygonChangeCommand(UIElement element)
 			: base(element, typeof(PolygonBase))
 		{
-		}
-
-		private PolygonBase polygon
-		{
-			get
-			{
-				return m_element.Body as PolygonBase;
-			}
-		}
-
-		protected override List<PointF> points
-		{
-			get
-			{
-				return polygon.PolygonPoints;
-			}
-		}
-
-		protected override PointF framePosition
-		{
-			get
-			{
-				return polygon.OldPosition;
-			}
-			set
-			{
-				polygon.OldPosition = value;
-			}
-		}
-
-		protected override SizeF frameSize
-		{
-			get
-			{
-				return polygon.OldSize;
-			}
-			set
-			{
-				polygon.OldSize = value;
-			}
 		}
 	}
 }
