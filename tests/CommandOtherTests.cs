@@ -11,18 +11,6 @@ namespace Tests
     /// </summary>
     public class CommandOtherTests
     {
-        private static DocumentPresenter open(Form form, GraphicsDocument document)
-        {
-            DocumentPresenter presenter = new DocumentPresenter();
-            presenter.MainAppPresenter = new MainAppPresenter(ProjectType.PDFMaker, AdditionalProjectType.NoDatabase, UserInterface.Standard);
-            TabDocumentControl view = new TabDocumentControl(presenter);
-            view.Dock = DockStyle.Fill;
-            form.Controls.Add(view);
-            form.Show();
-            presenter.Document = document;
-            return presenter;
-        }
-
         /// <summary>
         /// A two-page document whose first page holds the given body at (20, 30).
         /// </summary>
@@ -43,7 +31,7 @@ namespace Tests
                 UIElement element;
                 GraphicsRectangle rectangle = new GraphicsRectangle();
                 rectangle.Size = new SizeF(50, 40);
-                DocumentPresenter presenter = open(form, withElement(rectangle, out element));
+                DocumentPresenter presenter = TestSupport.Open(form, withElement(rectangle, out element));
 
                 MakeStepForElementCommand step = new MakeStepForElementCommand();
                 step.DocumentPresenter = presenter;
@@ -67,7 +55,7 @@ namespace Tests
             {
                 UIElement element;
                 GraphicsDocument document = withElement(new GraphicsRectangle(), out element);
-                DocumentPresenter presenter = open(form, document);
+                DocumentPresenter presenter = TestSupport.Open(form, document);
 
                 AddNewEmptyPageCommand.Instance().DocumentPresenter = presenter;
                 AddNewEmptyPageCommand.Instance().Execute();
@@ -89,7 +77,7 @@ namespace Tests
                 UIElement element;
                 TextBlockWithCarriage block = new TextBlockWithCarriage();
                 block.Name = "Text1";
-                DocumentPresenter presenter = open(form, withElement(block, out element));
+                DocumentPresenter presenter = TestSupport.Open(form, withElement(block, out element));
 
                 ChangeNameCommand rename = new ChangeNameCommand();
                 rename.DocumentPresenter = presenter;
@@ -121,7 +109,7 @@ namespace Tests
                 TextBlockWithCarriage block = new TextBlockWithCarriage();
                 block.Graphics = TextBlockBase.TempGraphics;
                 block.SetText("Hello world");
-                DocumentPresenter presenter = open(form, withElement(block, out element));
+                DocumentPresenter presenter = TestSupport.Open(form, withElement(block, out element));
                 block.SetCaretPosition(5, false);
                 block.SetCaretPosition(11, true);
 
@@ -145,7 +133,7 @@ namespace Tests
             {
                 UIElement element;
                 SingleTable table = new SingleTable(2, 3);
-                DocumentPresenter presenter = open(form, withElement(table, out element));
+                DocumentPresenter presenter = TestSupport.Open(form, withElement(table, out element));
                 UIElementBase secondRowCell = table.GetElement(1, 0);
                 table.SetSelectedPositions(new Point(1, 0), new Point(1, 2));
 

@@ -14,18 +14,6 @@ namespace Tests
     /// </summary>
     public class CommandTwinTests
     {
-        private static DocumentPresenter open(Form form, GraphicsDocument document)
-        {
-            DocumentPresenter presenter = new DocumentPresenter();
-            presenter.MainAppPresenter = new MainAppPresenter(ProjectType.PDFMaker, AdditionalProjectType.NoDatabase, UserInterface.Standard);
-            TabDocumentControl view = new TabDocumentControl(presenter);
-            view.Dock = DockStyle.Fill;
-            form.Controls.Add(view);
-            form.Show();
-            presenter.Document = document;
-            return presenter;
-        }
-
         /// <summary>
         /// Opens a one-page document holding the bodies (the first one top-most) and runs the
         /// test on it.
@@ -47,7 +35,7 @@ namespace Tests
                     page.InsertElement(i, element);
                     elements.Add(element);
                 }
-                DocumentPresenter presenter = open(form, document);
+                DocumentPresenter presenter = TestSupport.Open(form, document);
                 test(presenter, page, elements);
             }
         }

@@ -12,11 +12,6 @@ namespace Tests
     /// </summary>
     public class DocumentTests
     {
-        private static string tempFile(string extension)
-        {
-            return Path.Combine(Path.GetTempPath(), "doc_" + Guid.NewGuid().ToString("N") + extension);
-        }
-
         private static UIElement place(UIElementBase body, float x, float y, float width, float height)
         {
             body.Size = new SizeF(width, height);
@@ -52,7 +47,7 @@ namespace Tests
                 GraphicsPage page = i % 2 == 0 ? first : second;
                 page.AddElement(place(bodies[i], 10 + i * 7, 20 + i * 3, 60, 25));
             }
-            string fileName = tempFile(".fdc");
+            string fileName = TestSupport.TempFile("doc_", ".fdc");
             try
             {
                 Assert.True(document.SaveToFile(fileName));
@@ -99,7 +94,7 @@ namespace Tests
         [Fact]
         public void FileNotInTheNativeFormatOpensAsNullForTheLegacyImport()
         {
-            string fileName = tempFile(".pdt");
+            string fileName = TestSupport.TempFile("doc_", ".pdt");
             File.WriteAllBytes(fileName, new byte[] { 0xD0, 0xCF, 0x11, 0xE0, 0xA1, 0xB1, 0x1A, 0xE1 });
             try
             {
@@ -117,7 +112,7 @@ namespace Tests
             GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
             GraphicsPage page = (GraphicsPage)document.GetPage(0);
             page.AddElement(place(new GraphicsRectangle(), 30, 40, 60, 20));
-            string fileName = tempFile(".cfp");
+            string fileName = TestSupport.TempFile("doc_", ".cfp");
             try
             {
                 Assert.True(document.SaveToFile(fileName));
@@ -145,7 +140,7 @@ namespace Tests
             shelf.AddElement(new ShelfElement(place(new GraphicsRectangle(), 12, 34, 50, 20), "Box", "rectangle"));
             List<UIElement> group = new List<UIElement> { place(new GraphicsLine(), 1, 2, 30, 0), place(new GraphicsEllipse(), 3, 4, 10, 10) };
             shelf.AddElement(new ShelfElement(group, "Group", "group"));
-            string fileName = tempFile(".xml");
+            string fileName = TestSupport.TempFile("doc_", ".xml");
             try
             {
                 XMLConverterTo writer = new XMLConverterToFile(fileName);

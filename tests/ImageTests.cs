@@ -1,14 +1,10 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.IO;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
-using System.Text;
 using System.Windows.Forms;
-using System.Xml;
-using System.Xml.Serialization;
 using PDFDocumentComponents;
 using Xunit;
 
@@ -197,19 +193,7 @@ namespace Tests
             image.IsTransparent = true;
             UIElement element = new UIElement(image, new PointF(5, 6));
 
-            XmlSerializer serializer = new XmlSerializer(typeof(UIElement));
-            StringBuilder xml = new StringBuilder();
-            using (XmlWriter writer = XmlWriter.Create(xml))
-            {
-                serializer.Serialize(writer, element);
-            }
-            UIElement fromXml;
-            using (XmlReader reader = XmlReader.Create(new StringReader(xml.ToString())))
-            {
-                fromXml = (UIElement)serializer.Deserialize(reader);
-            }
-
-            foreach (UIElement read in new UIElement[] { fromXml, UIElement.MakeElementClone(element) })
+            foreach (UIElement read in new UIElement[] { TestSupport.ThroughXml(element), UIElement.MakeElementClone(element) })
             {
                 GraphicsImage readImage = (GraphicsImage)read.Body;
                 Assert.Equal(180, readImage.Angle);

@@ -1,6 +1,3 @@
-extern alias Home;
-extern alias Maker;
-
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -35,20 +32,7 @@ namespace Tests
 
             private void start(bool home, string commandLine)
             {
-                if (home)
-                {
-                    Registration.SubKey = "Software\\Form Pilot Home 3";
-                    m_form = new MainForm(commandLine, new Home::FormPilotHome.AboutProgram(),
-                        new Home::FormPilotHome.PropertiesSettingsPresenter(), ProjectType.FormPilotHome,
-                        AdditionalProjectType.NoDatabase, UserInterface.Standard);
-                }
-                else
-                {
-                    Registration.SubKey = @"Software\PDF Maker Pilot";
-                    m_form = new MainForm(commandLine, new Maker::FormPilotHome.AboutProgram(),
-                        new Maker::PDFMaker.PropertiesSettingsPresenter(), ProjectType.PDFMaker,
-                        AdditionalProjectType.NoDatabase, UserInterface.Standard);
-                }
+                m_form = TestSupport.NewMainForm(home, commandLine);
                 m_form.MainAppPresenter.Properties.IsAutolaunch = false;
                 m_form.Show();
             }
@@ -198,40 +182,13 @@ namespace Tests
 
         private static JobProbe probe()
         {
-            // The domain is left loaded, as JobTests2 explains: under Mono its unload can time out.
-            AppDomain domain = AppDomain.CreateDomain("job", null, AppDomain.CurrentDomain.SetupInformation);
-            return (JobProbe)domain.CreateInstanceAndUnwrap(typeof(JobProbe).Assembly.FullName, typeof(JobProbe).FullName);
-        }
-
-        private static string tempFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "job_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
-        /// <summary>
-        /// A print job as the virtual printer leaves it: Letter portrait, one page image a page.
-        /// </summary>
-        private static string job(string folder, params Bitmap[] pages)
-        {
-            string ini = "[Device]\r\nDeviceName=Form Pilot Home\r\n\r\n[Document]\r\nName=Invoice\r\nJobID=3\r\n" +
-                "Orientation=1\r\nPaperSize=1\r\nPaperSizeName=Letter\r\nPaperWidth=2159\r\nPaperLength=2794\r\nPages=" +
-                pages.Length + "\r\nCopies=1\r\n\r\n[EMF]\r\n";
-            for (int i = 0; i < pages.Length; i++)
-            {
-                string page = Path.Combine(folder, "page" + i + ".png");
-                pages[i].Save(page, ImageFormat.Png);
-                ini += "File" + i + "=" + page + "\r\n";
-            }
-            File.WriteAllText(Path.Combine(folder, "job.ini"), ini);
-            return Path.Combine(folder, "job.ini");
+            return TestSupport.NewProbe<JobProbe>("job");
         }
 
         [Fact]
         public void FileGivenOnTheCommandLineOpensAtStart()
         {
-            string folder = tempFolder();
+            string folder = TestSupport.TempFolder("job_");
             try
             {
                 GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
@@ -250,7 +207,7 @@ namespace Tests
         [Fact]
         public void SaveAsWritesTheDocumentMarksItSavedAndAddsItToTheRecentFiles()
         {
-            string folder = tempFolder();
+            string folder = TestSupport.TempFolder("job_");
             try
             {
                 string fileName = Path.Combine(folder, "form.fdc");
@@ -275,7 +232,7 @@ namespace Tests
         [Fact]
         public void OpenContainingFolderHandsTheDocumentsFolderToTheFileBrowser()
         {
-            string folder = tempFolder();
+            string folder = TestSupport.TempFolder("job_");
             string log = Path.Combine(folder, "opened.txt");
             string path = Environment.GetEnvironmentVariable("PATH");
             // The file browser's stand-in lies beside the tests (stubs/explorer).
@@ -304,7 +261,7 @@ namespace Tests
         [Fact]
         public void ExportToTiffWritesEveryPageAsAFrameOfOneFile()
         {
-            string folder = tempFolder();
+            string folder = TestSupport.TempFolder("job_");
             try
             {
                 string fileName = Path.Combine(folder, "pages.tiff");
@@ -327,7 +284,7 @@ namespace Tests
         [PdfPrinterFact]
         public void PrintedJobIsOnItsOwnPaperWithItsPageImageAtPageSize()
         {
-            string folder = tempFolder();
+            string folder = TestSupport.TempFolder("job_");
             string output = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             HashSet<string> before = new HashSet<string>(Directory.Exists(output) ? Directory.GetFiles(output, "*.pdf") : new string[0]);
             try
@@ -339,7 +296,7 @@ namespace Tests
                     graphics.Clear(Color.White);
                     graphics.FillRectangle(Brushes.Black, 680, 880, 170, 220);
                 }
-                probe().Print(job(folder, page));
+                probe().Print(TestSupport.PrintJob(folder, "Form Pilot Home", page));
 
                 string printed = null;
                 for (int i = 0; i < 120 && null == printed; i++)
@@ -371,10 +328,11 @@ namespace Tests
         [PdfPrinterFact]
         public void SendingByFaxTwicePrintsEveryPageBothTimes()
         {
-            string folder = tempFolder();
+            string folder = TestSupport.TempFolder("job_");
             try
             {
-                Assert.Equal(new int[] { 2, 2 }, probe().FaxTwice(job(folder, new Bitmap(85, 110), new Bitmap(85, 110))));
+                Assert.Equal(new int[] { 2, 2 }, probe().FaxTwice(
+                    TestSupport.PrintJob(folder, "Form Pilot Home", new Bitmap(85, 110), new Bitmap(85, 110))));
             }
             finally
             {

@@ -1,6 +1,3 @@
-extern alias Home;
-extern alias Maker;
-
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -26,30 +23,12 @@ namespace Tests
         {
             public string Run(bool home)
             {
-                IPropertiesSettingsPresenter settings;
-                IAboutProgram aboutProgram;
-                ProjectType project;
-                if (home)
-                {
-                    Registration.SubKey = "Software\\Form Pilot Home 3";
-                    settings = new Home::FormPilotHome.PropertiesSettingsPresenter();
-                    aboutProgram = new Home::FormPilotHome.AboutProgram();
-                    project = ProjectType.FormPilotHome;
-                }
-                else
-                {
-                    Registration.SubKey = @"Software\PDF Maker Pilot";
-                    settings = new Maker::PDFMaker.PropertiesSettingsPresenter();
-                    aboutProgram = new Maker::FormPilotHome.AboutProgram();
-                    project = ProjectType.PDFMaker;
-                }
                 try
                 {
                     // A test before may have left the clipboard owned by a domain that can't
                     // answer now; the window asks it at once (Paste's state), so it is taken over.
                     Clipboard.Clear();
-                    using (MainForm form = new MainForm("", aboutProgram, settings, project,
-                        AdditionalProjectType.NoDatabase, UserInterface.Standard))
+                    using (MainForm form = TestSupport.NewMainForm(home, ""))
                     {
                         form.Show();
                         form.CreateDocument();
@@ -75,10 +54,7 @@ namespace Tests
 
         internal static void run<T>(bool home) where T : WindowProbe
         {
-            // The domain is left loaded: under Mono its unload finalizes the toolbars' combo boxes
-            // that are off their strips, which fails on their fonts and times the unload out.
-            AppDomain domain = AppDomain.CreateDomain("window", null, AppDomain.CurrentDomain.SetupInformation);
-            T probe = (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
+            T probe = TestSupport.NewProbe<T>("window");
             string failure = probe.Run(home);
             Assert.True(null == failure, failure);
         }
@@ -97,30 +73,6 @@ namespace Tests
                 }
             }
             throw new InvalidOperationException("no item " + text);
-        }
-
-        /// <summary>
-        /// Answers the next dialog of type T (a message box is a Form) with the given action, as
-        /// the user would.
-        /// </summary>
-        private static Timer answer<T>(Action<T> action) where T : Form
-        {
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
-            {
-                foreach (Form open in Application.OpenForms)
-                {
-                    if (open is T && !(open is MainForm))
-                    {
-                        timer.Stop();
-                        action((T)open);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            return timer;
         }
 
         /// <summary>
@@ -170,19 +122,6 @@ namespace Tests
                 .Invoke(control, new object[] { e });
         }
 
-        private static T find<T>(Control parent) where T : Control
-        {
-            foreach (Control control in parent.Controls)
-            {
-                T found = (control as T) ?? find<T>(control);
-                if (null != found)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
         private static void mouseClick(Control view, int x, int y)
         {
             MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
@@ -209,7 +148,7 @@ namespace Tests
                 Assert.IsType<GraphicsRectangle>(rectangle.Body);
                 near(new RectangleF(100, 120, 80, 50), new RectangleF(rectangle.Location, rectangle.Body.Size));
 
-                using (answer<InformationDialog>(dialog => dialog.DialogResult = DialogResult.OK))
+                using (TestSupport.Answer<InformationDialog>(dialog => dialog.DialogResult = DialogResult.OK))
                 {
                     click(tools, PPRIMP.POLYGON);
                 }
@@ -225,7 +164,7 @@ namespace Tests
                 near(new RectangleF(300, 100, 100, 100), new RectangleF(page.Page.GetElement(0).Location, polygon.Size));
                 click(tools, PPRIMP.POLYGON);
 
-                using (answer<InsertTableDialog>(dialog =>
+                using (TestSupport.Answer<InsertTableDialog>(dialog =>
                 {
                     dialog.Controls["textBox1"].Text = "2";
                     dialog.Controls["textBox2"].Text = "4";
@@ -292,7 +231,7 @@ namespace Tests
             protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
             {
                 ToolStripItem[] tools = DocLayerToolbar.Instance(null).AddItems;
-                Control view = find<PageControl>(form);
+                Control view = TestSupport.Find<PageControl>(form);
                 click(tools, PPRIMP.CHECKBOX);
                 press(page, 20, 80);
                 click(tools, PPRIMP.RADIOBUTTON);
@@ -322,7 +261,7 @@ namespace Tests
                 Assert.Same(editBox, page.GetActiveElement());
 
                 mouseClick(view, (int)editBox.Location.X + 5, (int)editBox.Location.Y + 5);
-                TransparentTextBox box = find<TransparentTextBox>(view);
+                TransparentTextBox box = TestSupport.Find<TransparentTextBox>(view);
                 foreach (char c in "WWW")
                 {
                     raise(box, "OnKeyPress", new KeyPressEventArgs(c));
@@ -418,7 +357,7 @@ namespace Tests
                 Clipboard.Clear();
                 click(DocLayerToolbar.Instance(null).EditItems, PPRIMP.SNAPSHOT);
                 string told = null;
-                using (answer<Form>(box =>
+                using (TestSupport.Answer<Form>(box =>
                 {
                     told = box.Text;
                     box.DialogResult = DialogResult.OK;
@@ -448,10 +387,10 @@ namespace Tests
         {
             protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
             {
-                Control view = find<PageControl>(form);
+                Control view = TestSupport.Find<PageControl>(form);
                 click(DocLayerToolbar.Instance(null).AddItems, PPRIMP.TEXT);
                 mouseClick(view, 100, 100);
-                TransparentTextBox box = find<TransparentTextBox>(view);
+                TransparentTextBox box = TestSupport.Find<TransparentTextBox>(view);
                 foreach (char c in "Vertical")
                 {
                     raise(box, "OnKeyPress", new KeyPressEventArgs(c));

@@ -1,6 +1,3 @@
-extern alias Home;
-extern alias Maker;
-
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -35,23 +32,6 @@ namespace Tests
 
             public string Run(bool home)
             {
-                IPropertiesSettingsPresenter settings;
-                IAboutProgram aboutProgram;
-                ProjectType project;
-                if (home)
-                {
-                    Registration.SubKey = "Software\\Form Pilot Home 3";
-                    settings = new Home::FormPilotHome.PropertiesSettingsPresenter();
-                    aboutProgram = new Home::FormPilotHome.AboutProgram();
-                    project = ProjectType.FormPilotHome;
-                }
-                else
-                {
-                    Registration.SubKey = @"Software\PDF Maker Pilot";
-                    settings = new Maker::PDFMaker.PropertiesSettingsPresenter();
-                    aboutProgram = new Maker::FormPilotHome.AboutProgram();
-                    project = ProjectType.PDFMaker;
-                }
                 // Under Mono the clipboard may belong to a domain (or the test runner's) that no
                 // longer answers, and the window's paste items would wait on it for ever: the
                 // clipboard is emptied first, and given up again at the end. DoEvents sends it off.
@@ -59,8 +39,7 @@ namespace Tests
                 Application.DoEvents();
                 try
                 {
-                    using (form = new MainForm("", aboutProgram, settings, project,
-                        AdditionalProjectType.NoDatabase, UserInterface.Standard))
+                    using (form = TestSupport.NewMainForm(home, ""))
                     {
                         form.Show();
                         form.CreateDocument();
@@ -126,19 +105,6 @@ namespace Tests
             protected void idle()
             {
                 call(form, typeof(MainForm), "MainForm_Idle", null, EventArgs.Empty);
-            }
-
-            protected T find<T>(Control parent) where T : Control
-            {
-                foreach (Control control in parent.Controls)
-                {
-                    T found = (control as T) ?? find<T>(control);
-                    if (null != found)
-                    {
-                        return found;
-                    }
-                }
-                return null;
             }
 
             /// <summary>
@@ -264,18 +230,10 @@ namespace Tests
 
         private static void run<T>(bool home, string argument = null) where T : WindowProbe
         {
-            // The domain is left loaded: under Mono its unload finalizes the toolbars' combo boxes
-            // that are off their strips, which fails on their fonts and times the unload out.
-            AppDomain domain = AppDomain.CreateDomain("window", null, AppDomain.CurrentDomain.SetupInformation);
-            T probe = (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
+            T probe = TestSupport.NewProbe<T>("window");
             probe.Argument = argument;
             string failure = probe.Run(home);
             Assert.True(null == failure, failure);
-        }
-
-        private static string tempFile(string extension)
-        {
-            return Path.Combine(Path.GetTempPath(), "job3_" + Guid.NewGuid().ToString("N") + extension);
         }
 
         /// <summary>
@@ -283,7 +241,7 @@ namespace Tests
         /// </summary>
         private static string picture(int width, int height)
         {
-            string file = tempFile(".png");
+            string file = TestSupport.TempFile("job3_", ".png");
             using (Bitmap bitmap = new Bitmap(width, height))
             {
                 using (Graphics graphics = Graphics.FromImage(bitmap))
@@ -301,7 +259,7 @@ namespace Tests
         /// </summary>
         private static string multiPageTiff(int pages)
         {
-            string file = tempFile(".tif");
+            string file = TestSupport.TempFile("job3_", ".tif");
             using (BinaryWriter writer = new BinaryWriter(File.Create(file)))
             {
                 writer.Write(new byte[] { 0x49, 0x49, 42, 0 });
@@ -359,11 +317,11 @@ namespace Tests
                 click<TabCommand>();
                 DocumentPresenter tabbed = form.SelectedDocumentPresenter;
                 Assert.IsType<TabDocumentControl>(tabbed.DocumentView);
-                Assert.Equal(3, find<DraggingTabControl>((Control)tabbed.DocumentView).TabCount);
+                Assert.Equal(3, TestSupport.Find<DraggingTabControl>((Control)tabbed.DocumentView).TabCount);
                 Assert.Same(tabbed.PagePresenters[0], tabbed.GetCurrentPagePresenter());
                 // A page tab dragged over the third tab moves its page there and stays selected.
                 PageBase first = tabbed.Document.GetPage(0);
-                DraggingTabControl tabs = find<DraggingTabControl>((Control)tabbed.DocumentView);
+                DraggingTabControl tabs = TestSupport.Find<DraggingTabControl>((Control)tabbed.DocumentView);
                 List<RectangleF> tabRects = (List<RectangleF>)field(tabs, "_tabRects");
                 for (int i = 0; i < tabs.TabCount; i++)
                 {
@@ -381,7 +339,7 @@ namespace Tests
                 click<FlowLayoutCommand>();
                 Assert.IsType<FlowLayoutDocumentControl>(form.SelectedDocumentPresenter.DocumentView);
 
-                ThumbnailPanel thumbnails = find<ThumbnailPanel>(form);
+                ThumbnailPanel thumbnails = TestSupport.Find<ThumbnailPanel>(form);
                 Rectangle third = ((List<Rectangle>)field(thumbnails, "m_rects"))[2];
                 call(thumbnails, typeof(ThumbnailPanel), "OnMouseClick",
                     new MouseEventArgs(MouseButtons.Left, 1, third.X + 2, third.Y + 2, 0));
@@ -520,7 +478,7 @@ namespace Tests
         {
             protected override void check(DocumentPresenter doc)
             {
-                Shelf shelf = find<Shelf>(form);
+                Shelf shelf = TestSupport.Find<Shelf>(form);
                 int count = shelf.Items.Count;
                 GraphicsRectangle rectangle = new GraphicsRectangle();
                 rectangle.Size = new SizeF(50, 30);
@@ -604,8 +562,8 @@ namespace Tests
                 click<ChangeDisplayStyleImageCommand>();
                 Assert.Equal(ToolStripItemDisplayStyle.Image, open.DisplayStyle);
 
-                Control shelfTab = find<Shelf>(form).Parent;
-                Control pagesTab = find<ThumbnailPanel>(form).Parent;
+                Control shelfTab = TestSupport.Find<Shelf>(form).Parent;
+                Control pagesTab = TestSupport.Find<ThumbnailPanel>(form).Parent;
                 click<ShowShelfFormCommand>();
                 click<ShowPagesFormCommand>();
                 Assert.Null(shelfTab.Parent);
@@ -739,7 +697,7 @@ namespace Tests
                     {
                         return false;
                     }
-                    find<ListView>(window).Items[1].Checked = false;
+                    TestSupport.Find<ListView>(window).Items[1].Checked = false;
                     return press(window, "OK");
                 }))
                 {
@@ -803,7 +761,7 @@ namespace Tests
         [Fact]
         public void MakerEditionSavesAnOldXmlDocumentAsPdt()
         {
-            string file = tempFile(".xml");
+            string file = TestSupport.TempFile("job3_", ".xml");
             GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
             document.NewPage(DocumentBase.Resolution, 0, 0, false);
             document.SaveToFile(file);

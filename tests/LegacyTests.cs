@@ -1,5 +1,3 @@
-extern alias Home;
-
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -44,14 +42,6 @@ namespace Tests
             return timer;
         }
 
-        private static MainForm homeMainForm()
-        {
-            Registration.SubKey = "Software\\Form Pilot Home 3";
-            return new MainForm("", new Home::FormPilotHome.AboutProgram(),
-                new Home::FormPilotHome.PropertiesSettingsPresenter(), ProjectType.FormPilotHome,
-                AdditionalProjectType.NoDatabase, UserInterface.Standard);
-        }
-
         [Fact]
         public void SpellCheckOffersTheMisspeltWordsAndReplacesThem()
         {
@@ -66,11 +56,7 @@ namespace Tests
                 TextBlockWithCarriage second = new TextBlockWithCarriage();
                 second.SetText("Thank yuo");
                 page.AddElement(new UIElement(second, new PointF(10, 50)));
-                DocumentPresenter presenter = new DocumentPresenter();
-                presenter.MainAppPresenter = new MainAppPresenter(ProjectType.PDFMaker, AdditionalProjectType.NoDatabase, UserInterface.Standard);
-                form.Controls.Add(new TabDocumentControl(presenter));
-                form.Show();
-                presenter.Document = document;
+                DocumentPresenter presenter = TestSupport.Open(form, document);
 
                 SpellCheckerCommand command = SpellCheckerCommand.Instance();
                 command.Page = page;
@@ -125,7 +111,7 @@ namespace Tests
             public int[] Acquire(string scannerFolder)
             {
                 Environment.SetEnvironmentVariable("SCANNER_FOLDER", scannerFolder);
-                using (MainForm form = homeMainForm())
+                using (MainForm form = TestSupport.NewMainForm(true, ""))
                 {
                     ToolStripItem acquire = null;
                     foreach (ToolStripItem menu in form.MainMenuStrip.Items)
@@ -152,7 +138,7 @@ namespace Tests
             /// </summary>
             public string[] Open(string fileName)
             {
-                using (MainForm form = homeMainForm())
+                using (MainForm form = TestSupport.NewMainForm(true, ""))
                 {
                     List<string> messages = new List<string>();
                     // Mono's message box keeps its text in the field msgbox_text.
@@ -176,18 +162,10 @@ namespace Tests
             }
         }
 
-        private static MainWindowProbe probe(out AppDomain domain)
-        {
-            domain = AppDomain.CreateDomain("legacy", null, AppDomain.CurrentDomain.SetupInformation);
-            return (MainWindowProbe)domain.CreateInstanceAndUnwrap(
-                typeof(MainWindowProbe).Assembly.FullName, typeof(MainWindowProbe).FullName);
-        }
-
         [Fact]
         public void AcquireMakesADocumentWithTheScannedPageAsBackground()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "scanner_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            string folder = TestSupport.TempFolder("scanner_");
             using (Bitmap scan = new Bitmap(240, 320))
             {
                 using (Graphics g = Graphics.FromImage(scan))
@@ -197,15 +175,13 @@ namespace Tests
                 }
                 scan.Save(Path.Combine(folder, "page1.png"), ImageFormat.Png);
             }
-            AppDomain domain;
-            MainWindowProbe window = probe(out domain);
             try
             {
-                Assert.Equal(new int[] { 240, 320, 1 }, window.Acquire(folder));
+                Assert.Equal(new int[] { 240, 320, 1 },
+                    TestSupport.InDomain("legacy", (MainWindowProbe window) => window.Acquire(folder)));
             }
             finally
             {
-                AppDomain.Unload(domain);
                 Directory.Delete(folder, true);
             }
         }
@@ -214,18 +190,15 @@ namespace Tests
         public void UnreadableOldDocumentShowsTheErrorAndTheProgramGoesOn()
         {
             // Not XML, so not the present format: it goes to the reader of the old format.
-            string fileName = Path.Combine(Path.GetTempPath(), "old_" + Guid.NewGuid().ToString("N") + ".pdt");
+            string fileName = TestSupport.TempFile("old_", ".pdt");
             File.WriteAllBytes(fileName, new byte[] { 0x50, 0x44, 0x54, 0x00, 0x01, 0x02, 0x03 });
-            AppDomain domain;
-            MainWindowProbe window = probe(out domain);
             try
             {
-                string[] result = window.Open(fileName);
+                string[] result = TestSupport.InDomain("legacy", (MainWindowProbe window) => window.Open(fileName));
                 Assert.Equal(new string[] { PDFDocumentComponents.Properties.Resource.DOCUMENTERROR, "0", "1" }, result);
             }
             finally
             {
-                AppDomain.Unload(domain);
                 File.Delete(fileName);
             }
         }

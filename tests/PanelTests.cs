@@ -1,5 +1,3 @@
-extern alias Home;
-
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -15,19 +13,6 @@ namespace Tests
     /// </summary>
     public class PanelTests
     {
-        private static T find<T>(Control parent) where T : Control
-        {
-            foreach (Control control in parent.Controls)
-            {
-                T found = (control as T) ?? find<T>(control);
-                if (null != found)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
         private static TreeNode findNode(TreeNodeCollection nodes, string text)
         {
             foreach (TreeNode node in nodes)
@@ -51,10 +36,7 @@ namespace Tests
         {
             public string[] SaveAsFormAndOpen(string formName)
             {
-                Registration.SubKey = "Software\\Form Pilot Home 3";
-                using (MainForm form = new MainForm("", new Home::FormPilotHome.AboutProgram(),
-                    new Home::FormPilotHome.PropertiesSettingsPresenter(), ProjectType.FormPilotHome,
-                    AdditionalProjectType.NoDatabase, UserInterface.Standard))
+                using (MainForm form = TestSupport.NewMainForm(true, ""))
                 {
                     form.CreateDocument();
                     DocumentPresenter docPresenter = form.SelectedDocumentPresenter;
@@ -62,29 +44,17 @@ namespace Tests
                     saveAsForm.AppPresenter = docPresenter.MainAppPresenter;
                     saveAsForm.DocumentPresenter = docPresenter;
 
-                    using (Timer answer = new Timer())
+                    using (TestSupport.Answer<FormNameDialog>(dialog =>
                     {
-                        answer.Interval = 50;
-                        answer.Tick += delegate
-                        {
-                            foreach (Form open in Application.OpenForms)
-                            {
-                                FormNameDialog dialog = open as FormNameDialog;
-                                if (null != dialog)
-                                {
-                                    answer.Stop();
-                                    dialog.FileName = formName;
-                                    dialog.DialogResult = DialogResult.OK;
-                                    return;
-                                }
-                            }
-                        };
-                        answer.Start();
+                        dialog.FileName = formName;
+                        dialog.DialogResult = DialogResult.OK;
+                    }))
+                    {
                         saveAsForm.Execute();
                     }
 
                     string saved = Path.Combine(FolderPath.GetFormsFolderPath(), formName + ".fdc");
-                    TreeView tree = find<TreeView>(find<PDFDocumentComponents.Forms>(form));
+                    TreeView tree = TestSupport.Find<TreeView>(TestSupport.Find<PDFDocumentComponents.Forms>(form));
                     TreeNode node = findNode(tree.Nodes, formName);
                     if (null == node)
                     {
@@ -101,13 +71,10 @@ namespace Tests
         public void FormsPanelListsAFormSavedAsFormAndOpensIt()
         {
             string formName = "form_" + Guid.NewGuid().ToString("N");
-            AppDomain domain = AppDomain.CreateDomain("forms", null, AppDomain.CurrentDomain.SetupInformation);
             string[] result = null;
             try
             {
-                FormsProbe probe = (FormsProbe)domain.CreateInstanceAndUnwrap(
-                    typeof(FormsProbe).Assembly.FullName, typeof(FormsProbe).FullName);
-                result = probe.SaveAsFormAndOpen(formName);
+                result = TestSupport.InDomain("forms", (FormsProbe probe) => probe.SaveAsFormAndOpen(formName));
 
                 Assert.True(File.Exists(result[0]));
                 Assert.Equal("listed", result[1]);
@@ -115,7 +82,6 @@ namespace Tests
             }
             finally
             {
-                AppDomain.Unload(domain);
                 if (null != result && File.Exists(result[0]))
                 {
                     File.Delete(result[0]);
@@ -138,8 +104,8 @@ namespace Tests
                 page.Page.AddElement(element);
                 page.SetActiveElement(element);
 
-                TextPropertiesGrid grid = find<TextPropertiesGrid>(form);
-                TextPropertiesSettings settings = (TextPropertiesSettings)find<PropertyGrid>(grid).SelectedObject;
+                TextPropertiesGrid grid = TestSupport.Find<TextPropertiesGrid>(form);
+                TextPropertiesSettings settings = (TextPropertiesSettings)TestSupport.Find<PropertyGrid>(grid).SelectedObject;
                 Assert.False(settings.MaxLength.MaxLengthEnable);
 
                 settings.MaxLength.SetProperties(true, 25);

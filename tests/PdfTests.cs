@@ -1,5 +1,4 @@
 extern alias Home;
-extern alias Maker;
 
 using System;
 using System.Drawing;
@@ -56,21 +55,10 @@ namespace Tests
         /// </summary>
         private static DocumentPresenter open(Form form, GraphicsDocument document)
         {
-            DocumentPresenter presenter = new DocumentPresenter();
-            presenter.MainAppPresenter = new MainAppPresenter(ProjectType.FormPilotHome, AdditionalProjectType.NoDatabase, UserInterface.Standard);
-            presenter.MainAppPresenter.Properties = new Home::FormPilotHome.PropertiesSettingsPresenter();
-            presenter.MainAppPresenter.Properties.IsAutolaunch = false;
-            TabDocumentControl view = new TabDocumentControl(presenter);
-            view.Dock = DockStyle.Fill;
-            form.Controls.Add(view);
-            form.Show();
-            presenter.Document = document;
-            return presenter;
-        }
-
-        private static string tempFile(string extension)
-        {
-            return Path.Combine(Path.GetTempPath(), "pdf_" + Guid.NewGuid().ToString("N") + extension);
+            MainAppPresenter appPresenter = new MainAppPresenter(ProjectType.FormPilotHome, AdditionalProjectType.NoDatabase, UserInterface.Standard);
+            appPresenter.Properties = new Home::FormPilotHome.PropertiesSettingsPresenter();
+            appPresenter.Properties.IsAutolaunch = false;
+            return TestSupport.Open(form, appPresenter, document);
         }
 
         /// <summary>
@@ -81,7 +69,7 @@ namespace Tests
             GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
             document.NewPage(DocumentBase.Resolution, 0, 0, true);
             document.UserPassword = password;
-            string fileName = tempFile(".pdf");
+            string fileName = TestSupport.TempFile("pdf_", ".pdf");
             new DocumentConverter(document).ConvertDocument().SaveToFile(fileName, false);
             return fileName;
         }
@@ -96,7 +84,7 @@ namespace Tests
             GraphicsPage page = (GraphicsPage)document.GetPage(0);
             page.AddElement(new UIElement(text, new PointF(50, 60)));
             page.AddElement(new UIElement(new GraphicsLine(), new PointF(50, 100)));
-            string fileName = tempFile(".pdf");
+            string fileName = TestSupport.TempFile("pdf_", ".pdf");
             using (Form form = new Form())
             {
                 SaveCommandBase saveAsPdf = new SaveCommandBase(SaveCommandType.SaveAs);
@@ -128,7 +116,7 @@ namespace Tests
         {
             GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 200, 100, false);
             document.NewPage(DocumentBase.Resolution, 200, 100, false);
-            string fileName = tempFile(".jpeg");
+            string fileName = TestSupport.TempFile("pdf_", ".jpeg");
             string second = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + "_0.jpeg");
             using (Form form = new Form())
             {
@@ -166,10 +154,7 @@ namespace Tests
         {
             public int[] Open(string fileName, string password)
             {
-                Registration.SubKey = @"Software\PDF Maker Pilot";
-                using (MainForm form = new MainForm("", new Maker::FormPilotHome.AboutProgram(),
-                    new Maker::PDFMaker.PropertiesSettingsPresenter(), ProjectType.PDFMaker,
-                    AdditionalProjectType.NoDatabase, UserInterface.Standard))
+                using (MainForm form = TestSupport.NewMainForm(false, ""))
                 {
                     form.Show();
                     OpenCommand.Instance().AppPresenter = form.MainAppPresenter;
@@ -186,11 +171,9 @@ namespace Tests
         public void OpeningAProtectedTwoPagePdfAsksThePasswordAndGivesTwoPagesWithTheirImages()
         {
             string fileName = protectedPdf("secret");
-            AppDomain domain = AppDomain.CreateDomain("pdf", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
-                OpenProbe probe = (OpenProbe)domain.CreateInstanceAndUnwrap(typeof(OpenProbe).Assembly.FullName, typeof(OpenProbe).FullName);
-                int[] opened = probe.Open(fileName, "secret");
+                int[] opened = TestSupport.InDomain("pdf", (OpenProbe probe) => probe.Open(fileName, "secret"));
                 // The second page is landscape Letter: 11 x 8.5 inches at the screen's resolution.
                 int width = 11 * (int)Math.Round(DocumentBase.Resolution * 1.0);
                 Assert.Equal(2, opened[0]);
@@ -200,7 +183,6 @@ namespace Tests
             }
             finally
             {
-                AppDomain.Unload(domain);
                 File.Delete(fileName);
             }
         }
@@ -209,7 +191,7 @@ namespace Tests
         public void AWrongPasswordIsToldApartFromAFileThatIsNoPdf()
         {
             string fileName = protectedPdf("secret");
-            string noPdf = tempFile(".pdf");
+            string noPdf = TestSupport.TempFile("pdf_", ".pdf");
             File.WriteAllText(noPdf, "not a PDF");
             try
             {

@@ -1,6 +1,3 @@
-extern alias Home;
-extern alias Maker;
-
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -14,21 +11,6 @@ namespace Tests
     /// </summary>
     public class PresenterTests
     {
-        /// <summary>
-        /// A presenter with its view on a shown form, the document opened in it.
-        /// </summary>
-        private static DocumentPresenter open(Form form, GraphicsDocument document)
-        {
-            DocumentPresenter presenter = new DocumentPresenter();
-            presenter.MainAppPresenter = new MainAppPresenter(ProjectType.PDFMaker, AdditionalProjectType.NoDatabase, UserInterface.Standard);
-            TabDocumentControl view = new TabDocumentControl(presenter);
-            view.Dock = DockStyle.Fill;
-            form.Controls.Add(view);
-            form.Show();
-            presenter.Document = document;
-            return presenter;
-        }
-
         private static GraphicsDocument twoPages()
         {
             GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
@@ -42,7 +24,7 @@ namespace Tests
             using (Form form = new Form())
             {
                 GraphicsDocument document = twoPages();
-                DocumentPresenter presenter = open(form, document);
+                DocumentPresenter presenter = TestSupport.Open(form, document);
                 int changes = 0;
                 presenter.SelectedPageIndexChanged += delegate { changes++; };
 
@@ -67,7 +49,7 @@ namespace Tests
                 GraphicsDocument document = twoPages();
                 PageBase first = document.GetPage(0);
                 PageBase second = document.GetPage(1);
-                DocumentPresenter presenter = open(form, document);
+                DocumentPresenter presenter = TestSupport.Open(form, document);
 
                 presenter.MovePage(0, 1);
 
@@ -84,7 +66,7 @@ namespace Tests
             using (Form form = new Form())
             {
                 GraphicsDocument document = twoPages();
-                DocumentPresenter presenter = open(form, document);
+                DocumentPresenter presenter = TestSupport.Open(form, document);
                 GraphicsPage page = (GraphicsPage)document.GetPage(0);
 
                 presenter.AddElement(new GraphicsRectangle());
@@ -105,26 +87,8 @@ namespace Tests
         {
             public string[] MenuTexts(bool home)
             {
-                IPropertiesSettingsPresenter settings;
-                IAboutProgram aboutProgram;
-                ProjectType project;
-                if (home)
-                {
-                    Registration.SubKey = "Software\\Form Pilot Home 3";
-                    settings = new Home::FormPilotHome.PropertiesSettingsPresenter();
-                    aboutProgram = new Home::FormPilotHome.AboutProgram();
-                    project = ProjectType.FormPilotHome;
-                }
-                else
-                {
-                    Registration.SubKey = @"Software\PDF Maker Pilot";
-                    settings = new Maker::PDFMaker.PropertiesSettingsPresenter();
-                    aboutProgram = new Maker::FormPilotHome.AboutProgram();
-                    project = ProjectType.PDFMaker;
-                }
                 List<string> texts = new List<string>();
-                using (MainForm form = new MainForm("", aboutProgram, settings, project,
-                    AdditionalProjectType.NoDatabase, UserInterface.Standard))
+                using (MainForm form = TestSupport.NewMainForm(home, ""))
                 {
                     foreach (ToolStripItem menu in form.MainMenuStrip.Items)
                     {
@@ -140,17 +104,7 @@ namespace Tests
 
         private static string[] menuTexts(bool home)
         {
-            AppDomain domain = AppDomain.CreateDomain("edition", null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                EditionProbe probe = (EditionProbe)domain.CreateInstanceAndUnwrap(
-                    typeof(EditionProbe).Assembly.FullName, typeof(EditionProbe).FullName);
-                return probe.MenuTexts(home);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            return TestSupport.InDomain("edition", (EditionProbe probe) => probe.MenuTexts(home));
         }
 
         [Fact]

@@ -1,10 +1,6 @@
-extern alias Home;
-extern alias Maker;
-
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -44,21 +40,6 @@ namespace Tests
         /// </summary>
         public class PrintProbe : MarshalByRefObject
         {
-            private static MainForm mainForm(bool home, string commandLine)
-            {
-                if (home)
-                {
-                    Registration.SubKey = "Software\\Form Pilot Home 3";
-                    return new MainForm(commandLine, new Home::FormPilotHome.AboutProgram(),
-                        new Home::FormPilotHome.PropertiesSettingsPresenter(), ProjectType.FormPilotHome,
-                        AdditionalProjectType.NoDatabase, UserInterface.Standard);
-                }
-                Registration.SubKey = @"Software\PDF Maker Pilot";
-                return new MainForm(commandLine, new Maker::FormPilotHome.AboutProgram(),
-                    new Maker::PDFMaker.PropertiesSettingsPresenter(), ProjectType.PDFMaker,
-                    AdditionalProjectType.NoDatabase, UserInterface.Standard);
-            }
-
             private static void answerDialogs(Command command)
             {
                 using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer())
@@ -86,7 +67,7 @@ namespace Tests
             /// </summary>
             public int OpenJob(bool home, string iniFile)
             {
-                using (MainForm form = mainForm(home, iniFile))
+                using (MainForm form = TestSupport.NewMainForm(home, iniFile))
                 {
                     form.Show();
                     GraphicsDocument document = form.SelectedDocumentPresenter.Document;
@@ -97,7 +78,7 @@ namespace Tests
             /// <summary>Prints a new one-page document with a rectangle through File ▸ Print.</summary>
             public void Print()
             {
-                using (MainForm form = mainForm(true, ""))
+                using (MainForm form = TestSupport.NewMainForm(true, ""))
                 {
                     form.CreateDocument();
                     form.SelectedDocumentPresenter.AddElement(new GraphicsRectangle());
@@ -109,7 +90,7 @@ namespace Tests
             /// <summary>Sends a changed document named fileName by e-mail (File ▸ Send ▸ By mail).</summary>
             public void Mail(string fileName)
             {
-                using (MainForm form = mainForm(true, ""))
+                using (MainForm form = TestSupport.NewMainForm(true, ""))
                 {
                     form.CreateDocument();
                     form.SelectedDocumentPresenter.Document.FileName = fileName;
@@ -121,27 +102,6 @@ namespace Tests
             }
         }
 
-        private static T inDomain<T>(Func<PrintProbe, T> job)
-        {
-            AppDomain domain = AppDomain.CreateDomain("print", null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                return job((PrintProbe)domain.CreateInstanceAndUnwrap(
-                    typeof(PrintProbe).Assembly.FullName, typeof(PrintProbe).FullName));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
-        }
-
-        private static string tempFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "print_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
         [PdfPrinterFact]
         public void PrintingAOnePageDocumentOnThePdfPrinterGivesAOnePagePdf()
         {
@@ -149,7 +109,7 @@ namespace Tests
             string output = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             HashSet<string> before = new HashSet<string>(Directory.Exists(output) ? Directory.GetFiles(output, "*.pdf") : new string[0]);
 
-            inDomain(probe => { probe.Print(); return 0; });
+            TestSupport.InDomain("print", (PrintProbe probe) => { probe.Print(); return 0; });
 
             // The job is done when its PDF is written to the end.
             string printed = null;
@@ -176,27 +136,20 @@ namespace Tests
         [Fact]
         public void JobFileWithTwoPageImagesOpensAsTwoPagesAndAsOnePageInTheHomeEdition()
         {
-            string folder = tempFolder();
+            string folder = TestSupport.TempFolder("print_");
             try
             {
                 // As the virtual printer leaves a job: its settings and one image per page.
-                string[] pages = new string[2];
+                Bitmap[] pages = new Bitmap[2];
                 for (int i = 0; i < 2; i++)
                 {
-                    pages[i] = Path.Combine(folder, "page" + i + ".png");
-                    using (Bitmap bitmap = new Bitmap(85, 110))
-                    {
-                        bitmap.SetPixel(i, i, Color.Black);
-                        bitmap.Save(pages[i], ImageFormat.Png);
-                    }
+                    pages[i] = new Bitmap(85, 110);
+                    pages[i].SetPixel(i, i, Color.Black);
                 }
-                string ini = Path.Combine(folder, "job.ini");
-                File.WriteAllText(ini, "[Device]\r\nDeviceName=PDF Maker Pilot\r\n\r\n[Document]\r\nName=Invoice\r\n" +
-                    "JobID=3\r\nOrientation=1\r\nPaperSize=1\r\nPaperSizeName=Letter\r\nPaperWidth=2159\r\n" +
-                    "PaperLength=2794\r\nPages=2\r\nCopies=1\r\n\r\n[EMF]\r\nFile0=" + pages[0] + "\r\nFile1=" + pages[1] + "\r\n");
+                string ini = TestSupport.PrintJob(folder, "PDF Maker Pilot", pages);
 
-                Assert.Equal(2, inDomain(probe => probe.OpenJob(false, ini)));
-                Assert.Equal(1, inDomain(probe => probe.OpenJob(true, ini)));
+                Assert.Equal(2, TestSupport.InDomain("print", (PrintProbe probe) => probe.OpenJob(false, ini)));
+                Assert.Equal(1, TestSupport.InDomain("print", (PrintProbe probe) => probe.OpenJob(true, ini)));
             }
             finally
             {
@@ -207,14 +160,14 @@ namespace Tests
         [Fact]
         public void SendingByMailSavesTheDocumentAndHandsItToMapi()
         {
-            string folder = tempFolder();
+            string folder = TestSupport.TempFolder("print_");
             string log = Path.Combine(folder, "sent.txt");
             string fileName = Path.Combine(folder, "mail.fdc");
             string previous = Environment.GetEnvironmentVariable("MAPI_SENT_LOG");
             Environment.SetEnvironmentVariable("MAPI_SENT_LOG", log);
             try
             {
-                inDomain(probe => { probe.Mail(fileName); return 0; });
+                TestSupport.InDomain("print", (PrintProbe probe) => { probe.Mail(fileName); return 0; });
 
                 Assert.True(File.Exists(fileName));
                 Assert.Equal(new string[] { fileName }, File.ReadAllLines(log));

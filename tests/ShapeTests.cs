@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.IO;
-using System.Text;
 using System.Windows.Forms;
-using System.Xml;
-using System.Xml.Serialization;
 using PDFDocumentComponents;
 using Xunit;
 
@@ -156,21 +152,9 @@ namespace Tests
         [Fact]
         public void ElementsRoundTripThroughTheXmlOfPagesAndShelves()
         {
-            // Pages and shelf elements write each element with XmlSerializer(typeof(UIElement)).
-            XmlSerializer serializer = new XmlSerializer(typeof(UIElement));
             foreach (UIElement element in shapes())
             {
-                StringBuilder xml = new StringBuilder();
-                using (XmlWriter writer = XmlWriter.Create(xml))
-                {
-                    serializer.Serialize(writer, element);
-                }
-                UIElement read;
-                using (XmlReader reader = XmlReader.Create(new StringReader(xml.ToString())))
-                {
-                    read = (UIElement)serializer.Deserialize(reader);
-                }
-                assertSame(element, read);
+                assertSame(element, TestSupport.ThroughXml(element));
             }
         }
 

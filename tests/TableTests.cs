@@ -18,25 +18,16 @@ namespace Tests
         {
             // The tool asks through InsertTableDialog; the user types 4 rows and 2 columns and
             // presses OK.
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
+            Point parameters;
+            using (TestSupport.Answer<InsertTableDialog>(dialog =>
             {
-                foreach (Form form in Application.OpenForms)
-                {
-                    if (form is InsertTableDialog)
-                    {
-                        timer.Stop();
-                        form.Controls["textBox1"].Text = "4";
-                        form.Controls["textBox2"].Text = "2";
-                        ((Button)form.Controls["okButton"]).PerformClick();
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            Point parameters = AddNewElementCommand.GetTableParameters();
-            timer.Dispose();
+                dialog.Controls["textBox1"].Text = "4";
+                dialog.Controls["textBox2"].Text = "2";
+                ((Button)dialog.Controls["okButton"]).PerformClick();
+            }))
+            {
+                parameters = AddNewElementCommand.GetTableParameters();
+            }
 
             SingleTable table = new SingleTable(parameters.X, parameters.Y);
 
