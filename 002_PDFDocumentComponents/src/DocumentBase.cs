@@ -223,6 +223,24 @@ namespace PDFDocumentComponents
 
 		#region Elements
 		/// <summary>
+		/// The body of an element and, for a table, the bodies of its cells.
+		/// </summary>
+		internal static List<UIElementBase> GetBodies(UIElement element)
+		{
+			List<UIElementBase> bodies = new List<UIElementBase>();
+			bodies.Add(element.Body);
+			SingleTable table = element.Body as SingleTable;
+			for (int row = 0; table != null && row < table.Rows; row++)
+			{
+				for (int column = 0; column < table.Columns; column++)
+				{
+					bodies.Add(table.GetElement(row, column));
+				}
+			}
+			return bodies;
+		}
+
+		/// <summary>
 		/// The elements of all pages, with the cells of tables, as their bodies.
 		/// </summary>
 		protected List<UIElementBase> getAllBodies()
@@ -233,16 +251,7 @@ namespace PDFDocumentComponents
 				GraphicsPage page = m_pages[i] as GraphicsPage;
 				for (int k = 0; page != null && k < page.ElementsCount; k++)
 				{
-					UIElementBase body = page.GetElement(k).Body;
-					bodies.Add(body);
-					SingleTable table = body as SingleTable;
-					for (int row = 0; table != null && row < table.Rows; row++)
-					{
-						for (int column = 0; column < table.Columns; column++)
-						{
-							bodies.Add(table.GetElement(row, column));
-						}
-					}
+					bodies.AddRange(GetBodies(page.GetElement(k)));
 				}
 			}
 			return bodies;

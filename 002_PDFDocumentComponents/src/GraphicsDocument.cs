@@ -36,7 +36,6 @@ namespace PDFDocumentComponents
 		private int m_resolution = Resolution;
 		private int m_width;
 		private int m_height;
-		private bool m_landscape;
 
 		private static XmlSerializer s_serializer;
 		#endregion
@@ -462,7 +461,6 @@ namespace PDFDocumentComponents
 			m_resolution = dpi;
 			m_width = width;
 			m_height = height;
-			m_landscape = landscape;
 			for (int i = 0; i < PageCount; i++)
 			{
 				GetPage(i).SetPageSize(dpi, width, height, landscape);
@@ -517,32 +515,6 @@ namespace PDFDocumentComponents
 
 		#region Form fields
 		/// <summary>
-		/// The text blocks of an element: the block itself, or the cells of a table.
-		/// </summary>
-		internal static List<TextBlockWithCarriage> GetTextBlocks(UIElement element)
-		{
-			List<TextBlockWithCarriage> blocks = new List<TextBlockWithCarriage>();
-			TextBlockWithCarriage block = element.Body as TextBlockWithCarriage;
-			SingleTable table = element.Body as SingleTable;
-			if (block != null)
-			{
-				blocks.Add(block);
-			}
-			for (int row = 0; table != null && row < table.Rows; row++)
-			{
-				for (int column = 0; column < table.Columns; column++)
-				{
-					block = table.GetElement(row, column) as TextBlockWithCarriage;
-					if (block != null)
-					{
-						blocks.Add(block);
-					}
-				}
-			}
-			return blocks;
-		}
-
-		/// <summary>
 		/// The text fields (edit blocks, table cells included) of all pages.
 		/// </summary>
 		private List<TextBlockWithCarriage> getTextFields()
@@ -560,11 +532,11 @@ namespace PDFDocumentComponents
 		}
 
 		/// <summary>
-		/// The text of the first text field of that name, or null; what formulas read.
+		/// The text of the first of the text fields with that name, or null; what formulas read.
 		/// </summary>
-		private string getFieldText(string name)
+		private static string getFieldText(List<TextBlockWithCarriage> textFields, string name)
 		{
-			TextBlockWithCarriage field = getTextFields().Find(block => block.Name == name);
+			TextBlockWithCarriage field = textFields.Find(block => block.Name == name);
 			return field == null ? null : field.Text;
 		}
 
@@ -631,14 +603,17 @@ namespace PDFDocumentComponents
 		/// </summary>
 		public void UpdateAllFormulaTextFieldsIfNeed()
 		{
-			List<TextBlockWithCarriage> fields = getTextFields().FindAll(block => block.Format.ContainsFormula);
+			// The fields are gathered once; the formulas change their texts, not the fields.
+			List<TextBlockWithCarriage> textFields = getTextFields();
+			Func<string, string> getText = name => getFieldText(textFields, name);
+			List<TextBlockWithCarriage> fields = textFields.FindAll(block => block.Format.ContainsFormula);
 			bool changed = true;
 			for (int pass = 0; changed && pass <= fields.Count; pass++)
 			{
 				changed = false;
 				foreach (TextBlockWithCarriage field in fields)
 				{
-					changed |= field.UpdateFormulaValue(getFieldText);
+					changed |= field.UpdateFormulaValue(getText);
 				}
 			}
 		}
@@ -657,9 +632,11 @@ namespace PDFDocumentComponents
 		/// </summary>
 		public void SetIsMirrorTextFieldForTextFieldsIfNeed()
 		{
-			foreach (TextBlockWithCarriage field in getTextFields())
+			// The fields are gathered once; mirroring changes their texts, not the fields.
+			List<TextBlockWithCarriage> textFields = getTextFields();
+			foreach (TextBlockWithCarriage field in textFields)
 			{
-				SetIsMirrorTextFieldForTextFieldsIfNeed(field);
+				setMirrorText(textFields, field);
 			}
 		}
 
@@ -669,7 +646,12 @@ namespace PDFDocumentComponents
 		/// </summary>
 		public void SetIsMirrorTextFieldForTextFieldsIfNeed(TextBlockWithCarriage textBlock)
 		{
-			TextBlockWithCarriage first = getTextFields().Find(block => block.Name == textBlock.Name);
+			setMirrorText(getTextFields(), textBlock);
+		}
+
+		private static void setMirrorText(List<TextBlockWithCarriage> textFields, TextBlockWithCarriage textBlock)
+		{
+			TextBlockWithCarriage first = textFields.Find(block => block.Name == textBlock.Name);
 			if (textBlock.IsEditBlock && first != null && first != textBlock && first.Text != textBlock.Text)
 			{
 				textBlock.SetText(first.Text);
@@ -865,7 +847,6 @@ namespace PDFDocumentComponents
 					m_resolution = (int)first.PageResolution;
 					m_width = first.PageWidth;
 					m_height = first.PageHeight;
-					m_landscape = first.Landscape;
 				}
 			}
 			finally

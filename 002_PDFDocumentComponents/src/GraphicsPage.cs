@@ -172,9 +172,10 @@ namespace PDFDocumentComponents
 		{
 			for (int i = 0; i < m_elements.Count; i++)
 			{
-				foreach (TextBlockWithCarriage block in GraphicsDocument.GetTextBlocks(m_elements[i]))
+				foreach (UIElementBase body in DocumentBase.GetBodies(m_elements[i]))
 				{
-					if (block.Format.ContainsFormula)
+					TextBlockWithCarriage block = body as TextBlockWithCarriage;
+					if (block != null && block.Format.ContainsFormula)
 					{
 						return true;
 					}
@@ -201,7 +202,7 @@ namespace PDFDocumentComponents
 			writer.WriteElementString("PageWidth", m_pageWidth.ToString());
 			writer.WriteElementString("PageHeight", m_pageHeight.ToString());
 			writer.WriteElementString("Landscape", m_landscape ? "1" : "0");
-			writer.WriteElementString("BackColor", m_backColor.ToArgb().ToString());
+			XmlUtilities.WriteElement(writer, "BackColor", m_backColor);
 			writeOptionalElement(writer, "Background", m_background);
 			writeOptionalElement(writer, "EraserRegion", m_eraserRegion);
 			writer.WriteElementString("ElementsCount", m_elements.Count.ToString());
@@ -226,7 +227,7 @@ namespace PDFDocumentComponents
 			m_pageWidth = (int)Math.Round(readInt(reader, "PageWidth") * factor);
 			m_pageHeight = (int)Math.Round(readInt(reader, "PageHeight") * factor);
 			m_landscape = readInt(reader, "Landscape") != 0;
-			m_backColor = Color.FromArgb(readInt(reader, "BackColor"));
+			m_backColor = XmlUtilities.ReadElementAsColor(reader, "BackColor");
 			m_background = readOptionalElement(reader, "Background");
 			m_eraserRegion = readOptionalElement(reader, "EraserRegion");
 			int count = readInt(reader, "ElementsCount");

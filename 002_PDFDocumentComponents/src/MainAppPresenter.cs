@@ -78,6 +78,7 @@ namespace PDFDocumentComponents
 
             m_smallImageList = createImageList(16);
             m_largeImageList = createImageList(32);
+            addEmbeddedImages(m_smallImageList, m_largeImageList);
         }
 
         #endregion
@@ -601,7 +602,7 @@ namespace PDFDocumentComponents
         #region Private methods
 
         /// <summary>
-        /// Fills an image list with the embedded menu and toolbar images, keyed by file name.
+        /// An empty image list for images of the given size.
         /// </summary>
         private static ImageList createImageList(int size)
         {
@@ -609,7 +610,15 @@ namespace PDFDocumentComponents
             imageList.ColorDepth = ColorDepth.Depth32Bit;
             imageList.ImageSize = new Size(size, size);
             imageList.TransparentColor = Color.Silver;
+            return imageList;
+        }
 
+        /// <summary>
+        /// Fills the image lists with the embedded menu and toolbar images, keyed by file name;
+        /// each image is read once for all lists.
+        /// </summary>
+        private static void addEmbeddedImages(params ImageList[] imageLists)
+        {
             Assembly assembly = typeof(MainAppPresenter).Assembly;
             foreach (string resourceName in assembly.GetManifestResourceNames())
             {
@@ -622,10 +631,12 @@ namespace PDFDocumentComponents
                 using (Stream stream = assembly.GetManifestResourceStream(resourceName))
                 using (Image image = Image.FromStream(stream))
                 {
-                    imageList.Images.Add(resourceName.Substring(ImageResourcePrefix.Length), new Bitmap(image));
+                    foreach (ImageList imageList in imageLists)
+                    {
+                        imageList.Images.Add(resourceName.Substring(ImageResourcePrefix.Length), new Bitmap(image));
+                    }
                 }
             }
-            return imageList;
         }
 
         private void appView_OnDocumentChanged(object sender, EventArgs e)

@@ -81,9 +81,20 @@ namespace PDFDocumentComponents
 		#endregion
 
 		#region      Overrides
+		/// <summary>
+		/// Clears the panel and draws the thumbnails at the scroll position; the control styles
+		/// already buffer the painting, so it goes straight to the paint graphics.
+		/// </summary>
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			draw(e.Graphics);
+			Graphics graphics = e.Graphics;
+			graphics.Clear(BackColor);
+			graphics.TranslateTransform(AutoScrollPosition.X, AutoScrollPosition.Y);
+			for (int i = 0; i < m_rects.Count; i++)
+			{
+				if (null == m_thumbnails[i]) continue;
+				drawPage(graphics, i, m_rects[i]);
+			}
 		}
 
 		protected override void OnMouseClick(MouseEventArgs e)
@@ -172,28 +183,6 @@ namespace PDFDocumentComponents
 		#endregion
 
 		#region      Draw
-		/// <summary>
-		/// Draws into an offscreen bitmap the size of the client area and copies it out in one
-		/// call, so each paint replaces the whole panel.
-		/// </summary>
-		void draw(Graphics realGraphics)
-		{
-			if (ClientSize.Width <= 0 || ClientSize.Height <= 0) return;
-
-			using (Bitmap offscreenBitmap = new Bitmap(ClientSize.Width, ClientSize.Height, realGraphics))
-			using (Graphics graphics = Graphics.FromImage(offscreenBitmap))
-			{
-				graphics.Clear(BackColor);
-				graphics.TranslateTransform(AutoScrollPosition.X, AutoScrollPosition.Y);
-				for (int i = 0; i < m_rects.Count; i++)
-				{
-					if (null == m_thumbnails[i]) continue;
-					drawPage(graphics, i, m_rects[i]);
-				}
-				realGraphics.DrawImage(offscreenBitmap, Point.Empty);
-			}
-		}
-
 		/// <summary>
 		/// Lays the thumbnails out one under another and sets the scroll size. Per page: thumbnail
 		/// height, then one font line for the number, then the offset gap; with a 120 px thumbnail,
