@@ -48,17 +48,17 @@ namespace Kernel32
         public static long WritePrivateProfileString(string section, string key, string val, string filePath)
         {
             List<string> lines = new List<string>(File.Exists(filePath) ? File.ReadAllLines(filePath) : new string[0]);
-            int start = findSection(lines.ToArray(), section);
+            int start = findSection(lines, section);
             if (key == null)
             {
                 if (start >= 0)
                 {
-                    lines.RemoveRange(start, sectionEnd(lines.ToArray(), start) - start);
+                    lines.RemoveRange(start, sectionEnd(lines, start) - start);
                 }
             }
             else
             {
-                int index = findKey(lines.ToArray(), section, key);
+                int index = findKey(lines, section, key);
                 string line = key + "=" + val;
                 if (index >= 0)
                 {
@@ -80,7 +80,7 @@ namespace Kernel32
                     }
                     else
                     {
-                        lines.Insert(sectionEnd(lines.ToArray(), start), line);
+                        lines.Insert(sectionEnd(lines, start), line);
                     }
                 }
             }
@@ -89,9 +89,9 @@ namespace Kernel32
         }
 
         /// <summary>Index of the "[section]" line, or -1.</summary>
-        private static int findSection(string[] lines, string section)
+        private static int findSection(IList<string> lines, string section)
         {
-            for (int i = 0; i < lines.Length; i++)
+            for (int i = 0; i < lines.Count; i++)
             {
                 string line = lines[i].Trim();
                 if (line.StartsWith("[") && line.EndsWith("]") &&
@@ -104,10 +104,10 @@ namespace Kernel32
         }
 
         /// <summary>Index past the last line of the section that starts at start.</summary>
-        private static int sectionEnd(string[] lines, int start)
+        private static int sectionEnd(IList<string> lines, int start)
         {
             int end = start + 1;
-            while (end < lines.Length && !lines[end].Trim().StartsWith("["))
+            while (end < lines.Count && !lines[end].Trim().StartsWith("["))
             {
                 end++;
             }
@@ -115,7 +115,7 @@ namespace Kernel32
         }
 
         /// <summary>Index of the "key=value" line in section, or -1.</summary>
-        private static int findKey(string[] lines, string section, string key)
+        private static int findKey(IList<string> lines, string section, string key)
         {
             int start = findSection(lines, section);
             if (start < 0)

@@ -141,12 +141,8 @@ namespace PDFDocumentComponents
 			}
 			else if (element.Body is IGraphicsUIElement)
 			{
-				IGraphicsUIElement body = (IGraphicsUIElement)element.Body;
-				Graphics screenGraphics = body.Graphics;
 				element.Body.PrintingState = true;
-				body.Graphics = graphics;
-				body.Draw(location.X, location.Y, false);
-				body.Graphics = screenGraphics;
+				PrintCommandBase.DrawElement(element, graphics, null);
 				element.Body.PrintingState = false;
 			}
 		}
