@@ -129,6 +129,37 @@ namespace Tests
         }
 
         [Fact]
+        public void CropOfTheLeftPartDrawsThatPartUnsqueezed()
+        {
+            GraphicsImage image = new GraphicsImage(redBlue());
+            UIElement element = new UIElement(image, PointF.Empty);
+            newPage(1f).AddElement(element);
+
+            // As the crop border does when the right-hand handle is dragged to the middle.
+            image.Crop(PointF.Empty, new SizeF(20, 20));
+            Assert.Equal(Color.Red.ToArgb(), drawnAt(element, 15, 10).ToArgb());
+            Assert.Equal(Color.White.ToArgb(), drawnAt(element, 25, 10).ToArgb());
+        }
+
+        [Fact]
+        public void TransparentPictureLeavesOutOnlyNearWhite()
+        {
+            Bitmap bitmap = new Bitmap(20, 10, PixelFormat.Format24bppRgb);
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.FromArgb(245, 250, 240));
+                graphics.FillRectangle(Brushes.Orange, 10, 0, 10, 10);
+            }
+            GraphicsImage image = new GraphicsImage(bitmap);
+            image.IsTransparent = true;
+            UIElement element = new UIElement(image, PointF.Empty);
+            newPage(1f).AddElement(element);
+
+            Assert.Equal(Color.White.ToArgb(), drawnAt(element, 5, 5).ToArgb());
+            Assert.Equal(Color.Orange.ToArgb(), drawnAt(element, 15, 5).ToArgb());
+        }
+
+        [Fact]
         public void QuarterTurnSwapsWidthAndHeightAndUndoTurnsBack()
         {
             GraphicsImage image = new GraphicsImage(redBlue());

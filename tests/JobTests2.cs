@@ -164,6 +164,11 @@ namespace Tests
                 near(new RectangleF(300, 100, 100, 100), new RectangleF(page.Page.GetElement(0).Location, polygon.Size));
                 click(tools, PPRIMP.POLYGON);
 
+                // Cancel releases the table tool, so its next click asks again.
+                using (TestSupport.Answer<InsertTableDialog>(dialog => ((Button)dialog.Controls["cancelButton"]).PerformClick()))
+                {
+                    click(tools, PPRIMP.SINGLETABLE);
+                }
                 using (TestSupport.Answer<InsertTableDialog>(dialog =>
                 {
                     dialog.Controls["textBox1"].Text = "2";
@@ -219,6 +224,89 @@ namespace Tests
         public void ToolSwitchedOffOverAHandleLeavesTheEmptyPageClickable()
         {
             run<ToolOffOverHandleProbe>(true);
+        }
+
+        /// <summary>
+        /// The menus of the page area, of a page tab (Tabs layout) and of a document tab show
+        /// their items each time, whichever was shown before.
+        /// </summary>
+        public class TabMenusProbe : WindowProbe
+        {
+            protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
+            {
+                DraggingTabControl documentTabs = TestSupport.Find<DraggingTabControl>(form);
+                Assert.True(menu(form.MainMenuStrip.Items, PPRIMP.TAB_MENU));
+                TabDocumentControl view = TestSupport.Find<TabDocumentControl>(form);
+                PageControl pageView = TestSupport.Find<PageControl>(view);
+                DraggingTabControl pageTabs = TestSupport.Find<DraggingTabControl>(view);
+                ToolStripItem[] pageItems = PageContextMenu.Instance(doc.MainAppPresenter).Items;
+                ToolStripItem[] documentItems = TabDocumentContextMenu.Instance(doc.MainAppPresenter).Items;
+
+                rightPress(pageView, new Point(300, 300));
+                pageView.ContextMenuStrip.Show(pageView, new Point(300, 300));
+                Assert.True(shownAndClosed(pageItems));
+                rightPress(pageTabs, Point.Round(pageTabs.GetTabRect(0).Location) + new Size(3, 3));
+                Assert.True(shownAndClosed(pageItems));
+                rightPress(pageView, new Point(300, 300));
+                pageView.ContextMenuStrip.Show(pageView, new Point(300, 300));
+                Assert.True(shownAndClosed(pageItems));
+                for (int i = 0; i < 2; i++)
+                {
+                    rightPress(documentTabs, Point.Round(documentTabs.GetTabRect(0).Location) + new Size(3, 3));
+                    Assert.True(shownAndClosed(documentItems));
+                }
+            }
+        }
+
+        private static void rightPress(Control control, Point point)
+        {
+            raise(control, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, point.X, point.Y, 0));
+        }
+
+        /// <summary>
+        /// Whether any of the menu's items is drawn on the menu just shown, which is then closed.
+        /// </summary>
+        private static bool shownAndClosed(ToolStripItem[] items)
+        {
+            bool shown = false;
+            foreach (ToolStripItem item in items)
+            {
+                shown |= item.Visible;
+            }
+            ((ToolStripDropDown)items[0].Owner).Close();
+            return shown;
+        }
+
+        [Fact]
+        public void TabMenusShowTheirItemsEachTime()
+        {
+            run<TabMenusProbe>(false);
+        }
+
+        /// <summary>
+        /// The window's title names the selected document after a switch of documents, and the
+        /// layout in use is checked in the View menu from the start.
+        /// </summary>
+        public class TitleProbe : WindowProbe
+        {
+            protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
+            {
+                FlowLayoutCommand.Instance().CheckCheckedStateForCommand();
+                Assert.True(FlowLayoutCommand.Instance().Checked);
+                string first = doc.Document.TempFileName;
+                // A document that is not new and empty stays open beside the next one.
+                doc.AddElement(new GraphicsRectangle());
+                form.CreateDocument();
+                Assert.DoesNotContain(first, form.Text);
+                TestSupport.Find<DraggingTabControl>(form).SelectedIndex = 0;
+                Assert.Contains(first, form.Text);
+            }
+        }
+
+        [Fact]
+        public void TitleFollowsTheSelectedDocument()
+        {
+            run<TitleProbe>(true);
         }
 
         /// <summary>
@@ -281,7 +369,29 @@ namespace Tests
                     }
                     Assert.True(dark > 20, dark + " dark pixels");
                 }
+
+                // Keys typed: Tab from the edit box goes on to the check box, Enter unticks it.
+                key(view, Keys.Tab);
+                Assert.Same(page.Page.GetElement(3), page.GetActiveElement());
+                key(view, Keys.Enter);
+                Assert.False(checkBox.Checked);
             }
+        }
+
+        /// <summary>
+        /// Presses a key as Windows Forms delivers it: to the control of the page that holds the
+        /// keyboard focus.
+        /// </summary>
+        private static void key(Control view, Keys key)
+        {
+            Control target = view;
+            while (target != null && !target.Focused)
+            {
+                target = target.Controls.Count > 0 ? target.Controls[0] : null;
+            }
+            Assert.True(target != null, "no control of the page holds the keyboard focus");
+            Message message = Message.Create(target.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+            target.PreProcessMessage(ref message);
         }
 
         [Fact]

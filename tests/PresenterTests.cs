@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Windows.Forms;
 using PDFDocumentComponents;
 using Xunit;
@@ -42,7 +43,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MovingAPageReordersTheDocumentAndItsPresenters()
+        public void DraggingAPageTabReordersTheDocumentAndItsPresenters()
         {
             using (Form form = new Form())
             {
@@ -50,8 +51,17 @@ namespace Tests
                 PageBase first = document.GetPage(0);
                 PageBase second = document.GetPage(1);
                 DocumentPresenter presenter = TestSupport.Open(form, document);
+                DraggingTabControl tabs = TestSupport.Find<DraggingTabControl>(form);
 
-                presenter.MovePage(0, 1);
+                // The first tab is dragged over the second: the press records the tabs' bounds
+                // (DoDragDrop itself waits for a real mouse), the drag data holds the tab.
+                List<System.Drawing.RectangleF> bounds = (List<System.Drawing.RectangleF>)typeof(DraggingTabControl)
+                    .GetField("_tabRects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tabs);
+                bounds.Add(tabs.GetTabRect(0));
+                bounds.Add(tabs.GetTabRect(1));
+                System.Drawing.Point over = tabs.PointToScreen(System.Drawing.Point.Round(tabs.GetTabRect(1).Location) + new System.Drawing.Size(3, 3));
+                typeof(DraggingTabControl).GetMethod("OnDragOver", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(tabs, new object[] { new DragEventArgs(new DataObject(tabs.TabPages[0]), 0, over.X, over.Y, DragDropEffects.All, DragDropEffects.None) });
 
                 Assert.Same(second, document.GetPage(0));
                 Assert.Same(first, document.GetPage(1));

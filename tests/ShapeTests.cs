@@ -201,6 +201,28 @@ namespace Tests
         }
 
         [Fact]
+        public void CheckBoxAndRadioButtonShowTheirFillColorUnderTheHighlight()
+        {
+            GraphicsPage page = newPage();
+            foreach (Shape body in new Shape[] { new GraphicsCheckBox(), new GraphicsRadioButton() })
+            {
+                body.FillColor = Color.Yellow;
+                UIElement element = place(body, 0, 0, 40, 40);
+                page.AddElement(element);
+                foreach (bool highlight in new bool[] { false, true })
+                {
+                    ((GraphicsDocument)page.Document).HighlightFields = highlight;
+                    using (Bitmap bitmap = new Bitmap(40, 40))
+                    using (Graphics graphics = Graphics.FromImage(bitmap))
+                    {
+                        element.Draw(graphics);
+                        Assert.Equal(highlight ? Color.FromArgb(204, 215, 255).ToArgb() : Color.Yellow.ToArgb(), bitmap.GetPixel(20, 20).ToArgb());
+                    }
+                }
+            }
+        }
+
+        [Fact]
         public void CheckBoxDrawsItsCheckMarkOnlyWhenChecked()
         {
             GraphicsPage page = newPage();

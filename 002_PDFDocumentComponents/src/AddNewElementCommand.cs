@@ -256,13 +256,14 @@ namespace PDFDocumentComponents
         private void AddImage()
         {
             string imageFileName = FolderPath.GetImageFileName();
+            // The tool is released whether a picture was chosen or not.
+            this.Checked = false;
             if (!File.Exists(imageFileName))
             {
                 return;
             }
             GraphicsImage graphicsImage = new GraphicsImage(imageFileName);
             this.m_docPresenter.AddElement(graphicsImage);
-            this.Checked = false;
         }
 
         private void AddText()
@@ -405,6 +406,7 @@ namespace PDFDocumentComponents
         private void AddSingleTable()
         {
             Point tableParameters = GetTableParameters();
+            this.Checked = false;
             // A cancelled dialog returns Point.Empty, and then no table is added.
             if (Point.Empty == tableParameters)
             {
@@ -412,7 +414,6 @@ namespace PDFDocumentComponents
             }
             SingleTable element = new SingleTable(tableParameters.X, tableParameters.Y);
             this.m_docPresenter.AddElement(element);
-            this.Checked = false;
         }
 
         public static Point GetTableParameters()

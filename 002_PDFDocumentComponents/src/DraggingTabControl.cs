@@ -131,10 +131,12 @@ namespace PDFDocumentComponents
 
             if (tabOver != null)
             {
-                if (drgevent.Data.GetDataPresent(typeof(TabPage)))
+                // The drag data is kept under the dragged tab's own type: a page tab is a MyTabPage.
+                Type tabType = drgevent.Data.GetDataPresent(typeof(MyTabPage)) ? typeof(MyTabPage) : typeof(TabPage);
+                if (drgevent.Data.GetDataPresent(tabType))
                 {
                     drgevent.Effect = DragDropEffects.Move;
-                    TabPage tabPageDragging = (TabPage)drgevent.Data.GetData(typeof(TabPage));
+                    TabPage tabPageDragging = (TabPage)drgevent.Data.GetData(tabType);
 
                     _dragIndex = GetTabIndex(tabPageDragging);
                     _dropIndex = GetTabIndex(tabOver);
@@ -241,6 +243,12 @@ namespace PDFDocumentComponents
             // Clear and AddRange run between SuspendLayout and ResumeLayout, so layout is done
             // once in PerformLayout.
             this.SuspendLayout();
+            // A page that holds the keyboard focus is not taken off under Mono (the focus moves on
+            // to a page already gone): the tab control takes the focus first.
+            if (this.ContainsFocus)
+            {
+                this.Focus();
+            }
             this.TabPages.Clear();
             this.TabPages.AddRange(ordered.ToArray());
             // This selects by the old index. OnDragOver then reselects the dragged tab by

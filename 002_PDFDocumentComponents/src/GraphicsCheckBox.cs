@@ -51,12 +51,9 @@ namespace PDFDocumentComponents
 			m_graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			if (!contour)
 			{
-				if (m_isFill || IsHighlighted(m_allowHighlight))
+				using (Brush brush = new SolidBrush(IsHighlighted(m_allowHighlight) ? HighlightColor : m_fillColor))
 				{
-					using (Brush brush = new SolidBrush(IsHighlighted(m_allowHighlight) ? HighlightColor : m_fillColor))
-					{
-						m_graphics.FillRectangle(brush, rect);
-					}
+					m_graphics.FillRectangle(brush, rect);
 				}
 				if (m_checked)
 				{

@@ -2,8 +2,10 @@ namespace PDFDocumentComponents
 {
     using System;
     using System.Drawing;
+    using System.Drawing.Drawing2D;
     using System.Drawing.Imaging;
     using System.IO;
+    using System.Runtime.InteropServices;
     using System.Runtime.Serialization;
     using System.Xml;
     using System.Xml.Serialization;
@@ -268,22 +270,18 @@ namespace PDFDocumentComponents
                     break;
             }
 
-            using (ImageAttributes attributes = new ImageAttributes())
+            // White and near-white (paper, scanning noise) is left out.
+            using (Image transparent = m_isTransparent && !IsMetafile ? withoutWhite() : null)
             {
-                if (m_isTransparent && !IsMetafile)
-                {
-                    // White and near-white (paper, scanning noise) is left out.
-                    attributes.SetColorKey(Color.FromArgb(240, 240, 240), Color.White);
-                }
+                Image image = transparent ?? m_image;
                 if (m_graphics.DpiX == DocumentBase.Resolution)
                 {
-                    m_graphics.DrawImage(m_image, points, m_croppingRect, GraphicsUnit.Pixel, attributes);
+                    drawShownPart(m_graphics, image, points);
                     return;
                 }
                 // On a printer's Graphics Mono draws a picture given with a source rectangle 100/72
                 // times too large, so the shown part is drawn at the printer's resolution into a
-                // bitmap first (libgdiplus applies no transform to this form, so the points are
-                // moved by hand), and that is put into rect whole.
+                // bitmap first, the points moved into it, and that is put into rect whole.
                 float scale = m_graphics.DpiX / DocumentBase.Resolution;
                 for (int i = 0; i < points.Length; i++)
                 {
@@ -292,10 +290,48 @@ namespace PDFDocumentComponents
                 using (Bitmap part = new Bitmap((int)Math.Ceiling(rect.Width * scale), (int)Math.Ceiling(rect.Height * scale)))
                 using (Graphics graphics = Graphics.FromImage(part))
                 {
-                    graphics.DrawImage(m_image, points, m_croppingRect, GraphicsUnit.Pixel, attributes);
+                    drawShownPart(graphics, image, points);
                     m_graphics.DrawImage(part, rect);
                 }
             }
+        }
+
+        /// <summary>
+        /// Draws the shown part (the cropping rectangle) of the picture so that its top-left,
+        /// top-right and bottom-left corners land on the three points.
+        /// </summary>
+        private void drawShownPart(Graphics graphics, Image image, PointF[] points)
+        {
+            RectangleF shown = new RectangleF(PointF.Empty, m_croppingRect.Size);
+            GraphicsState state = graphics.Save();
+            using (Matrix matrix = new Matrix(shown, points))
+            {
+                graphics.MultiplyTransform(matrix);
+            }
+            graphics.DrawImage(image, shown, m_croppingRect, GraphicsUnit.Pixel);
+            graphics.Restore(state);
+        }
+
+        /// <summary>
+        /// A copy of the picture in which the pixels whose red, green and blue are each 240 or
+        /// more are transparent.
+        /// </summary>
+        private Bitmap withoutWhite()
+        {
+            Bitmap copy = new Bitmap(m_image);
+            BitmapData data = copy.LockBits(new Rectangle(Point.Empty, copy.Size), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+            int[] pixels = new int[data.Stride / 4 * data.Height];
+            Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
+            for (int i = 0; i < pixels.Length; i++)
+            {
+                if ((pixels[i] & 0xF0F0F0) == 0xF0F0F0)
+                {
+                    pixels[i] = 0;
+                }
+            }
+            Marshal.Copy(pixels, 0, data.Scan0, pixels.Length);
+            copy.UnlockBits(data);
+            return copy;
         }
         #endregion
     }

@@ -23,7 +23,7 @@ namespace PDFDocumentComponents
 		/// </summary>
 		private int selectedDocumentTabIndex = -1;
 		private List<DocumentPresenter> docPresenterList = new List<DocumentPresenter>();
-		private DocumentViewType docViewType = DocumentViewType.None;
+		private DocumentViewType docViewType = DocumentViewType.FlowLayout;
 		#region Database
 		private TabPage databaseTabPage; //contained DatabaseView Control
 		private DatabaseView databaseView1;
@@ -1319,6 +1319,9 @@ namespace PDFDocumentComponents
 			{
 				ContextMenuStrip contextMenuStrip = new ContextMenuStrip();
 				contextMenuStrip.SuspendLayout();
+				// The items are taken off the menu they were last shown on, as in PageControl.
+				foreach (ToolStripItem item in uiContextMenu.Items)
+					item.Owner = null;
 				contextMenuStrip.Items.AddRange(uiContextMenu.Items);
 				contextMenuStrip.ResumeLayout(false);
 				contextMenuStrip.Show(Control.MousePosition);

@@ -496,12 +496,18 @@ namespace PDFDocumentComponents
                 new KeyEventHandler(Control_KeyDown);
 
             // The box is removed from Controls before it is disposed. The field is then set to
-            // null, so later calls see no box.
+            // null, so later calls see no box. The page takes the keyboard focus the box had, so
+            // Tab and Enter still reach it.
+            bool hadFocus = m_transparentTextBox.Focused;
             Controls.Remove(m_transparentTextBox);
             m_transparentTextBox.Dispose();
             m_transparentTextBox = null;
 
             m_pagePresenter.DeleteActiveTextBlock(withoutDeletingActiveTable);
+            if (hadFocus)
+            {
+                Focus();
+            }
         }
 
         /// <summary>
