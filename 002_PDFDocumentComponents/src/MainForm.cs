@@ -1319,10 +1319,7 @@ namespace PDFDocumentComponents
 			{
 				ContextMenuStrip contextMenuStrip = new ContextMenuStrip();
 				contextMenuStrip.SuspendLayout();
-				// The items are taken off the menu they were last shown on, as in PageControl.
-				foreach (ToolStripItem item in uiContextMenu.Items)
-					item.Owner = null;
-				contextMenuStrip.Items.AddRange(uiContextMenu.Items);
+				contextMenuStrip.Items.AddRange(uiContextMenu.TakeItems());
 				contextMenuStrip.ResumeLayout(false);
 				contextMenuStrip.Show(Control.MousePosition);
 			}

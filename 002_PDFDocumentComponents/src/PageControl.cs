@@ -551,7 +551,7 @@ namespace PDFDocumentComponents
             m_changeableContextMenu.CreatePageContextMenu();
             m_changeableContextMenu.PageContextMenu.CheckItemsStates();
             ContextMenuStrip =
-                CreateIncontrovertibleContextMenu(m_changeableContextMenu.PageContextMenu.Items);
+                CreateIncontrovertibleContextMenu(m_changeableContextMenu.PageContextMenu.TakeItems());
         }
 
         public void CreateUIElementContextMenu(UIElement element)
@@ -565,14 +565,14 @@ namespace PDFDocumentComponents
 
                 contextMenuStrip =
                     CreateIncontrovertibleContextMenu(
-                        m_changeableContextMenu.UIElementContextMenu.Items);
+                        m_changeableContextMenu.UIElementContextMenu.TakeItems());
             }
             else
             {
                 // context menu for collection
                 m_changeableContextMenu.UIElementsContextMenu.CheckItemsStates();
                 contextMenuStrip =
-                    CreateIncontrovertibleContextMenu(m_changeableContextMenu.UIElementsContextMenu.Items);
+                    CreateIncontrovertibleContextMenu(m_changeableContextMenu.UIElementsContextMenu.TakeItems());
             }
 
             // In the two filler project types, a menu is assigned only for unfrozen,
@@ -623,7 +623,7 @@ namespace PDFDocumentComponents
 
                 m_changeableContextMenu.UIElementsContextMenu.CheckItemsStates();
                 contextMenuStrip = CreateIncontrovertibleContextMenu(
-                    m_changeableContextMenu.UIElementsContextMenu.Items);
+                    m_changeableContextMenu.UIElementsContextMenu.TakeItems());
 
                 if (m_pagePresenter.Project == ProjectType.PDFFiller
                     || m_pagePresenter.Project == ProjectType.FillerPilot)
@@ -1144,12 +1144,6 @@ namespace PDFDocumentComponents
             contextMenuStrip.SuspendLayout();
             contextMenuStrip.ImageList = il;
             
-            // The items are taken off the menu they were last shown on: Mono's Items.Add leaves
-            // them there, drawn on neither menu.
-            foreach (ToolStripItem item in items)
-            {
-                item.Owner = null;
-            }
             contextMenuStrip.Items.AddRange(items);
             
             foreach (ToolStripItem item in contextMenuStrip.Items)

@@ -285,10 +285,7 @@ namespace PDFDocumentComponents
 
           ContextMenuStrip menu = new ContextMenuStrip();
           menu.SuspendLayout();
-          // The items are taken off the menu they were last shown on, as in PageControl.
-          foreach (ToolStripItem item in uiContextMenu.Items)
-            item.Owner = null;
-          menu.Items.AddRange(uiContextMenu.Items);
+          menu.Items.AddRange(uiContextMenu.TakeItems());
           menu.ResumeLayout(false);
           // A new ContextMenuStrip is built for each right-click, reusing the shared menu's items.
           menu.Show(System.Windows.Forms.Control.MousePosition);

@@ -56,6 +56,19 @@ namespace PDFDocumentComponents
 
         #region public methods
         /// <summary>
+        /// The items for a new menu, taken off the menu they were last shown on: Mono's Items.Add
+        /// leaves them there, drawn on neither menu.
+        /// </summary>
+        public ToolStripItem[] TakeItems()
+        {
+            foreach (ToolStripItem item in m_items)
+            {
+                item.Owner = null;
+            }
+            return m_items;
+        }
+
+        /// <summary>
         /// Refreshes the enabled and checked states of all items, those in submenus included.
         /// </summary>
         public void CheckItemsStates()
