@@ -736,6 +736,38 @@ namespace Tests
         }
 
         /// <summary>
+        /// In the tab layout the last page, holding the focus, is deleted from the Document menu;
+        /// undo brings that page back.
+        /// </summary>
+        public class TabDeleteProbe : WindowProbe
+        {
+            protected override void check(DocumentPresenter doc)
+            {
+                click<AddNewEmptyPageCommand>();
+                click<AddNewEmptyPageCommand>();
+                click<TabCommand>();
+                doc = form.SelectedDocumentPresenter;
+                PageBase last = doc.Document.GetPage(2);
+                doc.SelectedPageIndex = 2;
+                ((Control)doc.DocumentView.SelectedPageView).Focus();
+
+                click<AddDeletePageCommandBase>();
+                Application.DoEvents();
+                Assert.Equal(2, doc.Document.PageCount);
+                Assert.Equal(2, TestSupport.Find<DraggingTabControl>((Control)doc.DocumentView).TabCount);
+
+                doc.CommandsHistory.Undo();
+                Assert.Same(last, doc.Document.GetPage(2));
+            }
+        }
+
+        [Fact]
+        public void PageHoldingTheFocusIsDeletedInTheTabLayoutAndComesBackOnUndo()
+        {
+            run<TabDeleteProbe>(false);
+        }
+
+        /// <summary>
         /// The maker edition opens an old .xml document of several pages; saving it again turns it
         /// into a .pdt of the same name.
         /// </summary>

@@ -67,9 +67,13 @@ namespace PDFDocumentComponents
             }
 
             GraphicsDocument document = m_docPresenter.Document;
+            // The step is copied before it runs: building the pages again updates the menus, which
+            // give this instance the page selected afterwards.
+            AddDeletePageCommandBase recorded = null;
             if (addToHistory)
             {
                 m_index = (m_type == AddDeletePageCommandType.AddPage) ? document.PageCount : document.GetPageNumber(m_page);
+                recorded = this.Clone();
             }
 
             if (m_type == AddDeletePageCommandType.AddPage)
@@ -84,7 +88,7 @@ namespace PDFDocumentComponents
             if (addToHistory)
             {
                 Executed = true;
-                cloneAndAddToHistory();
+                addToCommandsHistory(recorded);
             }
         }
 
@@ -134,12 +138,12 @@ namespace PDFDocumentComponents
             m_docPresenter.ProcessPages();
         }
 
-        private void cloneAndAddToHistory()
+        private void addToCommandsHistory(AddDeletePageCommandBase recorded)
         {
             CommandsHistory commandsHistory = m_docPresenter.CommandsHistory;
             if (commandsHistory != null)
             {
-                commandsHistory.AddCommand(this.Clone());
+                commandsHistory.AddCommand(recorded);
             }
         }
 

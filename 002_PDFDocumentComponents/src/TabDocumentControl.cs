@@ -318,9 +318,9 @@ namespace PDFDocumentComponents
       {
         return;
       }
-      // Tabs and document pages can be out of sync during open or close; selection is not
-      // forwarded then.
-      if (0 == m_tabControl.Controls.Count || m_tabControl.Controls.Count != m_docPresenter.Document.PageCount)
+      // Tabs and page views are out of sync while tabs are added or taken off; selection is not
+      // forwarded then (after a page was deleted the tabs left while closing match the document).
+      if (0 == m_tabControl.Controls.Count || m_tabControl.Controls.Count != m_pageViews.Count)
       {
         return;
       }
