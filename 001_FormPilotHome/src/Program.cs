@@ -157,7 +157,7 @@ namespace FormPilotHome
             Win32.COPYDATASTRUCT cds;
             cds = default(Win32.COPYDATASTRUCT);
             cds.dwData = (IntPtr)74;
-            cds.cbData = cmd.Length * System.Runtime.InteropServices.Marshal.SystemDefaultCharSize;
+            cds.cbData = Encoding.Default.GetByteCount(cmd) + 1;
             cds.lpData = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(cmd);
 
             // Message 74 is WM_COPYDATA. SendMessage returns only after the window has handled it,
