@@ -621,6 +621,9 @@ namespace PDFDocumentComponents
 			// has been no movement.
 			if (offset.Equals(Point.Empty))
 				return newRect;
+			// A zero width or height has no ratio to keep, so Shift resizes as without it.
+			if (0 == rect.Width || 0 == rect.Height)
+				isShiftPressed = false;
 			// m_placement selects the handle. It must be set through SetCursor or SetPlacement
 			// before a drag, otherwise NotIn falls to the default branch and the rectangle is
 			// returned unchanged.
@@ -769,8 +772,7 @@ namespace PDFDocumentComponents
 			{
 				if (m_grid == null || (m_grid != null && !m_grid.IsSnaped))
 				{
-					// relation is width / height. A zero height gives infinity or NaN, which then
-					// spreads into the offset.
+					// relation is width / height; computeNewParameters turns Shift off for a zero side.
 					float relation = rect.Size.Width / rect.Size.Height;
 					recomputeOffset(ref offset, false, relation);
 					// The width change is split half to each side so the top-edge drag stays
