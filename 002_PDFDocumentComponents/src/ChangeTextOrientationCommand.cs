@@ -151,9 +151,8 @@ namespace PDFDocumentComponents
 		/// </summary>
 		protected override void checkCheckState()
 		{
-			// This sets Enabled rather than Checked, so the checked state is only changed by
-			// setOrientationState.
-			this.Enabled = CheckEnabledState(this.m_element);
+			// Checked reflects the block's current rotation.
+			this.Checked = CheckCheckedState(this.m_element, this.rotation);
 		}
 
 		/// <summary>
