@@ -159,7 +159,7 @@ namespace PDFDocumentComponents
 
             // m_betweenIndexes forces a preset to be reapplied even when the index is unchanged
             // but a custom zoom is currently active.
-            if (m_oldIndex != m_newIndex || m_betweenIndexes)
+            if (m_newIndex >= 0 && (m_oldIndex != m_newIndex || m_betweenIndexes))
             {
                 float zoom = m_zooms[m_newIndex];
                 m_docPresenter.Document.LogZoom = zoom / 100;
