@@ -67,9 +67,8 @@ namespace PDFDocumentComponents
 			// Fill Languages combobox
 			this.fillLanguagesComboBox();
 
-			// With no stored languages, the saved language is added so it can still be selected.
-			// IndexOf gives -1 when it is absent, which leaves nothing selected.
-			if (this.comboBoxLanguage.Items.Count == 0)
+			// When the saved language is not among the stored languages, it is added so it can still be selected.
+			if (!this.comboBoxLanguage.Items.Contains(selectedLanguage))
 				this.comboBoxLanguage.Items.Add(selectedLanguage);
 
 			this.comboBoxLanguage.SelectedIndex		= this.comboBoxLanguage.Items.IndexOf(selectedLanguage);
@@ -239,7 +238,7 @@ namespace PDFDocumentComponents
 
 				this.fillLanguagesComboBox();
 
-				if (this.comboBoxLanguage.Items.Count == 0)
+				if (!this.comboBoxLanguage.Items.Contains(updatedAppLanguage))
 					this.comboBoxLanguage.Items.Add(updatedAppLanguage);
 
 				this.comboBoxLanguage.SelectedIndex		= this.comboBoxLanguage.Items.IndexOf(updatedAppLanguage);
@@ -281,7 +280,7 @@ namespace PDFDocumentComponents
 		private void TimeEvent (object sender, EventArgs e) 
 		{
 			// Stopped first so each timer runs the update once.
-			m_timer.Stop();
+			((Timer)sender).Stop();
 
 			this.doDatabaseUpdate();
 		}
