@@ -436,13 +436,13 @@ namespace PDFDocumentComponents
             this.ShowRecord(index);
         }
         /// <summary>
-        /// index is a grid row index used directly on the DataTable, which works while the grid
-        /// stays bound to that table without sorting or filtering.
+        /// index is a grid row index; the record is read from the data row bound to that grid
+        /// row, so sorting the grid does not change which record is shown.
         /// </summary>
         private void ShowRecord(int index)
         {
-            var table = this.database.DataTable;
-            var row = table.Rows[index];
+            var row = ((DataRowView)this.databaseDataGridView.Rows[index].DataBoundItem).Row;
+            var table = row.Table;
             var column = table.Columns["Name"];
             this.nameComboBox.Text = row[column].ToString();
             column = table.Columns["Content"];
@@ -589,7 +589,7 @@ namespace PDFDocumentComponents
         private void DeleteCurrentRecord()
         {
             var index = this.databaseDataGridView.CurrentRow.Index;
-            var number = this.database.DataTable.Rows[index]["Number"].ToString();
+            var number = this.databaseDataGridView.CurrentRow.Cells["Number"].Value.ToString();
             this.database.DeleteRecord(number);
         }
         private void OnNameComboBoxTextChanged(object sender, EventArgs e)
@@ -869,7 +869,7 @@ namespace PDFDocumentComponents
         {
             // Delete in the grid goes through the Remove button path, so a pending New row is
             // committed first as there.
-            if (e.KeyData == Keys.Delete)
+            if (e.KeyData == Keys.Delete && null != this.databaseDataGridView.CurrentRow)
             {
                 this.OnRemoveRecordButtonClick(this, new EventArgs());
             }
