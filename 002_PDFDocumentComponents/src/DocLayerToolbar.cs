@@ -308,6 +308,7 @@ namespace PDFDocumentComponents
                 // this check runs again on every later update while a document is open.
                 if (m_docPresenter.MainAppPresenter.Project == ProjectType.PrivoLio || m_docPresenter.MainAppPresenter.Project == ProjectType.FillerPilot)
                 {
+                    changeFillColorCommand.DocumentPresenter = m_docPresenter;
                     return;
                 }
                 m_insertTextCommand.ExecuteOnClick();
