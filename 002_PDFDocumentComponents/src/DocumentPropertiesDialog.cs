@@ -70,8 +70,10 @@ namespace PDFDocumentComponents
             _pdfProperties.Keywords = keywordsTextBox.Text;
 
             // закрытие доступа
-            _pdfProperties.UserPassword = userPasswordTextBox.Text;
-            _pdfProperties.OwnerPassword = ownerPasswordTextBox.Text;
+            if (confirmUserPasswordTextBox.Text == userPasswordTextBox.Text)
+                _pdfProperties.UserPassword = userPasswordTextBox.Text;
+            if (confirmOwnerPasswordTextBox.Text == ownerPasswordTextBox.Text)
+                _pdfProperties.OwnerPassword = ownerPasswordTextBox.Text;
             // Each combo's SelectedIndex is stored as is. Its meaning is the position of the item
             // added in InitializeLocalization, so reordering those Items.Add calls changes what
             // the stored numbers mean.
