@@ -96,6 +96,7 @@ namespace PDFDocumentComponents
             if (e.Button == MouseButtons.Left)
             {
                 // Get the index of the tab we want to drag.
+                _tabRects.Clear();
                 int tabCount = this.TabPages.Count;
                 for (int i = 0; i < tabCount; i++)
                 {
@@ -143,7 +144,7 @@ namespace PDFDocumentComponents
 
                     // Tabs move live during drag-over, not on drop. After a move both indices
                     // point at the same tab, so further DragOver events over it do nothing.
-                    if (_dragIndex != _dropIndex)
+                    if (_dragIndex != _dropIndex && _dropIndex >= 0)
                     {
                         if (_beforeTabMoved != null)
                             _beforeTabMoved(this, new EventArgs());
