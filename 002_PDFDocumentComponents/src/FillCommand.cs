@@ -188,7 +188,10 @@ namespace PDFDocumentComponents
 			
 			string content1 = getContent(dataTable, out id);
 			setContent(element, name, content1, ref chainPosition);
-			element.FieldID = new FieldID(id, name);
+			if (!String.IsNullOrEmpty(id))
+			{
+				element.FieldID = new FieldID(id, name);
+			}
 		}
 
 		private void setContent(UIElement element, string name, string content, ref ChainPosition chainPosition)
@@ -213,6 +216,9 @@ namespace PDFDocumentComponents
                         case DialogResult.Ignore:
                             m_doSomething = false;
                             m_doSomethingForAll = dialog.Repeat;
+                            break;
+                        default:
+                            m_doSomething = false;
                             break;
                     }
                 }
