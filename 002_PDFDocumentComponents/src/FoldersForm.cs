@@ -240,6 +240,11 @@ namespace PDFDocumentComponents
             if (dir.Length == parentNode.Nodes.Count)
                 return;
             // The count compared above includes every child, also the virtual nodes under Desktop.
+            for (int i = parentNode.Nodes.Count - 1; i >= 0; i--)
+            {
+                if (parentNode.Nodes[i].ImageIndex == 1)
+                    parentNode.Nodes.RemoveAt(i);
+            }
             for (int i = 0; i < dir.Length; i++)
             {
                 currentNode = new TreeNode();
