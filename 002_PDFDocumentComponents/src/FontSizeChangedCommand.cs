@@ -104,15 +104,15 @@ namespace PDFDocumentComponents
 		{
 			set
 			{
+				// A directly assigned size takes priority at the next Execute even if it matches a
+				// list entry.
+				m_isNewNotInList = true;
 				if (m_fontSize == value)
 				{
 					return;
 				}
 				m_fontSize = value;
 				findIndex();
-				// A directly assigned size takes priority at the next Execute even if it matches a
-				// list entry.
-				m_isNewNotInList = true;
 			}
 		}
 
@@ -213,7 +213,7 @@ namespace PDFDocumentComponents
 				else
 				{
 					// Choosing the size already shown does nothing and adds no history entry.
-					Executed = m_oldIndex != m_newIndex;
+					Executed = -1 != m_newIndex && m_oldIndex != m_newIndex;
 					if (!Executed)
 					{
 						return;
