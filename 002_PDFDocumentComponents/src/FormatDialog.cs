@@ -213,6 +213,14 @@ namespace PDFDocumentComponents
                 }
             }
 
+            // In Custom the typed template must also be valid before OK is enabled.
+            if (format.Category == Category.Custom)
+            {
+                formatTextBox_TextChanged(sender, e);
+
+                return;
+            }
+
             okButton.Enabled = true;
         }
 
