@@ -75,7 +75,7 @@ namespace PDFDocumentComponents
             get { return gridWidth; }
             set
             {
-                if (value < 1 || value > 11)
+                if (value < 1 || value > 9)
                     throw new ArgumentOutOfRangeException("Width");
                 gridWidth = value;
             }
