@@ -142,12 +142,17 @@ namespace PDFDocumentComponents
 
 		private void checkUIElementDropDownItem()
 		{
-			// Freehand lines keep the previous shape in the horizontal and vertical commands,
+			// Freehand lines clear the shape in the horizontal and vertical commands,
 			// since those commands are not set up for them.
 			if ((m_element == null) || !(m_element.Body is FreehandLineBase))
 			{
 				m_makeLineHorizontalCommand.Shape = m_element;
 				m_makeLineVerticalCommand.Shape = m_element;
+			}
+			else
+			{
+				m_makeLineHorizontalCommand.Shape = null;
+				m_makeLineVerticalCommand.Shape = null;
 			}
 		}
 	}
