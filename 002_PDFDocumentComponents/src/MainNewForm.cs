@@ -408,7 +408,7 @@ namespace PDFDocumentComponents
 
         public void OpenFillingFromDatabasePanel()
         {
-            if (IsFillingFromDatabasePanelOpened)
+            if (windowsContainer.FillingFromDatabaseForm == null || IsFillingFromDatabasePanelOpened)
             {
                 return;
             }
@@ -514,7 +514,7 @@ namespace PDFDocumentComponents
         }
 
         /// <summary>
-        /// Only the first key is checked. If that document is the new empty one it is reused,
+        /// Only the selected document is checked. If it is the new empty one it is reused,
         /// otherwise a new empty tab is created.
         /// </summary>
         public void AddNewDocumentIfNeed()
@@ -523,13 +523,10 @@ namespace PDFDocumentComponents
 
             if (documentPresenters.Count != 0)
             {
-                Guid[] currentIndexes = new Guid[documentPresenters.Keys.Count];
-                documentPresenters.Keys.CopyTo(currentIndexes, 0);
-
-                documentPresenter = documentPresenters[currentIndexes[0]];
+                documentPresenter = SelectedDocumentPresenter;
             }
 
-            // The presenter is null when there are no documents, and its Document is null before
+            // The presenter is null when no document is selected, and its Document is null before
             // InitDocument runs. In both cases a tab is added.
             if (documentPresenter == null || documentPresenter.Document == null ||
                 !CloseCommand.IsNewEmptyCurrentDocument(documentPresenter))
@@ -2128,7 +2125,10 @@ namespace PDFDocumentComponents
         /// <param name="e"></param>
         private void SelectedDocumentPageViewChanged(object sender, EventArgs e)
         {
-            thumbnailComponents.DocumentPresenter = documentPresenters[selectedDocumentIndexInDocPresenters];
+            if (thumbnailComponents != null)
+            {
+                thumbnailComponents.DocumentPresenter = documentPresenters[selectedDocumentIndexInDocPresenters];
+            }
         }
 
 
@@ -2302,6 +2302,7 @@ namespace PDFDocumentComponents
 
             XmlWriter xtw = null;
             FileStream stream = null;
+            bool saved = false;
 
             try
             {
@@ -2360,19 +2361,35 @@ namespace PDFDocumentComponents
                     windowsContainer.DocumentFormCollection[document1.Key].Show();
                     windowsContainer.DocumentFormCollection[document1.Key].ResumeLayout(true);
                 }
+
+                saved = true;
              }
             finally
             {
                 SetStatusStripVisibility(false, false, PDFDocumentComponents.Properties.Resource.PROCESSREADY);
-                // закрываем тег
-                xtw.WriteFullEndElement();
-                xtw.Flush();
+                try
+                {
+                    if (xtw != null)
+                    {
+                        if (saved)
+                        {
+                            // закрываем тег
+                            xtw.WriteFullEndElement();
+                            xtw.Flush();
+                        }
 
-                // закрываем запись в поток
-                xtw.Close();
-
-                // закрываем поток
-                stream.Close();
+                        // закрываем запись в поток
+                        xtw.Close();
+                    }
+                }
+                finally
+                {
+                    // закрываем поток
+                    if (stream != null)
+                    {
+                        stream.Close();
+                    }
+                }
             }
 
             // если есть полка - сохранить
@@ -2412,7 +2429,7 @@ namespace PDFDocumentComponents
             string nameProject = settings.ProjectPath;
 
             // файл не существует
-            if (!string.IsNullOrEmpty(nameProject) && !File.Exists(nameProject))
+            if (string.IsNullOrEmpty(nameProject) || !File.Exists(nameProject))
             {
                 return false;
             }
