@@ -190,6 +190,10 @@ namespace PDFDocumentComponents
         #region Overrides to draw Items
         private void ComboBox_DrawItem(object sender, DrawItemEventArgs e)
         {
+            if (command == null)
+            {
+                return;
+            }
             // Any other command type draws nothing.
             if (command.Type == typeof(string))
             {
