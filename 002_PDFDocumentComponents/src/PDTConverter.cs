@@ -763,7 +763,7 @@ namespace PDFDocumentComponents
                     break;
                 case 2:
                     string fraction = parts[1];
-                    if ("fFeEgG".IndexOf(fraction[fraction.Length - 1]) == -1)
+                    if (fraction.Length == 0 || "fFeEgG".IndexOf(fraction[fraction.Length - 1]) == -1)
                     {
                         specifier = 'f';
                     }
@@ -773,7 +773,7 @@ namespace PDFDocumentComponents
                     }
                     // The last character is always treated as the specifier and cut off before
                     // parsing, so ".2" parses "" and gives a precision of 0.
-                    if (!int.TryParse(fraction.Substring(0, fraction.Length - 1), out precision))
+                    if (fraction.Length == 0 || !int.TryParse(fraction.Substring(0, fraction.Length - 1), out precision))
                     {
                         precision = 0;
                     }
@@ -918,8 +918,8 @@ namespace PDFDocumentComponents
             else
             {
                 // A stored width of 0 means the width is measured by laying the text out in a
-                // temporary block. The measured width is in pixels but is then scaled again like a
-                // stored width.
+                // temporary block. The measured width is in pixels, so it is turned back into stored
+                // units before being scaled like a stored width.
                 if (width == 0)
                 {
                     TextBlockWithCarriage tempTextField = new TextBlockWithCarriage(isEditBlock, multiline,
@@ -927,7 +927,7 @@ namespace PDFDocumentComponents
                                                     stepped, charStep * convertionConst, requiredForFilling, formula);
                     tempTextField.SetFontForAllText(font);
                     tempTextField.SetText(text);
-                    width = (int)tempTextField.ComputeOptimalWidth();
+                    width = (int)Math.Round(tempTextField.ComputeOptimalWidth() / _convertionConst);
                 }
                 // Text boxes are anchored at the baseline of their first line, so the top is
                 // raised by one line height. For 90 and 270 degrees, width and height are swapped.
