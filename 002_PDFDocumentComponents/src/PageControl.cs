@@ -295,7 +295,10 @@ namespace PDFDocumentComponents
         public void DrawOffscreenUnScaledInvalidate(RectangleF invalidRect)
         {
             RectangleF scaledRect = GetOffscreenScaledInvalidRect(invalidRect);
-            UpdateScreenOffscreenBitmap(CreateGraphics(), scaledRect);
+            using (Graphics graphics = CreateGraphics())
+            {
+                UpdateScreenOffscreenBitmap(graphics, scaledRect);
+            }
         }
 
         /// <summary>
@@ -527,23 +530,30 @@ namespace PDFDocumentComponents
             if (isPolygon)
             {
                 GraphicsPolygon graphicsPolygon = newElement.Body as GraphicsPolygon;
-                graphicsPolygon.Graphics = CreateGraphics();
-
-                graphicsPolygon.DrawLastSegment(-1F, -1F, false);
+                using (Graphics graphics = CreateGraphics())
+                {
+                    graphicsPolygon.Graphics = graphics;
+                    graphicsPolygon.DrawLastSegment(-1F, -1F, false);
+                }
             }
 
             if (isFreehandLine)
             {
                 GraphicsFreehandLine graphicsFreehandLine = newElement.Body as GraphicsFreehandLine;
-                graphicsFreehandLine.Graphics = CreateGraphics();
-
-                graphicsFreehandLine.DrawLastSegment(1, 1, false);
+                using (Graphics graphics = CreateGraphics())
+                {
+                    graphicsFreehandLine.Graphics = graphics;
+                    graphicsFreehandLine.DrawLastSegment(1, 1, false);
+                }
             }
         }
 
         public void Draw(RectangleF clipRect)
         {
-            UpdateScreenOffscreenBitmap(CreateGraphics(), clipRect);
+            using (Graphics graphics = CreateGraphics())
+            {
+                UpdateScreenOffscreenBitmap(graphics, clipRect);
+            }
         }
 
         public void CreatePageContextMenu()
