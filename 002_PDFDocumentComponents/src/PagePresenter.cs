@@ -1452,9 +1452,8 @@ namespace PDFDocumentComponents
         }
 
         /// <summary>
-        /// True when the point is not over a selected element. Several selected borders, or a point
-        /// outside them, always give true. Side effect: with several borders, activeBorderIndex is
-        /// recomputed for the point.
+        /// True when the point is not over a selected element. Side effect: with several borders,
+        /// activeBorderIndex is recomputed for the point.
         /// </summary>
         public bool IsNotTempElementInActiveBorders(PointF realLocation)
         {
@@ -1520,6 +1519,8 @@ namespace PDFDocumentComponents
                     {
                         return true;
                     }
+
+                    return false;
                 }
 
                 return true;
@@ -3209,10 +3210,13 @@ namespace PDFDocumentComponents
                 RectangleF scaledRect = UIutility.ScaleRect(this.oldMouseRect, this.documentPresenter.Document.LogZoom);
 
                 // Draws the eraser outline straight on the control, so it shows without a full
-                // repaint. The Graphics and Pen are not disposed here.
-                Graphics g = ((Control)this.PageView as Control).CreateGraphics();
-
-                g.DrawRectangle(new Pen(new SolidBrush(Color.Black)), scaledRect.X, scaledRect.Y, scaledRect.Width, scaledRect.Height);
+                // repaint.
+                using (Graphics g = ((Control)this.PageView as Control).CreateGraphics())
+                using (SolidBrush brush = new SolidBrush(Color.Black))
+                using (Pen pen = new Pen(brush))
+                {
+                    g.DrawRectangle(pen, scaledRect.X, scaledRect.Y, scaledRect.Width, scaledRect.Height);
+                }
             }
             else
             {
@@ -3355,7 +3359,7 @@ namespace PDFDocumentComponents
 
                 this.PageView.DrawNewElement(this._TempTextBlock, stateAddingPolygon, stateAddingFreehandLine);
             }
-            if (EraserState)
+            if (EraserState && this.graphicsPage.EraserRegion != null)
             {
                 GraphicsEraserRegion eraserRegion = this.graphicsPage.EraserRegion.Body as GraphicsEraserRegion;
                 RectangleF oldPointRect = eraserRegion.GetUnScaledOneLastPointRect();
@@ -4236,7 +4240,7 @@ namespace PDFDocumentComponents
                 return;
             }
 
-            if (Mode.PositionLocation == this.oldMode)
+            if (Mode.PositionLocation == this.oldMode && this.NewElement != null)
             {
                 this.mode = this.oldMode;
                 this.oldMode = Mode.General;
