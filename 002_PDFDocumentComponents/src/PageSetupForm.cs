@@ -136,14 +136,18 @@ namespace PDFDocumentComponents
                     if ((paperSize.Kind == m_pagePropertiesList[comboBoxPage.SelectedIndex].PaperKind && paperSize.Kind != PaperKind.Custom) ||
                         paperSize.PaperName == m_pagePropertiesList[comboBoxPage.SelectedIndex].PaperSize.PaperName)
                     {
-                        comboBoxPaperFormat.SelectedIndex = i;
+                        if (comboBoxPaperFormat.SelectedIndex == i)
+                            showLandscapeDimensions();
+                        else
+                            comboBoxPaperFormat.SelectedIndex = i;
                         return;
                     }
                     i++;
                 }
 
-                // When no match is found, the previous format stays selected. Sizes are converted
+                // When no match is found, no format stays selected. Sizes are converted
                 // from hundredths to inches, so 850 x 1100 becomes 8.5 x 11.
+                comboBoxPaperFormat.SelectedIndex = -1;
                 MessageBox.Show(string.Format(Resource.PAPERFORMATWASNOTFOUND,
                     m_pagePropertiesList[comboBoxPage.SelectedIndex].PaperSize.Width / (double)100,
                     m_pagePropertiesList[comboBoxPage.SelectedIndex].PaperSize.Height / (double)100));
@@ -207,6 +211,9 @@ namespace PDFDocumentComponents
         /// </summary>
         private void showLandscapeDimensions()
         {
+            if (comboBoxPaperFormat.SelectedIndex < 0)
+                return;
+
             // m_paperSizeCollection holds layout of all paper formats (in hundredths of an inch)
             PaperSize paperSize = m_paperSizeCollection[comboBoxPaperFormat.SelectedIndex];
 
