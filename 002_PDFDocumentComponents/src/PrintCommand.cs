@@ -343,8 +343,14 @@ namespace PDFDocumentComponents
 					PrintCommand.PRINTER_INFO_2 ptrPrinterSetting = new PrintCommand.PRINTER_INFO_2();
 					ptrPrinterSetting = (PrintCommand.PRINTER_INFO_2)Marshal.PtrToStructure(ptrSetting, typeof(PrintCommand.PRINTER_INFO_2));
 					// The freshly read info is replaced by the snapshot taken before printing, so
-					// the restore writes back the attributes as they were then.
+					// the restore writes back the attributes as they were then; the device-mode and
+					// security-descriptor pointers are kept from the fresh read, as they point into
+					// the current buffer.
+					int currentDevMode = ptrPrinterSetting.pDevMode;
+					int currentSecurityDescriptor = ptrPrinterSetting.pSecurityDescriptor;
 					ptrPrinterSetting = printerInfo2;
+					ptrPrinterSetting.pDevMode = currentDevMode;
+					ptrPrinterSetting.pSecurityDescriptor = currentSecurityDescriptor;
 					if (setting)
 					{
 						ptrPrinterSetting.Attributes = ptrPrinterSetting.Attributes | PRINTER_ATTRIBUTE_DIRECT;
