@@ -146,6 +146,7 @@ namespace PDFDocumentComponents
                     // if there is already pdt file with the same name, ask for another file name
                     if (System.IO.File.Exists(str2))
                     {
+                        document.DocState = DocState.Read;
                         saveAsChoice();
                     }
                     else
