@@ -137,8 +137,8 @@ namespace PDFDocumentComponents
                             }
                         }
 
-                        // FileType is not set here, so the save uses whatever type the shared save
-                        // command was left with.
+                        // FileType is set here so the shared save command saves as XML.
+                        this.saveCommand.FileType = FileType.XML;
                         this.saveCommand.DocumentPresenter = this.appPresenter.SelectedDocumentPresenter;
                         this.saveCommand.AppPresenter = this.appPresenter;
                         this.saveCommand.Execute();
