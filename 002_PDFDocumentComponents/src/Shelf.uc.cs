@@ -484,6 +484,10 @@ namespace PDFDocumentComponents
 
         private void rename(object sender,EventArgs e)
         {
+            if (this.FocusedItem == null)
+            {
+                return;
+            }
             this.FocusedItem.BeginEdit();
         }
 
