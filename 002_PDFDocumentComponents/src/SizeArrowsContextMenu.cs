@@ -83,8 +83,8 @@ namespace PDFDocumentComponents
 
 			base.Update();
 			upDateDocumentPresenter();
-			// Unlike the single-arrow menu, this does not relabel the items; the labels change
-			// only on creation and on AngleChanged.
+			// As in the single-arrow menu, the items are relabelled here as well as on AngleChanged.
+			upDateMenuItemTexts();
 			upDateUIElements();
 			upDateAligns();
 		}
