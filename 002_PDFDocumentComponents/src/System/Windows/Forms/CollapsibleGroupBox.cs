@@ -22,6 +22,10 @@ namespace System.Windows.Forms
 
         private int expandedHeightIfDockFill = 20;
 
+        private DockStyle expandedDock = DockStyle.None;
+
+        private AnchorStyles expandedAnchor = AnchorStyles.Top | AnchorStyles.Left;
+
         private Rectangle collapsibleStateRect = Rectangle.Empty;
 
         #endregion Members
@@ -67,7 +71,7 @@ namespace System.Windows.Forms
                 }
                 else
                 {
-                    // When expanding, Dock.Fill is restored before the saved height is applied,
+                    // When expanding, the prior docking is restored before the saved height is applied,
                     // and children become visible only after the box has grown.
                     AdjustAnchorAndDockProperties();
                     SaveExpandedHeight();
@@ -322,6 +326,10 @@ namespace System.Windows.Forms
                 // collapsing.
                 expandedHeightIfDockFill = this.Height;
 
+                expandedDock = Dock;
+
+                expandedAnchor = Anchor;
+
                 // Dock is cleared while collapsed, so the reduced Height can stay in effect.
                 Dock = DockStyle.None;
 
@@ -329,11 +337,11 @@ namespace System.Windows.Forms
             }
             else
             {
-                Dock = DockStyle.Fill;
+                // On expanding, the anchor and dock saved before collapsing are restored; Dock is
+                // set last because setting Anchor clears it.
+                Anchor = expandedAnchor;
 
-                // On expanding, Dock is set to Fill, so the box fills its parent whatever it was
-                // docked to before collapsing.
-                Anchor = AnchorStyles.Top | AnchorStyles.Left;
+                Dock = expandedDock;
             }
         }
 
