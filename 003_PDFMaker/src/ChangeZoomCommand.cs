@@ -109,7 +109,7 @@ namespace PDFMaker
                 // Turns the factor into a percentage; -1 tells callers the current zoom is not one
                 // of the listed steps. Example: 0.75 gives 75, index 3.
                 int zoom = (int)(m_zoom * 100);
-                if (m_zoomArray[m_oldIndex] == zoom)
+                if (m_oldIndex < m_zoomArray.Length && m_zoomArray[m_oldIndex] == zoom)
                     oldIndex = m_oldIndex;
                 else
                     oldIndex = -1;
@@ -127,11 +127,12 @@ namespace PDFMaker
 
         /// <summary>
         /// Maps a free zoom percentage to the first step at or above it, e.g. 130 gives 6 (150%).
-        /// Values of 1 or less, or above 400, give 9, which is past the end of m_zoomArray.
+        /// Values of 10 or less give 0; values above 400 give 9, one past the last step, which
+        /// IncreaseZoomCommand takes as the top and GetOldIndex reports as -1.
         /// </summary>
         private int FindOldIndex(int zoom)
         {
-            if (1 < zoom && zoom <= 10)
+            if (zoom <= 10)
             {
                 return 0;
             }
@@ -174,8 +175,8 @@ namespace PDFMaker
         {
             // BetweenIndexes forces the step to apply even when the index is unchanged, because a
             // free zoom may sit between two steps.
-            if (m_oldIndex != m_newIndex ||
-                m_betweenIndexes)
+            if (m_newIndex < m_zoomArray.Length && (m_oldIndex != m_newIndex ||
+                m_betweenIndexes))
             {
                 float zoom = m_zoomArray[m_newIndex];
                 Document.LogZoom = zoom / 100.0f;
@@ -196,7 +197,7 @@ namespace PDFMaker
             zoomFloat /= 100.0f;
             Document.LogZoom = zoomFloat;
             Document.ProcessPages();
-            // Results of 9 would make a later Execute(bool) read past the array.
+            // Above 400 the index is 9, past the last step; see FindOldIndex.
             m_oldIndex = FindOldIndex(zoom);
             m_newIndex = m_oldIndex;
             m_betweenIndexes = true;
