@@ -12,7 +12,7 @@ namespace PDFMaker
         /// </summary>
         public static Color GetDominantColor(Bitmap bitmap)
         {
-            int rR=0, rG=0, rB=0;   
+            long rR=0, rG=0, rB=0;   
             int pixelsCount=0;
 
             for(int x=0; x<bitmap.Width; x++){
@@ -33,7 +33,7 @@ namespace PDFMaker
             rG /= pixelsCount;
             rB /= pixelsCount;
 
-            return Color.FromArgb(rR, rG, rB);
+            return Color.FromArgb((int)rR, (int)rG, (int)rB);
         }
 
         public static Color CalculateOppositeColor(Color color)
