@@ -149,8 +149,12 @@ namespace PDFMaker
             }
             else
             {
-                // SelectedPageView is dereferenced without a null check, so a view with no
-                // selected page throws here.
+                // A view with no selected page leaves nothing to copy.
+                if (null == m_document.View.SelectedPageView)
+                {
+                    m_command = null;
+                    return;
+                }
                 GraphicsPage page = m_document.View.SelectedPageView.Page;
                 List<UIElement> elements = m_document.View.GetSelectedElements();
 
