@@ -653,9 +653,9 @@ namespace PDFMaker
 
             commentTextBox.Text = string.Empty;
 
-            // The new record defaults to the profile selected in the combo box; this throws when
+            // The new record defaults to the profile selected in the combo box; it is empty when
             // no profile is selected.
-            profilesTextBox.Text = profileComboBox.SelectedItem.ToString();
+            profilesTextBox.Text = Convert.ToString(profileComboBox.SelectedItem);
         }
 
         private void addRecordButton_Click(object sender, EventArgs e)
@@ -698,11 +698,11 @@ namespace PDFMaker
 
         private void removeRecordDatabase()
         {
-            // Grid row index and DataTable row index are treated as the same, which holds only
-            // while the grid is bound to m_database.DataTable without sorting or filtering.
-            var index = databaseDataGridView.CurrentRow.Index;
+            // The record is read through the row bound to the grid's current row, so the grid's
+            // sort order does not affect which record is deleted.
+            var row = ((DataRowView)databaseDataGridView.CurrentRow.DataBoundItem).Row;
 
-            var Id = m_database.DataTable.Rows[index]["Id"].ToString();
+            var Id = row["Id"].ToString();
 
             m_database.DeleteRecord(Id);
         }
@@ -1004,11 +1004,11 @@ namespace PDFMaker
 
         private void updateRecordDatabase()
         {
-            var index = databaseDataGridView.CurrentRow.Index;
+            var row = ((DataRowView)databaseDataGridView.CurrentRow.DataBoundItem).Row;
 
             // The lowercase "id" key resolves because DataTable column lookup by name falls back
             // to a case-insensitive match.
-            var Id = m_database.DataTable.Rows[index]["id"].ToString();
+            var Id = row["id"].ToString();
 
             m_database.UpdateRecordWithId(Id, nameTextBox.Text, contentTextBox.Text, commentTextBox.Text, profilesTextBox.Text);
         }
@@ -1025,14 +1025,13 @@ namespace PDFMaker
         }
 
         /// <summary>
-        /// Copies the row's fields into the edit boxes; index must be valid in
-        /// m_database.DataTable.
+        /// Copies the fields of the row bound to the grid row index into the edit boxes.
         /// </summary>
         private void updateRecordView(int index)
         {
-            var table = m_database.DataTable;
+            var row = ((DataRowView)databaseDataGridView.Rows[index].DataBoundItem).Row;
 
-            var row = table.Rows[index];
+            var table = row.Table;
 
             var column = table.Columns[@"Name"];
             nameTextBox.Text = row[column].ToString();
