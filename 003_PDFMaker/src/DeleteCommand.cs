@@ -156,7 +156,8 @@ namespace PDFMaker
 
         private void setCommand()
         {
-            // With no document or view, m_command keeps its earlier value and may run again.
+            // With no document or view, m_command stays cleared and nothing runs.
+            m_command = null;
             if (null == m_document || null == m_document.View) return;
             UIElement element = m_document.View.GetActiveElement();
             if (null != element)
