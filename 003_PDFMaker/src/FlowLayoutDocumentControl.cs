@@ -261,8 +261,8 @@ namespace PDFMaker
 
       if (this.SelectedPageView != null)
       {
-        // The selected page is given the old mode back rather than General.
-        this.SelectedPageView.Mode = mode;
+        // The selected page is set back to General as well.
+        this.SelectedPageView.Mode = PDFDocumentComponents.Mode.General;
       }
     }
     #endregion
