@@ -384,7 +384,7 @@ namespace PDFMaker
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             // A close command runs once for each open tab. If any of them is cancelled, the form
-            // stays open, but the remaining iterations still run.
+            // stays open and no further tabs are closed.
             for(int tabCount = m_documentView.Count, i = 0; i < tabCount; ++i)
             {
                 CloseCommand closeCommand = new CloseCommand();
@@ -397,6 +397,7 @@ namespace PDFMaker
                         if (closeCommand.Cancel)
                         {
                             e.Cancel = true;
+                            break;
                         }
                     }
                 }
