@@ -43,7 +43,7 @@ namespace PDFMaker
             if (m_form != null && m_form.IsCurrentFile(m_fileName))
                 return;
             if(m_openCommand.Enabled)
-                m_openCommand.Execute(true, m_fileName);
+                m_openCommand.Execute(addToHistory, m_fileName);
         }
 
         public override void    UnExecute()
