@@ -584,7 +584,7 @@ namespace PDFMaker
             m_tempBorder = null;
             m_tempElement = null;
             drawLookalikeOffscreen();
-            draw(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics()) draw(g);
         }
 
         /// <summary>
@@ -600,7 +600,7 @@ namespace PDFMaker
 
             drawOffscreen();
             drawLookalikeOffscreen();
-            draw(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics()) draw(g);
         }
 
         /// <summary>
@@ -902,7 +902,7 @@ namespace PDFMaker
                         m_selectBorder.LogZoom = Page.Document.LogZoom;
                         PointF p = m_selectBorder.GetOffset(realLocation);
                         m_selectBorder.DoActionOnMouseMove(p, m_isShiftPressed, m_lookalikeOffscreenGraphics);
-                        draw(this.CreateGraphics());
+                        using (Graphics g = this.CreateGraphics()) draw(g);
                         return;
                     }
                 }
@@ -935,7 +935,7 @@ namespace PDFMaker
                 {
                     m_activeBorders[i].DoActionOnMouseMove(p, m_isShiftPressed, m_lookalikeOffscreenGraphics);
                 }
-                draw(this.CreateGraphics());
+                using (Graphics g = this.CreateGraphics()) draw(g);
             }
 
             if (PDFDocumentComponents.Mode.PositionLocation != this.Mode)
@@ -1079,7 +1079,7 @@ namespace PDFMaker
                         drawLookalikeOffscreen();
                         ChainPosition chainPosition = ChainPosition.No;
                         m_selectBorder.DoActionOnMouseUp(m_isDragAndDrop, ref chainPosition);
-                        draw(this.CreateGraphics());
+                        using (Graphics g = this.CreateGraphics()) draw(g);
                         return;
                     }
                 }
@@ -1904,7 +1904,7 @@ namespace PDFMaker
             m_activeBorders.Clear();
             m_mainActiveBorderIndex = -1;
             drawLookalikeOffscreen();
-            draw(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics()) draw(g);
             return true;
         }
 
@@ -2326,13 +2326,16 @@ namespace PDFMaker
                 GraphicsPolygon element = m_newElement.Body as GraphicsPolygon;
                 element.Graphics = m_lookalikeOffscreenGraphics;
                 element.Draw(-1, -1, false);
-                draw(this.CreateGraphics());
+                using (Graphics g = this.CreateGraphics()) draw(g);
             }
             if (m_isFreehandLine)
             {
                 GraphicsFreehandLine element = m_newElement.Body as GraphicsFreehandLine;
-                element.Graphics = this.CreateGraphics();
-                element.DrawLastSegment(1, 1, false);
+                using (Graphics g = this.CreateGraphics())
+                {
+                    element.Graphics = g;
+                    element.DrawLastSegment(1, 1, false);
+                }
             }
         }
 
@@ -2804,7 +2807,7 @@ namespace PDFMaker
                 {
                     m_activeBorders[i].Draw(m_lookalikeOffscreenGraphics, false);
                 }
-                draw(this.CreateGraphics());
+                using (Graphics g = this.CreateGraphics()) draw(g);
             }
         }
 
