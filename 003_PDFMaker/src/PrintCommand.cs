@@ -104,6 +104,8 @@ namespace PDFMaker
             else
             {
                 resolution = m_printDocument.DefaultPageSettings.PrinterResolution.X;
+                // A preset quality level reports a negative X, so the device DPI is used instead.
+                if (resolution <= 0) resolution = e.Graphics.DpiX;
                 e.Graphics.PageUnit = GraphicsUnit.Pixel;
             }
 
@@ -372,10 +374,13 @@ namespace PDFMaker
 
             int height = ClientRectangle.Height;
 
-            int activeBottom = scrollPoint.Y;
-            // ScrollToControl gives the bottom edge, so the top is that value minus the control's
-            // height.
-            int activeTop = scrollPoint.Y - activeControl.Height;
+            // The control's bounds in this panel's client coordinates.
+            Rectangle bounds = RectangleToClient(activeControl.Parent.RectangleToScreen(activeControl.Bounds));
+
+            int activeBottom = AutoScrollPosition.Y - bounds.Bottom;
+            // Both edges are measured back from AutoScrollPosition.Y, so the top lies the
+            // control's height above the bottom value.
+            int activeTop = AutoScrollPosition.Y - bounds.Top;
 
             // The control counts as visible when its bottom or its top falls between
             // AutoScrollPosition.Y - height and AutoScrollPosition.Y.
@@ -393,6 +398,7 @@ namespace PDFMaker
             // Otherwise the view scrolls by whole client heights. Example: 950 units away with
             // height 300 gives 3 pages, or 900.
             int linesAway = (AutoScrollPosition.Y - scrollPoint.Y) / height;
+            if (0 == linesAway && (bounds.Bottom < 0 || bounds.Top > height)) return scrollPoint;
 
             Point v = System.Drawing.Point.Empty;
             // AutoScrollPosition reads as negative but is set with positive values, so the current
