@@ -108,9 +108,8 @@ namespace PDFMaker
                 Win32.COPYDATASTRUCT cpd;
                 cpd = new Win32.COPYDATASTRUCT();
 
-                // The byte count uses the system character size although the buffer holds ANSI
-                // text, one byte per character.
-                cpd.cbData = cmd.Length * Marshal.SystemDefaultCharSize;
+                // The byte count matches the ANSI buffer, its closing null included.
+                cpd.cbData = Encoding.Default.GetByteCount(cmd) + 1;
                 cpd.dwData = (IntPtr)0x4A;
                 cpd.lpData = Marshal.StringToHGlobalAnsi(cmd);
 
