@@ -42,7 +42,7 @@ namespace PDFMaker
                 //Передать параметры программы в другой запущенный экземпляр.
                 Win32.COPYDATASTRUCT data;
                 data.dwData = (IntPtr)74;
-                data.cbData = cmd.Length * Marshal.SystemDefaultCharSize;
+                data.cbData = System.Text.Encoding.Default.GetByteCount(cmd) + 1;
                 // The arguments are copied as ANSI into unmanaged memory. The receiver gets this
                 // buffer, not a .NET string.
                 data.lpData = Marshal.StringToHGlobalAnsi(cmd);
