@@ -135,16 +135,17 @@ namespace PDFMaker
 
         /// <summary>
         /// Saving stays true for the whole write so that a second save, including the autosave
-        /// timer, shows a message or backs off instead of overlapping. The flag is reset only if
-        /// the write returns normally.
+        /// timer, shows a message or backs off instead of overlapping. The flag is reset when the
+        /// write ends, whether it returns normally or throws.
         /// </summary>
         protected void saveFile(string fileName)
         {
             m_document.Saving = true;
-            // The extension is compared exactly, so "XML" or "Pdf" match no case and nothing is
-            // written.
+            try
+            {
+            // The extension is compared ignoring case, so "XML" or "Pdf" match their cases.
             string fileExtention = getFileExtention(fileName);
-            switch (fileExtention)
+            switch (fileExtention.ToLowerInvariant())
             {
                 case "xml":
                     // If a xml document has new fields then it add these fields to database.
@@ -190,7 +191,11 @@ namespace PDFMaker
                 default:
                     break;
             }
+            }
+            finally
+            {
             m_document.Saving = false;
+            }
         }
 
         protected void m_document_PageCountChanged(object sender, EventArgs e)
