@@ -251,9 +251,8 @@ namespace PDFMaker
 
             if (SelectedPageView != null)
             {
-                // The selected page ends up in the mode that was passed in, even though the others
-                // were reset to select.
-                SelectedPageView.Mode = mode;
+                // The selected page also ends up in select mode, like the others.
+                SelectedPageView.Mode = Mode.Select;
             }
         }
 
@@ -294,10 +293,14 @@ namespace PDFMaker
             this.tabControl1.Focus();
 
 		tabControl1.SuspendLayout();
+		TabPage[] oldTabs = new TabPage[tabControl1.TabPages.Count];
+		((System.Collections.ICollection)tabControl1.TabPages).CopyTo(oldTabs, 0);
 		// The tabs are cleared before the list, so the page controls are detached from the UI
 		// first and then dropped.
 		tabControl1.Controls.Clear();
 		m_pageControls.Clear();
+		foreach (TabPage oldTab in oldTabs)
+			oldTab.Dispose();
 		tabControl1.ResumeLayout(false);
 		tabControl1.PerformLayout();
 
