@@ -27,8 +27,8 @@ namespace PDFMaker
 		List<IGraphicsPageView> m_pageControls = new List<IGraphicsPageView>();
 		List<Image> m_thumbnails = new List<Image>();
 		/// <summary>
-		/// Hit-test rectangles, rebuilt on every paint. They hold only non-null thumbnails, so an
-		/// index here matches a page index only while no thumbnail is null.
+		/// Hit-test rectangles, rebuilt on every paint. A page without a thumbnail gets an empty
+		/// rectangle, so an index here matches a page index.
 		/// </summary>
 		List<Rectangle> m_rects = new List<Rectangle>();
 		/// <summary>
@@ -99,9 +99,12 @@ namespace PDFMaker
 			{
 				// Measures at the screen DPI through a throwaway control. This runs for every
 				// thumbnail in every paint and layout pass.
-				Graphics graphics = new UserControl().CreateGraphics();
-				int result = (int)Math.Round(m_font.GetHeight(graphics.DpiY));
-				return result;
+				using (UserControl control = new UserControl())
+				using (Graphics graphics = control.CreateGraphics())
+				{
+					int result = (int)Math.Round(m_font.GetHeight(graphics.DpiY));
+					return result;
+				}
 			}
 		}
 		#endregion
@@ -156,10 +159,13 @@ namespace PDFMaker
 		{
 			// Draws into an offscreen bitmap the size of the client area and copies it out in one
 			// call, so each paint replaces the whole panel.
+			if (null != m_offscreenBitmap) m_offscreenBitmap.Dispose();
 			m_offscreenBitmap = new Bitmap(ClientSize.Width, ClientSize.Height, realGraphics);
-			Graphics graphics = Graphics.FromImage(m_offscreenBitmap);
-			drawClearPanel(graphics);
-			drawPanelContent(graphics);
+			using (Graphics graphics = Graphics.FromImage(m_offscreenBitmap))
+			{
+				drawClearPanel(graphics);
+				drawPanelContent(graphics);
+			}
 			realGraphics.DrawImage(m_offscreenBitmap, Point.Empty);
 		}
 		
@@ -259,6 +265,10 @@ namespace PDFMaker
                     y += m_thumbnails[i].Height;
                     y += fontHeight;
                 }
+                else
+                {
+                    m_rects.Add(Rectangle.Empty);
+                }
 
                 // The gap is added even for a page without a thumbnail, matching countSize.
                 y += m_offset.Height;
@@ -354,6 +364,7 @@ namespace PDFMaker
 			int index = m_pageControls.IndexOf(pageControl);
 			if (index < 0) return;
 			m_thumbnails[index] = pageControl.ThumbnailImage;
+			countSize();
 			Invalidate();
 		}
 		#endregion
