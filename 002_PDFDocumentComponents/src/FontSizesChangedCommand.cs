@@ -65,15 +65,15 @@ namespace PDFDocumentComponents
 		{	
 			set
 			{
+				// The next Execute uses the exact typed size for every block instead of a list
+				// index.
+				m_isCreateCommandForAllCommands = true;
 				if (m_fontSize == value)
 				{
 					return;
 				}
 				m_fontSize = value;
 				findIndex();
-				// The next Execute uses the exact typed size for every block instead of a list
-				// index.
-				m_isCreateCommandForAllCommands = true;
 			}
 		}
 
