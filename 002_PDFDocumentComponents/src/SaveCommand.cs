@@ -133,7 +133,7 @@ namespace PDFDocumentComponents
                 // DocState is Write only while saving; any other state than Read means a save is
                 // already in progress, so the user is shown a message instead.
                 document.DocState = DocState.Write;
-                string extention = GetFileExtention(document.FileName);
+                string extention = GetFileExtention(document.FileName).ToLowerInvariant();
 
                 // An .xml document is moved to a .pdt file of the same name before saving, so the
                 // original xml file is removed.
@@ -241,7 +241,7 @@ namespace PDFDocumentComponents
         protected virtual void saveFile(string fileName)
         {
             GraphicsDocument document = m_docPresenter.Document;
-            string ext = GetFileExtention(fileName);
+            string ext = GetFileExtention(fileName).ToLowerInvariant();
 
             switch (ext)
             {
