@@ -136,6 +136,8 @@ namespace PDFDocumentComponents
 			
 			float prevDocLogZoom = Document.LogZoom;
 			float printerResolution = m_printDocument.PrinterSettings.DefaultPageSettings.PrinterResolution.X;
+			// A preset quality level reports a negative X, so the device DPI is used instead.
+			if (printerResolution <= 0) printerResolution = e.Graphics.DpiX;
 			
 			// Zoom is forced to 1 while drawing so the page is drawn at its real size, then the
 			// earlier zoom is restored without raising zoom events.
