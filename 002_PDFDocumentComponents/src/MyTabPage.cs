@@ -28,8 +28,11 @@ namespace PDFDocumentComponents
 
 			Point desiredPosition = base.ScrollToControl(activeControl);
 			int Height = this.ClientRectangle.Height;
-			int Ypos = desiredPosition.Y; 
-			int YposUp = desiredPosition.Y - activeControl.Height;
+			// The control's bounds in this control's client coordinates, its edges measured back
+			// from AutoScrollPosition.Y.
+			Rectangle bounds = this.RectangleToClient(activeControl.Parent.RectangleToScreen(activeControl.Bounds));
+			int Ypos = this.AutoScrollPosition.Y - bounds.Bottom;
+			int YposUp = this.AutoScrollPosition.Y - bounds.Top;
 			// Same rule as MyFlowLayoutPanel: no scroll while the control's top or bottom is
 			// visible.
 			if ((this.AutoScrollPosition.Y - Height) <= Ypos && Ypos <= this.AutoScrollPosition.Y ||
@@ -38,6 +41,9 @@ namespace PDFDocumentComponents
 
 			// Scrolling moves by whole page heights, rounding toward zero.
 			int NPos = (this.AutoScrollPosition.Y - desiredPosition.Y)/Height;
+			// A control wholly above or below by less than a height gets the base position.
+			if (NPos == 0 && (bounds.Bottom < 0 || bounds.Top > Height))
+				return desiredPosition;
 			Point tmp = Point.Empty;
 			tmp -= new Size(this.AutoScrollPosition.X, this.AutoScrollPosition.Y);
 			tmp += new Size(0, NPos*Height);
