@@ -144,7 +144,8 @@ namespace PDFMaker
 
         private void setCommand()
         {
-            // With no document or view, m_command keeps its earlier value and may run again.
+            // With no document or view, m_command stays cleared and nothing runs.
+            m_command = null;
             if (null == m_document || null == m_document.View) return;
             UIElement element = m_document.View.GetActiveElement();
             if (null != element)
@@ -153,14 +154,14 @@ namespace PDFMaker
             }
             else
             {
+                // A view with no selected page leaves nothing to cut.
+                if (null == m_document.View.SelectedPageView) return;
                 List<UIElement> elements = m_document.View.GetSelectedElements();
                 // A null selection list means nothing is selected, and the whole selected page is
                 // cut. The page cut needs the document because it removes a page from it.
                 if (null != elements)
                 {
                     CutElementsCommand command = new CutElementsCommand();
-                    // SelectedPageView is dereferenced without a null check, so a view with no
-                    // selected page throws here.
                     command.Page = m_document.View.SelectedPageView.Page;
                     command.Elements = elements;
                     m_command = command;

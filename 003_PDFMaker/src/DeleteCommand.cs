@@ -166,14 +166,14 @@ namespace PDFMaker
             }
             else
             {
+                // A view with no selected page leaves nothing to delete.
+                if (null == m_document.View.SelectedPageView) return;
                 List<UIElement> elements = m_document.View.GetSelectedElements();
                 // A null selection list means nothing is selected, and the whole selected page is
                 // deleted from the document.
                 if (null != elements)
                 {
                     DeleteElementsCommand command = new DeleteElementsCommand();
-                    // SelectedPageView is dereferenced without a null check, so a view with no
-                    // selected page throws here.
                     command.Page = m_document.View.SelectedPageView.Page;
                     command.Elements = elements;
                     m_command = command;
