@@ -475,6 +475,9 @@ namespace PDFMaker {
             RectangleF newRect = rect;
             if (offset.Equals(PointF.Empty))
                 return newRect;
+            // A zero width or height has no ratio to keep, so Shift resizes as without it.
+            if (0 == rect.Width || 0 == rect.Height)
+                isShiftPressed = false;
 
             switch (m_placement) {
                 case Placement.Top:
