@@ -138,6 +138,7 @@ namespace PDFMaker
 
         void ComboBox_DrawItem(object sender, DrawItemEventArgs e)
         {
+            if (m_command == null) return;
 
             if (m_command.Type == typeof(string))
             {
