@@ -101,6 +101,7 @@ namespace PDFMaker
 
             base.Update();
             setSizeArrows();
+            updateAlignText();
             setAligns();
         }
 
