@@ -235,9 +235,9 @@ namespace System.Windows.Forms
             else
             {
                 // Expanding always docks to Fill, whatever Dock value the box had before
-                // collapsing.
-                Dock = DockStyle.Fill;
+                // collapsing; Dock is set last because setting Anchor clears it.
                 Anchor = AnchorStyles.Top | AnchorStyles.Left;
+                Dock = DockStyle.Fill;
             }
         }
         private void setHeight()
