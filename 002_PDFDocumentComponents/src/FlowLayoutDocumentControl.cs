@@ -122,8 +122,11 @@ namespace PDFDocumentComponents
       m_flowLayoutPanel.Focus();
 
       m_flowLayoutPanel.SuspendLayout();
+      PageControl[] oldViews = m_pageViews.ToArray();
       m_flowLayoutPanel.Controls.Clear();
       m_pageViews.Clear();
+      foreach (PageControl oldView in oldViews)
+        oldView.Dispose();
       m_selectedPageView = null;
       m_flowLayoutPanel.ResumeLayout(false);
       m_flowLayoutPanel.PerformLayout();

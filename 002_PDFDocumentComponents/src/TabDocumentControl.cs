@@ -142,8 +142,12 @@ namespace PDFDocumentComponents
       m_tabControl.Focus();
 
       this.m_tabControl.SuspendLayout();
+      TabPage[] oldTabs = new TabPage[m_tabControl.TabPages.Count];
+      ((System.Collections.ICollection)m_tabControl.TabPages).CopyTo(oldTabs, 0);
       this.m_tabControl.Controls.Clear();
       m_pageViews.Clear();
+      foreach (TabPage oldTab in oldTabs)
+        oldTab.Dispose();
       m_tabControl.ResumeLayout(false);
       m_tabControl.PerformLayout();
     }
