@@ -150,5 +150,38 @@ namespace Tests
                 Assert.Same(secondRowCell, table.GetElement(1, 0));
             }
         }
+
+        [Fact]
+        public void MakeHorizontalFromAFreehandLinesMenuLeavesTheLineShownBeforeAlone()
+        {
+            using (Form form = new Form())
+            {
+                UIElement lineElement;
+                GraphicsLine line = new GraphicsLine();
+                line.Size = new SizeF(30, 40);
+                GraphicsDocument document = withElement(line, out lineElement);
+                GraphicsFreehandLine freehand = new GraphicsFreehandLine();
+                freehand.FreehandLinePoints.AddRange(new PointF[] { new PointF(0, 0), new PointF(10, 5) });
+                freehand.Size = new SizeF(10, 5);
+                UIElement freehandElement = new UIElement(freehand, new PointF(100, 100));
+                ((GraphicsPage)document.GetPage(0)).AddElement(freehandElement);
+                DocumentPresenter presenter = TestSupport.Open(form, document);
+
+                // The lines' menu is shown for the straight line, then for the freehand line.
+                UIElementContextMenu menu = LineContextMenu.Instance(presenter.MainAppPresenter);
+                menu.DocumentPresenter = presenter;
+                menu.UIElement = lineElement;
+                menu.UIElement = freehandElement;
+                foreach (ToolStripItem item in menu.Items)
+                {
+                    if (item is IMyToolStripItem && ((IMyToolStripItem)item).Command is MakeLineOrtogonalCommand)
+                    {
+                        ((IMyToolStripItem)item).CheckStates();
+                        item.PerformClick();
+                    }
+                }
+                Assert.Equal(new SizeF(30, 40), line.Size);
+            }
+        }
     }
 }

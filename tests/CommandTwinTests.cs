@@ -292,5 +292,27 @@ namespace Tests
                 }, new GraphicsRectangle(), new GraphicsRectangle(), new GraphicsEllipse());
             });
         }
+
+        [Fact]
+        public void FontSizeTypedAgainOnTheNextBlockIsApplied()
+        {
+            TextBlockWithCarriage first = new TextBlockWithCarriage();
+            TextBlockWithCarriage second = new TextBlockWithCarriage();
+            onPage(delegate (DocumentPresenter presenter, GraphicsPage page, List<UIElement> elements)
+            {
+                first.SetText("Name");
+                second.SetText("Date");
+                // As the text toolbar's size box: one command, pointed at the block clicked.
+                FontSizeChangedCommand command = new FontSizeChangedCommand();
+                command.DocumentPresenter = presenter;
+                command.TextBlock = elements[0];
+                command.FontSize = 10.5f;
+                command.Execute();
+                command.TextBlock = elements[1];
+                command.FontSize = 10.5f;
+                command.Execute();
+                Assert.Equal(10.5f, ChangeFontCommand.GetFontSizeInPoints(elements[1], false));
+            }, first, second);
+        }
     }
 }

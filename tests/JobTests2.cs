@@ -524,5 +524,72 @@ namespace Tests
         {
             run<TurnProbe>(true);
         }
+
+        /// <summary>
+        /// A line dragged flat keeps a finite size when an end is then dragged with Shift held:
+        /// a zero height has no ratio to keep.
+        /// </summary>
+        public class FlatLineProbe : WindowProbe
+        {
+            protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
+            {
+                click(DocLayerToolbar.Instance(null).AddItems, PPRIMP.LINE);
+                page.OnMouseDownLeftButton(new Point(100, 100));
+                page.OnMouseMoveLeftButton(new Point(250, 100));
+                page.OnMouseUpLeftButton(new Point(250, 100));
+                UIElement line = page.Page.GetElement(0);
+                press(page, 175, 100);
+                page.OnMouseMoveNoneButton(new Point(101, 101));
+                page.OnMouseDownLeftButton(new Point(101, 101));
+                page.OnMouseMoveLeftButton(new Point(101, 100));
+                page.OnMouseUpLeftButton(new Point(101, 100));
+                Assert.Equal(0, line.Body.Size.Height);
+
+                page.OnMouseMoveNoneButton(new Point(250, 100));
+                page.OnMouseDownLeftButton(new Point(250, 100));
+                page.OnKeyDown(new KeyEventArgs(Keys.ShiftKey));
+                page.OnMouseMoveLeftButton(new Point(270, 97));
+                page.OnMouseUpLeftButton(new Point(270, 97));
+                page.OnKeyUp(new KeyEventArgs(Keys.ShiftKey));
+                near(new RectangleF(101, 97, 169, 3), line.BorderingRect());
+            }
+        }
+
+        [Fact]
+        public void FlatLineDraggedWithShiftFollowsTheMouse()
+        {
+            run<FlatLineProbe>(false);
+        }
+
+        /// <summary>
+        /// A tool cancelled by a right click on another page while it waited over a handle of the
+        /// first page leaves the first page clickable, placing nothing.
+        /// </summary>
+        public class CancelOnOtherPageProbe : WindowProbe
+        {
+            protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
+            {
+                doc.Document.NewPage(DocumentBase.Resolution, 0, 0, false);
+                doc.ProcessPages();
+                PagePresenter first = doc.GetPagePresenter(0);
+                click(DocLayerToolbar.Instance(null).AddItems, PPRIMP.RECTANGLE);
+                first.OnMouseDownLeftButton(new Point(100, 100));
+                first.OnMouseMoveLeftButton(new Point(200, 200));
+                first.OnMouseUpLeftButton(new Point(200, 200));
+                first.OnMouseMoveNoneButton(new Point(200, 200));
+                doc.GetPagePresenter(1).OnMouseDownRightButton(new Point(300, 300));
+                first.OnMouseMoveNoneButton(new Point(400, 400));
+                Assert.Equal(Mode.General, first.Mode);
+
+                press(first, 400, 400);
+                Assert.Equal(1, first.Page.ElementsCount);
+            }
+        }
+
+        [Fact]
+        public void ToolCancelledOnAnotherPageLeavesTheFirstPageClickable()
+        {
+            run<CancelOnOtherPageProbe>(true);
+        }
     }
 }

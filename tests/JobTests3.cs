@@ -428,6 +428,9 @@ namespace Tests
                 ((ToolStripComboBox)item<EraserSizeChangedCommand>()).SelectedIndex = 3;
                 click<EraserCommand>();
                 PagePresenter presenter = doc.GetCurrentPagePresenter();
+                // Esc before any stroke has nothing to take back.
+                presenter.OnKeyUp(new KeyEventArgs(Keys.Escape));
+                Assert.Null(page.EraserRegion);
                 presenter.OnMouseDownLeftButton(new Point(100, 100));
                 presenter.OnMouseUpLeftButton(new Point(100, 100));
                 EraserRegionBase region = (EraserRegionBase)page.EraserRegion.Body;
@@ -480,6 +483,9 @@ namespace Tests
             {
                 Shelf shelf = TestSupport.Find<Shelf>(form);
                 int count = shelf.Items.Count;
+                // Rename with no item focused renames nothing.
+                shelf.FocusedItem = null;
+                shelf.ContextMenu.MenuItems[0].PerformClick();
                 GraphicsRectangle rectangle = new GraphicsRectangle();
                 rectangle.Size = new SizeF(50, 30);
                 GraphicsPage page = (GraphicsPage)doc.Document.GetPage(0);
@@ -768,8 +774,39 @@ namespace Tests
         }
 
         /// <summary>
+        /// H8: a page whose paper the printer doesn't list keeps its paper when its orientation is
+        /// changed in the page setup.
+        /// </summary>
+        public class PageSetupProbe : WindowProbe
+        {
+            protected override void check(DocumentPresenter doc)
+            {
+                PageProperties odd = new PageProperties();
+                odd.PaperSize = new System.Drawing.Printing.PaperSize("Odd", 555, 777);
+                using (PageSetupForm setup = new PageSetupForm())
+                {
+                    setup.PagePropertiesList = new List<PageProperties> { odd };
+                    using (answer(window => press(window, "OK")))
+                    {
+                        setup.Show();
+                    }
+                    ((RadioButton)field(setup, "radioButtonLandscape")).Checked = true;
+                }
+                Assert.True(odd.Landscape);
+                Assert.Equal(555, odd.PaperSize.Width);
+            }
+        }
+
+        [Fact]
+        public void PaperThePrinterLacksIsKeptWhenThePageIsTurned()
+        {
+            run<PageSetupProbe>(true);
+        }
+
+        /// <summary>
         /// The maker edition opens an old .xml document of several pages; saving it again turns it
-        /// into a .pdt of the same name.
+        /// into a .pdt of the same name, or, where that .pdt is there already, into one of the name
+        /// chosen.
         /// </summary>
         public class XmlProbe : WindowProbe
         {
@@ -782,21 +819,41 @@ namespace Tests
                 doc = form.SelectedDocumentPresenter;
                 Assert.Equal(2, doc.Document.PageCount);
                 click<AddNewEmptyPageCommand>();
-                click<SaveCommandBase>();
                 string pdt = Path.ChangeExtension(Argument, ".pdt");
+                if (File.Exists(pdt))
+                {
+                    // A .pdt of that name is there already, so another name is asked for and
+                    // the .xml stays.
+                    pdt = Path.ChangeExtension(Argument, ".2.pdt");
+                    using (chooseFile(pdt))
+                    using (answer(window => null == dialogOf(window) && press(window, "OK")))
+                    {
+                        click<SaveCommandBase>();
+                    }
+                    Assert.Equal(3, GraphicsDocument.OpenFromFile(pdt).PageCount);
+                    Assert.True(File.Exists(Argument));
+                    return;
+                }
+                click<SaveCommandBase>();
                 Assert.False(File.Exists(Argument));
                 Assert.Equal(pdt, doc.Document.FileName);
                 Assert.Equal(3, GraphicsDocument.OpenFromFile(pdt).PageCount);
             }
         }
 
-        [Fact]
-        public void MakerEditionSavesAnOldXmlDocumentAsPdt()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void MakerEditionSavesAnOldXmlDocumentAsPdt(bool pdtExists)
         {
             string file = TestSupport.TempFile("job3_", ".xml");
             GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
             document.NewPage(DocumentBase.Resolution, 0, 0, false);
             document.SaveToFile(file);
+            if (pdtExists)
+            {
+                File.WriteAllText(Path.ChangeExtension(file, ".pdt"), "");
+            }
             try
             {
                 run<XmlProbe>(false, file);
@@ -805,6 +862,7 @@ namespace Tests
             {
                 File.Delete(file);
                 File.Delete(Path.ChangeExtension(file, ".pdt"));
+                File.Delete(Path.ChangeExtension(file, ".2.pdt"));
             }
         }
     }

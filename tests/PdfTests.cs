@@ -209,5 +209,49 @@ namespace Tests
                 File.Delete(noPdf);
             }
         }
+
+        [Fact]
+        public void SavingADocumentWhoseNameEndsInCapitalsWritesIt()
+        {
+            GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false);
+            string fileName = TestSupport.TempFile("pdf_", ".FDC");
+            document.FileName = fileName;
+            using (Form form = new Form())
+            {
+                DocumentPresenter presenter = open(form, document);
+                presenter.AddElement(new GraphicsRectangle());
+                SaveCommandBase save = new SaveCommandBase(SaveCommandType.Save);
+                save.DocumentPresenter = presenter;
+                save.AppPresenter = presenter.MainAppPresenter;
+                save.Execute();
+            }
+            try
+            {
+                Assert.NotNull(GraphicsDocument.OpenFromFile(fileName));
+            }
+            finally
+            {
+                File.Delete(fileName);
+            }
+        }
+
+        [Fact]
+        public void PasswordWhoseConfirmationDiffersIsNotTaken()
+        {
+            using (DocumentPropertiesDialog dialog = new DocumentPropertiesDialog())
+            {
+                dialog.PDFProperties = new GraphicsDocument(DocumentBase.Resolution, 0, 0, false).PDFProperties;
+                using (TestSupport.Answer<DocumentPropertiesDialog>(d =>
+                {
+                    d.Controls.Find("userPasswordTextBox", true)[0].Text = "secret";
+                    d.Controls.Find("confirmUserPasswordTextBox", true)[0].Text = "secert";
+                    d.DialogResult = DialogResult.OK;
+                }))
+                {
+                    Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+                }
+                Assert.True(string.IsNullOrEmpty(dialog.PDFProperties.UserPassword));
+            }
+        }
     }
 }

@@ -156,5 +156,22 @@ namespace Tests
             Assert.Equal(block.ColorsRelations.Relations, readBlock.ColorsRelations.Relations);
             Assert.Equal(Color.Red.ToArgb(), readBlock.ColorsRelations.Colors[readBlock.ColorsRelations.Relations[0].Key].ToArgb());
         }
+
+        [Fact]
+        public void OkStaysOffForABadCustomTemplateWhenTheFormulaIsMadeValid()
+        {
+            Format.ProjectType = ProjectType.PDFMaker;
+            Format.TextNameList = new System.Collections.Generic.List<string> { "A" };
+            using (FormatDialog dialog = new FormatDialog())
+            {
+                dialog.Format = new Format(Category.Custom, 2, "f2", "", false, true, "A");
+                dialog.Show();
+                Button ok = (Button)dialog.Controls.Find("okButton", true)[0];
+                dialog.Controls.Find("formatTextBox", true)[0].Text = "x2";
+                Assert.False(ok.Enabled);
+                dialog.Controls.Find("formulaTextBox", true)[0].Text = "A+2";
+                Assert.False(ok.Enabled);
+            }
+        }
     }
 }
