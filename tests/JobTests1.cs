@@ -17,7 +17,7 @@ using R = PDFDocumentComponents.Properties.Resource;
 namespace Tests
 {
     /// <summary>
-    /// Jobs H1-H10 (start, open, save, export, print, send, manage documents) driven through the
+    /// Jobs (start, open, save, export, print, send, manage documents) driven through the
     /// main window as the starts build it: its menu items, answered dialogs and the command line.
     /// </summary>
     public class JobTests1
@@ -101,14 +101,14 @@ namespace Tests
                 dialog.AcceptButton.PerformClick();
             }
 
-            /// <summary>H1: the file on the command line; returns its name and element count as opened.</summary>
+            /// <summary>The file on the command line; returns its name and element count as opened.</summary>
             public string CommandLine(string fileName)
             {
                 start(true, fileName);
                 return selected.Document.FileName + " " + ((GraphicsPage)selected.Document.GetPage(0)).ElementsCount;
             }
 
-            /// <summary>H5: File ▸ Save As of a changed new document; returns whether it counts as saved.</summary>
+            /// <summary>File ▸ Save As of a changed new document; returns whether it counts as saved.</summary>
             public bool SaveAs(string fileName)
             {
                 start(true, "");
@@ -118,7 +118,7 @@ namespace Tests
             }
 
             /// <summary>
-            /// H10: two documents, the second changed and holding the focus; File ▸ Close answered
+            /// Two documents, the second changed and holding the focus; File ▸ Close answered
             /// Cancel, then No; returns the document count after each.
             /// </summary>
             public int[] Close()
@@ -135,7 +135,7 @@ namespace Tests
                     ((GraphicsPage)selected.Document.GetPage(0)).ElementsCount };
             }
 
-            /// <summary>H10: the document tab's menu ▸ Open Containing Folder for a saved document.</summary>
+            /// <summary>The document tab's menu ▸ Open Containing Folder for a saved document.</summary>
             public void OpenContainingFolder(string fileName)
             {
                 start(true, fileName);
@@ -145,7 +145,7 @@ namespace Tests
                 menu.Items.First(i => i.Text == R.OPENCONTAININGFOLDER).PerformClick();
             }
 
-            /// <summary>H7: File ▸ Export of a two-page document of the PDF maker, its second page blue.</summary>
+            /// <summary>File ▸ Export of a two-page document of the PDF maker, its second page blue.</summary>
             public void Export(string fileName)
             {
                 start(false, "");
@@ -154,7 +154,7 @@ namespace Tests
                 click(R.FILE_MENU, R.EXPORT, null, fileName);
             }
 
-            /// <summary>H8: File ▸ Print of the print job given on the command line, with the preset options.</summary>
+            /// <summary>File ▸ Print of the print job given on the command line, with the preset options.</summary>
             public void Print(string iniFile)
             {
                 start(true, iniFile);
@@ -162,7 +162,7 @@ namespace Tests
             }
 
             /// <summary>
-            /// H9: Send ▸ By Fax twice for a two-page job of the PDF maker, previewed instead of
+            /// Send ▸ By Fax twice for a two-page job of the PDF maker, previewed instead of
             /// printed; returns the pages printed each time.
             /// </summary>
             public int[] FaxTwice(string iniFile)

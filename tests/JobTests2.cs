@@ -8,7 +8,7 @@ using PPRIMP = PDFDocumentComponents.Properties.Resource;
 namespace Tests
 {
     /// <summary>
-    /// Jobs H11-H18 (place, fill, format, tables, style, pictures, arrange, clipboard/undo) driven
+    /// Jobs (place, fill, format, tables, style, pictures, arrange, clipboard/undo) driven
     /// through the main window as the starts build it: toolbar items, menu commands and the page
     /// presenter's mouse and key path.
     /// </summary>
@@ -132,7 +132,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H11: the Doc toolbar's tools place a rectangle by a drag, a polygon point by point (Esc
+        /// The Doc toolbar's tools place a rectangle by a drag, a polygon point by point (Esc
         /// takes the last point back, the right button finishes it) and a table through its dialog.
         /// </summary>
         public class PlaceProbe : WindowProbe
@@ -310,7 +310,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H12: a form of a check box, two radio buttons of one group and an edit box, filled in
+        /// A form of a check box, two radio buttons of one group and an edit box, filled in
         /// the form-filling mode: clicks tick and choose, Tab goes on to the next field and Enter
         /// chooses it, and what is typed into the edit box goes into it and shows on the page.
         /// </summary>
@@ -401,7 +401,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H16: a cropped picture shows its part in its own box and nothing of the rest around it.
+        /// A cropped picture shows its part in its own box and nothing of the rest around it.
         /// </summary>
         [Fact]
         public void CroppedPictureIsDrawnOnlyInsideItsBox()
@@ -429,7 +429,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H12: Highlight fields colours the fields (here an edit box), not the labels.
+        /// Highlight fields colours the fields (here an edit box), not the labels.
         /// </summary>
         [Fact]
         public void HighlightColoursEditBoxesAndNotLabels()
@@ -456,7 +456,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H18: the Snapshot tool takes the part of the page framed by the mouse to the clipboard
+        /// The Snapshot tool takes the part of the page framed by the mouse to the clipboard
         /// as a picture and tells so. (Mono's clipboard gives no picture back to Paste, so pasting
         /// it can't be checked here.)
         /// </summary>
@@ -490,7 +490,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H13: a label typed on the page and turned vertical from its context menu (opened by a
+        /// A label typed on the page and turned vertical from its context menu (opened by a
         /// right click in the text being edited) turns its box with its text; Undo turns both back.
         /// </summary>
         public class TurnProbe : WindowProbe

@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs H19-H26 (view, grid, background clean-up, shelf, workspace, preferences, help) and the
+    /// Jobs (view, grid, background clean-up, shelf, workspace, preferences, help) and the
     /// PDF maker edition's own jobs (pages, page tabs, old .xml documents), driven through the main
     /// window as the starts build it: its menu and toolbar items, context menus and dialogs.
     /// </summary>
@@ -295,7 +295,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H19 (maker edition, whose documents have pages to browse): the zoom buttons and combo
+        /// The maker edition (whose documents have pages to browse): the zoom buttons and combo
         /// step through the presets; the document opens in the tab layout, where dragging a page
         /// tab moves the page, and back in the flow layout; a click on a page thumbnail selects
         /// that page.
@@ -354,7 +354,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H20: the grid is drawn; the step dialog opens on the current step and its new step goes
+        /// The grid is drawn; the step dialog opens on the current step and its new step goes
         /// to the document and the settings; with snapping on, a dragged element lands on the grid.
         /// </summary>
         public class GridProbe : WindowProbe
@@ -406,7 +406,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H21: the scanned background is hidden (and shown again by undo) and nudged; the eraser
+        /// The scanned background is hidden (and shown again by undo) and nudged; the eraser
         /// whites out a square of its size, the uneraser gives part of it back, the eraser and page
         /// colours are chosen, and the background is deleted from the page's context menu.
         /// </summary>
@@ -474,7 +474,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H22: an element put on the shelf from its context menu is dropped onto the page as a
+        /// An element put on the shelf from its context menu is dropped onto the page as a
         /// copy, and the shelf the window keeps when it closes holds it.
         /// </summary>
         public class ShelfProbe : WindowProbe
@@ -541,7 +541,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H24: the toolbar shows text or pictures, small or large, and the side panels are hidden
+        /// The toolbar shows text or pictures, small or large, and the side panels are hidden
         /// and shown again from the View menu, which the settings record.
         /// </summary>
         public class WorkspaceProbe : WindowProbe
@@ -588,7 +588,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H25: what is chosen in the Options dialog goes to the settings on OK.
+        /// What is chosen in the Options dialog goes to the settings on OK.
         /// </summary>
         public class OptionsProbe : WindowProbe
         {
@@ -618,7 +618,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H26: with no help file the help items say so and the program goes on; a made-up key is
+        /// With no help file the help items say so and the program goes on; a made-up key is
         /// refused and the program stays unregistered; About names the product.
         /// </summary>
         public class HelpProbe : WindowProbe
@@ -774,7 +774,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// H8: a page whose paper the printer doesn't list keeps its paper when its orientation is
+        /// A page whose paper the printer doesn't list keeps its paper when its orientation is
         /// changed in the page setup.
         /// </summary>
         public class PageSetupProbe : WindowProbe
