@@ -79,8 +79,8 @@ namespace PDFDocumentComponents
 
             List<Command> commandList = createAllCommand();
             m_commandForAll.DocumentPresenter = this.m_docPresenter;
-            // Child commands are run with addToHistory false; the history record comes from
-            // updateLastCommand.
+            // Each child command runs Execute() and records itself; ExecuteAllCommand chains them
+            // into one undo step, which updateLastCommand then updates.
             m_commandForAll.ExecuteAllCommand(commandList, false);
 
             updateLastCommand();

@@ -76,7 +76,8 @@ namespace PDFDocumentComponents
 
             List<Command> commandList = createAllCommand();
             m_commandForAll.DocumentPresenter = this.m_docPresenter;
-            // Children run without their own history; updateLastCommand records the macro.
+            // Each child runs Execute() and records itself; ExecuteAllCommand chains them into one
+            // undo step, which updateLastCommand then updates.
             m_commandForAll.ExecuteAllCommand(commandList, false);
 
             updateLastCommand();

@@ -60,8 +60,8 @@ namespace PDFDocumentComponents
 			// DataSet
 			m_dataSet = new DataSet("Database");
 
-			// The schema is built before WriteXml, so the new file already holds the subclass's
-			// table.
+			// The file is written without the schema, so a table without rows is not in it; the
+			// readers add the table again when it is missing.
 			createTable();
 
 			m_dataSet.WriteXml(m_baseName);

@@ -1110,8 +1110,8 @@ namespace PDFDocumentComponents
             List<Command> commands = createAllCommand();
 
             mMacroCommand.DocumentPresenter = m_docPresenter;
-            // The single commands run with addToHistory false, so none of them records itself;
-            // updateLastCommand runs right after to finish the batch in one step.
+            // Each single command runs Execute() and records itself; ExecuteAllCommand chains them
+            // into one undo step, which updateLastCommand runs right after to finish.
             mMacroCommand.ExecuteAllCommand(commands, false);
             updateLastCommand();
         }

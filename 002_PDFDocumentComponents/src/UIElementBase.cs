@@ -52,7 +52,7 @@ namespace PDFDocumentComponents
             string strIsDefindUserName = IsDefindUserName ? "1" : "0";
             writer.WriteElementString("IsDefindUserName", strIsDefindUserName);
 
-            // Issue#11:In order to solve the problem, we add a new attribute to ele, which mean that is the ele changeable by users.
+            // This attribute tells whether users may change the element.
             string strFillerChangeable = IsInFillerChangeable ? "1" : "0";
             writer.WriteElementString("IsInFillerChangeable", strFillerChangeable);
         }
