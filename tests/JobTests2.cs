@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using PDFDocumentComponents;
 using Xunit;
-using PPRIMP = PDFDocumentComponents.Properties.Resource;
+using PDFDocumentComponents.Properties;
 
 namespace Tests
 {
@@ -140,7 +140,7 @@ namespace Tests
             protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
             {
                 ToolStripItem[] tools = DocLayerToolbar.Instance(null).AddItems;
-                click(tools, PPRIMP.RECTANGLE);
+                click(tools, Resource.RECTANGLE);
                 page.OnMouseDownLeftButton(new Point(100, 120));
                 page.OnMouseMoveLeftButton(new Point(180, 170));
                 page.OnMouseUpLeftButton(new Point(180, 170));
@@ -150,7 +150,7 @@ namespace Tests
 
                 using (TestSupport.Answer<InformationDialog>(dialog => dialog.DialogResult = DialogResult.OK))
                 {
-                    click(tools, PPRIMP.POLYGON);
+                    click(tools, Resource.POLYGON);
                 }
                 press(page, 300, 100);
                 press(page, 400, 100);
@@ -162,12 +162,12 @@ namespace Tests
                 GraphicsPolygon polygon = Assert.IsType<GraphicsPolygon>(page.Page.GetElement(0).Body);
                 Assert.Equal(3, polygon.PointsCount);
                 near(new RectangleF(300, 100, 100, 100), new RectangleF(page.Page.GetElement(0).Location, polygon.Size));
-                click(tools, PPRIMP.POLYGON);
+                click(tools, Resource.POLYGON);
 
                 // Cancel releases the table tool, so its next click asks again.
                 using (TestSupport.Answer<InsertTableDialog>(dialog => ((Button)dialog.Controls["cancelButton"]).PerformClick()))
                 {
-                    click(tools, PPRIMP.SINGLETABLE);
+                    click(tools, Resource.SINGLETABLE);
                 }
                 using (TestSupport.Answer<InsertTableDialog>(dialog =>
                 {
@@ -176,7 +176,7 @@ namespace Tests
                     ((Button)dialog.Controls["okButton"]).PerformClick();
                 }))
                 {
-                    click(tools, PPRIMP.SINGLETABLE);
+                    click(tools, Resource.SINGLETABLE);
                 }
                 SingleTable table = Assert.IsType<SingleTable>(page.Page.GetElement(0).Body);
                 Assert.Equal(new Point(2, 4), new Point(table.Rows, table.Columns));
@@ -206,12 +206,12 @@ namespace Tests
             protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
             {
                 ToolStripItem[] tools = DocLayerToolbar.Instance(null).AddItems;
-                click(tools, PPRIMP.RECTANGLE);
+                click(tools, Resource.RECTANGLE);
                 page.OnMouseDownLeftButton(new Point(100, 100));
                 page.OnMouseMoveLeftButton(new Point(200, 200));
                 page.OnMouseUpLeftButton(new Point(200, 200));
                 page.OnMouseMoveNoneButton(new Point(200, 200));
-                click(tools, PPRIMP.RECTANGLE);
+                click(tools, Resource.RECTANGLE);
                 page.OnMouseMoveNoneButton(new Point(400, 400));
                 Assert.Equal(Mode.General, page.Mode);
 
@@ -235,7 +235,7 @@ namespace Tests
             protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
             {
                 DraggingTabControl documentTabs = TestSupport.Find<DraggingTabControl>(form);
-                Assert.True(menu(form.MainMenuStrip.Items, PPRIMP.TAB_MENU));
+                Assert.True(menu(form.MainMenuStrip.Items, Resource.TAB_MENU));
                 TabDocumentControl view = TestSupport.Find<TabDocumentControl>(form);
                 PageControl pageView = TestSupport.Find<PageControl>(view);
                 DraggingTabControl pageTabs = TestSupport.Find<DraggingTabControl>(view);
@@ -320,20 +320,20 @@ namespace Tests
             {
                 ToolStripItem[] tools = DocLayerToolbar.Instance(null).AddItems;
                 Control view = TestSupport.Find<PageControl>(form);
-                click(tools, PPRIMP.CHECKBOX);
+                click(tools, Resource.CHECKBOX);
                 press(page, 20, 80);
-                click(tools, PPRIMP.RADIOBUTTON);
+                click(tools, Resource.RADIOBUTTON);
                 press(page, 80, 80);
                 press(page, 140, 80);
-                click(tools, PPRIMP.EDITBOX);
+                click(tools, Resource.EDITBOX);
                 press(page, 20, 200);
-                click(tools, PPRIMP.EDITBOX);
+                click(tools, Resource.EDITBOX);
                 UIElement editBox = page.Page.GetElement(0);
                 GraphicsRadioButton second = (GraphicsRadioButton)page.Page.GetElement(1).Body;
                 GraphicsRadioButton first = (GraphicsRadioButton)page.Page.GetElement(2).Body;
                 GraphicsCheckBox checkBox = (GraphicsCheckBox)page.Page.GetElement(3).Body;
 
-                Assert.True(menu(form.MainMenuStrip.Items, PPRIMP.FORMFILLINGMODE));
+                Assert.True(menu(form.MainMenuStrip.Items, Resource.FORMFILLINGMODE));
                 mouseClick(view, 30, 90);
                 mouseClick(view, 150, 90);
                 mouseClick(view, 90, 90);
@@ -465,7 +465,7 @@ namespace Tests
             protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
             {
                 Clipboard.Clear();
-                click(DocLayerToolbar.Instance(null).EditItems, PPRIMP.SNAPSHOT);
+                click(DocLayerToolbar.Instance(null).EditItems, Resource.SNAPSHOT);
                 string told = null;
                 using (TestSupport.Answer<Form>(box =>
                 {
@@ -498,7 +498,7 @@ namespace Tests
             protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
             {
                 Control view = TestSupport.Find<PageControl>(form);
-                click(DocLayerToolbar.Instance(null).AddItems, PPRIMP.TEXT);
+                click(DocLayerToolbar.Instance(null).AddItems, Resource.TEXT);
                 mouseClick(view, 100, 100);
                 TransparentTextBox box = TestSupport.Find<TransparentTextBox>(view);
                 foreach (char c in "Vertical")
@@ -509,7 +509,7 @@ namespace Tests
                 SizeF size = label.Size;
 
                 raise(box, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
-                Assert.True(menu(box.ContextMenuStrip.Items, PPRIMP.VERTICALTOPDOWN));
+                Assert.True(menu(box.ContextMenuStrip.Items, Resource.VERTICALTOPDOWN));
                 Assert.Equal(90, label.Angle);
                 Assert.Equal(new SizeF(size.Height, size.Width), label.Size);
 
@@ -533,7 +533,7 @@ namespace Tests
         {
             protected override void check(MainForm form, DocumentPresenter doc, PagePresenter page)
             {
-                click(DocLayerToolbar.Instance(null).AddItems, PPRIMP.LINE);
+                click(DocLayerToolbar.Instance(null).AddItems, Resource.LINE);
                 page.OnMouseDownLeftButton(new Point(100, 100));
                 page.OnMouseMoveLeftButton(new Point(250, 100));
                 page.OnMouseUpLeftButton(new Point(250, 100));
@@ -572,7 +572,7 @@ namespace Tests
                 doc.Document.NewPage(DocumentBase.Resolution, 0, 0, false);
                 doc.ProcessPages();
                 PagePresenter first = doc.GetPagePresenter(0);
-                click(DocLayerToolbar.Instance(null).AddItems, PPRIMP.RECTANGLE);
+                click(DocLayerToolbar.Instance(null).AddItems, Resource.RECTANGLE);
                 first.OnMouseDownLeftButton(new Point(100, 100));
                 first.OnMouseMoveLeftButton(new Point(200, 200));
                 first.OnMouseUpLeftButton(new Point(200, 200));

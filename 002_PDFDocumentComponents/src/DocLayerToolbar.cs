@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using PPRIMP = PDFDocumentComponents.Properties.Resource;
+using PDFDocumentComponents.Properties;
 using PDFDocumentComponents.Synchronized_Processes.Commands;
 
 namespace PDFDocumentComponents
@@ -486,7 +486,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createSpellCheckerCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.SPELLCHECKING, "spelling.png", SpellCheckerCommand.Instance());
+            var button = createMyToolStripButton(Resource.SPELLCHECKING, "spelling.png", SpellCheckerCommand.Instance());
             return button;
         }
 
@@ -496,7 +496,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createShowHideImageBaseCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.SHOWORHIDEIMAGEBASE, "show_hide_image_base.png", ShowHideImageBaseCommand.Instance());
+            var button = createMyToolStripButton(Resource.SHOWORHIDEIMAGEBASE, "show_hide_image_base.png", ShowHideImageBaseCommand.Instance());
             return button;
         }
 
@@ -506,7 +506,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createEraserCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.ERASER, "eraser.png", EraserCommand.Instance());
+            var button = createMyToolStripButton(Resource.ERASER, "eraser.png", EraserCommand.Instance());
             return button;
         }
 
@@ -516,7 +516,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createUneraserCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.UNERASER, "uneraser.png", UneraserCommand.Instance());
+            var button = createMyToolStripButton(Resource.UNERASER, "uneraser.png", UneraserCommand.Instance());
             return button;
         }
 
@@ -526,7 +526,7 @@ namespace PDFDocumentComponents
 
         protected MyToolStripComboBox createEraserSizeToolStripComboBox()
         {
-            var comboBox = createMyToolStripComboBox(PPRIMP.ERASER_SIZE, EraserSizeChangedCommand.Instance());
+            var comboBox = createMyToolStripComboBox(Resource.ERASER_SIZE, EraserSizeChangedCommand.Instance());
             return comboBox;
         }
 
@@ -536,7 +536,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createMakeLeftStepForImageBaseCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.LEFT, "move_left_image_base.png", MakeLeftStepForImageBaseCommand.Instance());
+            var button = createMyToolStripButton(Resource.LEFT, "move_left_image_base.png", MakeLeftStepForImageBaseCommand.Instance());
             // This only records the key text for the button. Whether the key works depends on
             // clickButton, which does not search this group.
             addShortcutKeyData(button, "Ctrl+Left");
@@ -549,7 +549,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createMakeRightStepForImageBaseCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.RIGHT, "move_right_image_base.png", MakeRightStepForImageBaseCommand.Instance());
+            var button = createMyToolStripButton(Resource.RIGHT, "move_right_image_base.png", MakeRightStepForImageBaseCommand.Instance());
             addShortcutKeyData(button, "Ctrl+Right");
             return button;
         }
@@ -560,7 +560,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createMakeTopStepForImageBaseCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.TOP, "move_top_image_base.png", MakeTopStepForImageBaseCommand.Instance());
+            var button = createMyToolStripButton(Resource.TOP, "move_top_image_base.png", MakeTopStepForImageBaseCommand.Instance());
             addShortcutKeyData(button, "Ctrl+Up");
             return button;
         }
@@ -571,7 +571,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createMakeBottomStepForImageBaseCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.BOTTOM, "move_bottom_image_base.png", MakeBottomStepForImageBaseCommand.Instance());
+            var button = createMyToolStripButton(Resource.BOTTOM, "move_bottom_image_base.png", MakeBottomStepForImageBaseCommand.Instance());
             addShortcutKeyData(button, "Ctrl+Down");
             return button;
         }
@@ -582,7 +582,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createUndoCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.UNDO, "undo.png", UndoCommand.Instance());
+            var button = createMyToolStripButton(Resource.UNDO, "undo.png", UndoCommand.Instance());
             addShortcutKeyData(button, "Ctrl+Z");
             return button;
         }
@@ -593,7 +593,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createRedoCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.REDO, "redo.png", RedoCommand.Instance());
+            var button = createMyToolStripButton(Resource.REDO, "redo.png", RedoCommand.Instance());
             addShortcutKeyData(button, "Ctrl+Y");
             return button;
         }
@@ -604,7 +604,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createMakeSnapshotCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.SNAPSHOT, "screenshot.png", MakeSnapshotCommand.Instance());
+            var button = createMyToolStripButton(Resource.SNAPSHOT, "screenshot.png", MakeSnapshotCommand.Instance());
             return button;
         }
 
@@ -614,7 +614,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createCutCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.CUT, "cut.png", CutCommand.Instance());
+            var button = createMyToolStripButton(Resource.CUT, "cut.png", CutCommand.Instance());
             // Several alternative keys go in one string, separated by a comma and space.
             addShortcutKeyData(button, "Ctrl+X, Shift+Del");
             return button;
@@ -626,7 +626,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createCopyCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.COPY, "copy.png", CopyCommand.Instance());
+            var button = createMyToolStripButton(Resource.COPY, "copy.png", CopyCommand.Instance());
             addShortcutKeyData(button, "Ctrl+C, Ctrl+Ins");
             return button;
         }
@@ -637,7 +637,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createPasteCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.PASTE, "paste.png", PasteCommand.Instance());
+            var button = createMyToolStripButton(Resource.PASTE, "paste.png", PasteCommand.Instance());
             addShortcutKeyData(button, "Ctrl+V, Shift+Ins");
             return button;
         }
@@ -648,7 +648,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createDeleteCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.DELETE, "delete.png", DeleteCommand.Instance());
+            var button = createMyToolStripButton(Resource.DELETE, "delete.png", DeleteCommand.Instance());
             addShortcutKeyData(button, "Ctrl+D, Delete");
             return button;
         }
@@ -676,7 +676,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createIncreaseZoomCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.ZOOMIN, "zoom_in.png", IncreaseZoomCommand.Instance());
+            var button = createMyToolStripButton(Resource.ZOOMIN, "zoom_in.png", IncreaseZoomCommand.Instance());
             return button;
         }
 
@@ -686,7 +686,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createDecreaseZoomCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.ZOOMOUT, "zoom_out.png", DecreaseZoomCommand.Instance());
+            var button = createMyToolStripButton(Resource.ZOOMOUT, "zoom_out.png", DecreaseZoomCommand.Instance());
             return button;
         }
 
@@ -696,7 +696,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripComboBox createChangeZoomCommand()
         {
-            var comboBox = createMyToolStripComboBoxForZoom(PPRIMP.ZOOM, ChangeZoomCommand.Instance());
+            var comboBox = createMyToolStripComboBoxForZoom(Resource.ZOOM, ChangeZoomCommand.Instance());
             return comboBox;
         }
 
@@ -737,7 +737,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertImageCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.IMAGE, "image.png", m_insertImageCommand);
+            var button = createMyToolStripButton(Resource.IMAGE, "image.png", m_insertImageCommand);
             return button;
         }
 
@@ -747,7 +747,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertTextCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.TEXT, "label.png", m_insertTextCommand);
+            var button = createMyToolStripButton(Resource.TEXT, "label.png", m_insertTextCommand);
             return button;
         }
 
@@ -757,7 +757,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertEditBoxCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.EDITBOX, "textbox.png", m_insertEditBoxCommand);
+            var button = createMyToolStripButton(Resource.EDITBOX, "textbox.png", m_insertEditBoxCommand);
             return button;
         }
 
@@ -767,7 +767,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertCheckBoxCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.CHECKBOX, "checkbox.png", m_insertCheckBoxCommand);
+            var button = createMyToolStripButton(Resource.CHECKBOX, "checkbox.png", m_insertCheckBoxCommand);
             return button;
         }
 
@@ -777,7 +777,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertRadioButtonCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.RADIOBUTTON, "radiobutton.png", m_insertRadioButtonCommand);
+            var button = createMyToolStripButton(Resource.RADIOBUTTON, "radiobutton.png", m_insertRadioButtonCommand);
             return button;
         }
 
@@ -787,7 +787,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertRectangleCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.RECTANGLE, "rectangle.png", m_insertRectangleCommand);
+            var button = createMyToolStripButton(Resource.RECTANGLE, "rectangle.png", m_insertRectangleCommand);
             return button;
         }
 
@@ -797,7 +797,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertEllipseCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.ELLIPSE, "ellipse.png", m_insertEllipseCommand);
+            var button = createMyToolStripButton(Resource.ELLIPSE, "ellipse.png", m_insertEllipseCommand);
             return button;
         }
 
@@ -807,7 +807,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertLineCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.LINE, "line.png", m_insertLineCommand);
+            var button = createMyToolStripButton(Resource.LINE, "line.png", m_insertLineCommand);
             return button;
         }
 
@@ -817,7 +817,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertArrowCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.ARROW, "arrow.png", m_insertArrowCommand);
+            var button = createMyToolStripButton(Resource.ARROW, "arrow.png", m_insertArrowCommand);
             return button;
         }
 
@@ -827,7 +827,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertSizeArrowCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.SIZEARROW, "size_arrow.png", m_insertSizeArrowCommand);
+            var button = createMyToolStripButton(Resource.SIZEARROW, "size_arrow.png", m_insertSizeArrowCommand);
             return button;
         }
 
@@ -837,7 +837,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertPolygonCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.POLYGON, "polygon.png", m_insertPolygonCommand);
+            var button = createMyToolStripButton(Resource.POLYGON, "polygon.png", m_insertPolygonCommand);
             return button;
         }
 
@@ -847,7 +847,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertFreehandLineCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.FREEHANDLINE, "freehand_line.png", m_insertFreehandLineCommand);
+            var button = createMyToolStripButton(Resource.FREEHANDLINE, "freehand_line.png", m_insertFreehandLineCommand);
             return button;
         }
 
@@ -857,7 +857,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertBraceCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.BRACE, "brace_left.png", m_insertBraceCommand);
+            var button = createMyToolStripButton(Resource.BRACE, "brace_left.png", m_insertBraceCommand);
             return button;
         }
 
@@ -867,7 +867,7 @@ namespace PDFDocumentComponents
 
         private MyToolStripButton createInsertTableCommand()
         {
-            var button = createMyToolStripButton(PPRIMP.SINGLETABLE, "table.png", m_insertTableCommand);
+            var button = createMyToolStripButton(Resource.SINGLETABLE, "table.png", m_insertTableCommand);
             return button;
         }
 
@@ -877,7 +877,7 @@ namespace PDFDocumentComponents
 
         protected MyToolStripButton createFillColorToolStripButton()
         {
-            var button = createMyToolStripButton(PPRIMP.FILLCOLOR, "fill_color.png", changeFillColorCommand);
+            var button = createMyToolStripButton(Resource.FILLCOLOR, "fill_color.png", changeFillColorCommand);
             return button;
         }
 
