@@ -3211,7 +3211,7 @@ namespace PDFDocumentComponents
 
                 // Draws the eraser outline straight on the control, so it shows without a full
                 // repaint.
-                using (Graphics g = ((Control)this.PageView as Control).CreateGraphics())
+                using (Graphics g = ((Control)this.PageView).CreateGraphics())
                 using (SolidBrush brush = new SolidBrush(Color.Black))
                 using (Pen pen = new Pen(brush))
                 {

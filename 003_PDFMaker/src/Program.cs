@@ -130,13 +130,13 @@ namespace PDFMaker
                     // This must run before any form or resource string is created, since Resource
                     // lookups with no Culture set use CurrentUICulture. If lang is null or not a
                     // known culture, this throws after the database language has already been set.
-                    System.Threading.Thread.CurrentThread.CurrentUICulture = (CultureInfo)new CultureInfo(lang);
+                    System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo(lang);
                     reg.Close();
                 }
                 catch (System.Exception exc)
                 {
                     Log.WriteException(exc);
-                    System.Threading.Thread.CurrentThread.CurrentUICulture = (CultureInfo)new CultureInfo("en-US");
+                    System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
                 }
                 //Запуск
                 Application.EnableVisualStyles();
