@@ -588,7 +588,6 @@ namespace PDFDocumentComponents
         }
         private void DeleteCurrentRecord()
         {
-            var index = this.databaseDataGridView.CurrentRow.Index;
             var number = this.databaseDataGridView.CurrentRow.Cells["Number"].Value.ToString();
             this.database.DeleteRecord(number);
         }

@@ -519,12 +519,7 @@ namespace PDFDocumentComponents
         /// </summary>
         public void AddNewDocumentIfNeed()
         {
-            DocumentPresenter documentPresenter = null;
-
-            if (documentPresenters.Count != 0)
-            {
-                documentPresenter = SelectedDocumentPresenter;
-            }
+            DocumentPresenter documentPresenter = SelectedDocumentPresenter;
 
             // The presenter is null when no document is selected, and its Document is null before
             // InitDocument runs. In both cases a tab is added.
