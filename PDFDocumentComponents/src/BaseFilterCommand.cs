@@ -335,7 +335,9 @@ namespace PDFDocumentComponents
 
             updateParentPage(true);
 
-            (Element.Body as GraphicsImage).Image = FilterPanel.ApplyFilter();
+            // The cropped picture is kept as the base, so the linked commands go on from it.
+            baseImage = FilterPanel.ApplyFilter();
+            (Element.Body as GraphicsImage).Image = baseImage;
             m_appPresenter.SelectImage(Element.Body as GraphicsImage);
         }
         #endregion
