@@ -156,6 +156,8 @@ namespace PDFDocumentComponents
 
         private void resetButton_Click(object sender, EventArgs e)
         {
+            // The preview goes back to the picture as given, without an adjustment fixed in.
+            this.filterPreview.Image = this.ProcessedImage;
             this.ResetControls();
             this.InitControls();
         }
