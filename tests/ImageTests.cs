@@ -99,6 +99,38 @@ namespace Tests
 
             ((Button)panel.Controls["cancelButton"]).PerformClick();
             Assert.Same(original, image.Image);
+
+            // Contrast moved, then the brightness bar pressed: contrast is fixed into the preview,
+            // until Reset shows the picture as given again.
+            FilterPreview preview = (FilterPreview)panel.Controls.Find("filterPreview", true)[0];
+            pressMouse(panel, "contrastTrackBar_MouseDown");
+            ((TrackBar)panel.Controls["contrastTrackBar"]).Value = 2000;
+            pressMouse(panel, "brightnessTrackBar_MouseDown");
+            Assert.NotSame(original, preview.Image);
+            ((Button)panel.Controls["resetButton"]).PerformClick();
+            Assert.Same(original, preview.Image);
+        }
+
+        private static void pressMouse(Control panel, string handler)
+        {
+            panel.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel,
+                new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+        }
+
+        [Fact]
+        public void RotationWithKeepSizeKeepsThePictureSize()
+        {
+            GraphicsImage image = new GraphicsImage(redBlue());
+            RotationCommand command = new RotationCommand();
+            command.AppPresenter = newAppPresenter();
+            RotationPanel panel = new RotationPanel();
+            command.FilterPanel = panel;
+            command.Element = new UIElement(image, PointF.Empty);
+
+            ((TrackBar)panel.Controls.Find("rotationTrackBar", true)[0]).Value = 450;
+            ((CheckBox)panel.Controls.Find("keepSizeCheck", true)[0]).Checked = true;
+            ((Button)panel.Controls.Find("applyButton", true)[0]).PerformClick();
+            Assert.Equal(new Size(40, 20), image.Image.Size);
         }
 
         [Fact]
@@ -192,8 +224,9 @@ namespace Tests
             GraphicsPage page = newPage(1f);
             GraphicsImage image = new GraphicsImage(redBlue());
             page.Background = new UIElement(image, PointF.Empty);
-            DocumentPresenter presenter = new DocumentPresenter();
             MainAppPresenter appPresenter = newAppPresenter();
+            Form form = new Form();
+            DocumentPresenter presenter = TestSupport.Open(form, appPresenter, (GraphicsDocument)page.Document);
             // As the photo layer toolbar does for its filter commands.
             BaseFilterCommand[] commands = { GammaCommand.Instance(), RotationCommand.Instance(),
                 RotationClockwiseCommand.Instance(), BrightnessContrastCommand.Instance(), CropImageCommand.Instance() };
@@ -212,6 +245,18 @@ namespace Tests
             RotationClockwiseCommand.Instance().ExecuteOnClick();
             Assert.Equal(new Size(40, 20), image.Image.Size);
             Assert.Equal(Color.Red.ToArgb(), ((Bitmap)image.Image).GetPixel(35, 10).ToArgb());
+
+            // The crop panel's OK crops to the rubber band; the next turn starts from the crop.
+            CropPanel cropPanel = new CropPanel();
+            CropImageCommand.Instance().FilterPanel = cropPanel;
+            CropImageCommand.Instance().ExecuteOnClick();
+            typeof(CropPanel).Assembly.GetType("PDFDocumentComponents.CropingControl").GetField("_cropRect",
+                BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new RectangleF(0, 0, 10, 20));
+            ((Button)cropPanel.Controls.Find("okButton", true)[0]).PerformClick();
+            Assert.Equal(new Size(10, 20), image.Image.Size);
+            RotationClockwiseCommand.Instance().ExecuteOnClick();
+            Assert.Equal(new Size(20, 10), image.Image.Size);
+            form.Dispose();
         }
 
         [Fact]
