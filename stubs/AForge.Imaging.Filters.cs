@@ -1,8 +1,8 @@
 // Stand-in for AForge.NET 1.x, namespace AForge.Imaging.Filters, which no package registry serves.
 // It has only the types and members the program calls: IFilter, BrightnessCorrection,
 // ContrastCorrection and GammaCorrection (double-valued AdjustValue, Factor and Gamma, as in the
-// 1.x API), Crop, and BaseRotateFilter with RotateNearestNeighbor, RotateBilinear and
-// RotateBicubic. The pixel work is done here on System.Drawing bitmaps through LockBits.
+// 1.x API), Crop, and BaseRotateFilter (with KeepSize) with RotateNearestNeighbor, RotateBilinear
+// and RotateBicubic. The pixel work is done here on System.Drawing bitmaps through LockBits.
 // 24 bpp RGB and 32 bpp (A)RGB pictures are filtered in their own format; any other format is
 // first drawn into a 32 bpp ARGB bitmap.
 using System;
@@ -132,7 +132,8 @@ namespace AForge.Imaging.Filters
     /// <summary>
     /// Base of the rotate filters: turns the picture by an angle in degrees, positive
     /// counter-clockwise, about its centre. The result is just large enough to hold the whole
-    /// turned picture; the corners that no source pixel covers are black.
+    /// turned picture, or of the source's size with KeepSize (the turned picture centred and cut
+    /// off); the corners that no source pixel covers are black.
     /// </summary>
     public abstract class BaseRotateFilter : IFilter
     {
@@ -143,14 +144,16 @@ namespace AForge.Imaging.Filters
             this.angle = angle;
         }
 
+        public bool KeepSize { get; set; }
+
         public Bitmap Apply(Bitmap image)
         {
             PixelBuffer source = new PixelBuffer(image);
             double radians = -angle * Math.PI / 180.0;
             double cos = snap(Math.Cos(radians));
             double sin = snap(Math.Sin(radians));
-            int width = (int)Math.Round(Math.Abs(source.Width * cos) + Math.Abs(source.Height * sin));
-            int height = (int)Math.Round(Math.Abs(source.Width * sin) + Math.Abs(source.Height * cos));
+            int width = KeepSize ? source.Width : (int)Math.Round(Math.Abs(source.Width * cos) + Math.Abs(source.Height * sin));
+            int height = KeepSize ? source.Height : (int)Math.Round(Math.Abs(source.Width * sin) + Math.Abs(source.Height * cos));
             PixelBuffer result = source.CreateEmpty(width, height);
 
             double sourceCenterX = (source.Width - 1) / 2.0;

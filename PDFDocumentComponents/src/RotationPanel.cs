@@ -162,6 +162,7 @@ namespace PDFDocumentComponents
 		{
 			try
 			{
+				rotateFilter.KeepSize = keepSizeCheck.Checked;
 				return rotateFilter.Apply(image);
 			}
 			catch (System.ArgumentException)
