@@ -45,8 +45,8 @@ namespace PDFDocumentComponents
 			set
 			{
                 // The value is later assigned to TrackBar.Value on Load, which throws when out of
-                // range. Changing TrackBarMin or TrackBarMax afterwards does not recheck a step
-                // that is already stored.
+                // range. Changing TrackBarMin or TrackBarMax afterwards moves a stored step onto
+                // the nearest bound.
                 if (value < TrackBarMin || value > TrackBarMax)
                     throw new ArgumentOutOfRangeException("Width");
 				gridStepH = value;
@@ -90,6 +90,8 @@ namespace PDFDocumentComponents
                 m_trackBarMax = value;
                 horizontalTrackBar.Maximum = TrackBarMax;
                 verticalTrackBar.Maximum = TrackBarMax;
+                gridStepH = Math.Min(Math.Max(gridStepH, TrackBarMin), TrackBarMax);
+                gridStepV = Math.Min(Math.Max(gridStepV, TrackBarMin), TrackBarMax);
             }
         }
 
@@ -102,6 +104,8 @@ namespace PDFDocumentComponents
                 m_trackBarMin = value;
                 horizontalTrackBar.Minimum = TrackBarMin;
                 verticalTrackBar.Minimum = TrackBarMin;
+                gridStepH = Math.Min(Math.Max(gridStepH, TrackBarMin), TrackBarMax);
+                gridStepV = Math.Min(Math.Max(gridStepV, TrackBarMin), TrackBarMax);
             }
         }
 		private void GridStepDialog_Load(object sender, EventArgs e)

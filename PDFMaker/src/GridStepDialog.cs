@@ -59,13 +59,15 @@ namespace PDFMaker
             {
                 return m_trackBarMax;
             }
-            // Stored steps are not re-checked here. A step left outside the new range makes the
-            // TrackBar.Value assignment in the Load handler throw.
+            // A stored step left outside the new range moves onto the nearest bound, so the
+            // TrackBar.Value assignment in the Load handler takes it.
             set
             {
                 m_trackBarMax = value;
                 horizontalTrackBar.Maximum = TrackBarMax;
                 verticalTrackBar.Maximum = TrackBarMax;
+                m_GridStepHorizontal = Math.Min(Math.Max(m_GridStepHorizontal, TrackBarMin), TrackBarMax);
+                m_GridStepVertical = Math.Min(Math.Max(m_GridStepVertical, TrackBarMin), TrackBarMax);
             }
         }
 
@@ -80,6 +82,8 @@ namespace PDFMaker
                 m_trackBarMin = value;
                 horizontalTrackBar.Minimum = TrackBarMin;
                 verticalTrackBar.Minimum = TrackBarMin;
+                m_GridStepHorizontal = Math.Min(Math.Max(m_GridStepHorizontal, TrackBarMin), TrackBarMax);
+                m_GridStepVertical = Math.Min(Math.Max(m_GridStepVertical, TrackBarMin), TrackBarMax);
             }
         }
 
