@@ -253,17 +253,15 @@ namespace PDFMaker
         {
             String path = FolderPath.GetImageFileName();
 
-            // A cancelled or missing file selection leaves the command and the document unchanged,
-            // and the button stays checked.
+            // An image is placed in one step, so the button is released at once, also when the
+            // file selection is cancelled or missing; then the document is left unchanged.
+            Checked = false;
             if (!System.IO.File.Exists(path)) return;
 
             GraphicsImage element = new GraphicsImage(path);
 
 
             m_docView.AddElement(element);
-
-            // An image is placed in one step, so the button is released at once.
-            Checked = false;
         }
 
         private void addText()
@@ -350,13 +348,14 @@ namespace PDFMaker
         private void addSingleTable()
         {
             Point parameter = GetTableParameters();
+            // The button is released whether the dialog was confirmed or cancelled.
+            Checked = false;
             // Point.Empty, meaning 0 rows and 0 columns, is the signal that the dialog was
             // cancelled. A confirmed size of 0 by 0 would be treated the same way.
             if (Point.Empty == parameter) return;
 
             SingleTable element = new SingleTable(parameter.X, parameter.Y);
             m_docView.AddElement(element);
-            Checked = false;
         }
 
         /// <summary>
