@@ -111,12 +111,14 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void ExportWritesOneJpegFileAPage()
+        [Theory]
+        [InlineData(".jpeg")]
+        [InlineData(".JPEG")]
+        public void ExportWritesOneJpegFileAPage(string extension)
         {
             GraphicsDocument document = new GraphicsDocument(DocumentBase.Resolution, 200, 100, false);
             document.NewPage(DocumentBase.Resolution, 200, 100, false);
-            string fileName = TestSupport.TempFile("pdf_", ".jpeg");
+            string fileName = TestSupport.TempFile("pdf_", extension);
             string second = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + "_0.jpeg");
             using (Form form = new Form())
             {
@@ -232,6 +234,30 @@ namespace Tests
             finally
             {
                 File.Delete(fileName);
+            }
+
+            // The photo edition's Save As writes the page picture under a capital extension too.
+            GraphicsDocument photo = new GraphicsDocument(DocumentBase.Resolution, 40, 20, false);
+            ((GraphicsPage)photo.GetPage(0)).Background = new UIElement(new GraphicsImage(new Bitmap(40, 20)), PointF.Empty);
+            string pictureName = TestSupport.TempFile("pdf_", ".PNG");
+            using (Form form = new Form())
+            {
+                SaveImageCommand saveAs = new SaveImageCommand(SaveCommandType.SaveAs);
+                DocumentPresenter presenter = open(form, photo);
+                saveAs.DocumentPresenter = presenter;
+                saveAs.AppPresenter = presenter.MainAppPresenter;
+                answerDialogs(saveAs.Execute, pictureName, null);
+            }
+            try
+            {
+                using (Image picture = Image.FromFile(pictureName))
+                {
+                    Assert.Equal(System.Drawing.Imaging.ImageFormat.Png.Guid, picture.RawFormat.Guid);
+                }
+            }
+            finally
+            {
+                File.Delete(pictureName);
             }
         }
 

@@ -67,7 +67,7 @@ namespace PDFDocumentComponents
 				return;
 			}
 
-			string targetFileExtention = SaveCommandBase.GetFileExtention(targetFileName);
+			string targetFileExtention = SaveCommandBase.GetFileExtention(targetFileName).ToLowerInvariant();
 			// When the chosen name differs from the document's, later JPEG pages are numbered from
 			// the chosen name.
 			if (targetFileName != doc.FileName)

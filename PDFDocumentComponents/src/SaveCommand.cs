@@ -567,11 +567,12 @@ namespace PDFDocumentComponents
         }
 
         /// <summary>
-        /// Unknown extensions write nothing but are still added to the recent files list.
+        /// The extension is matched in any case; unknown extensions write nothing but are still
+        /// added to the recent files list.
         /// </summary>
         protected override void saveFile(string fileName)
         {
-            string ext = GetFileExtention(fileName);
+            string ext = GetFileExtention(fileName).ToLowerInvariant();
             switch (ext)
             {
                 case "bmp":
